@@ -86,14 +86,14 @@ public class AddCharacterGirlController : L2_MonoBehaviour
     {
       // Copies the loop variable so each queued step keeps its own frame number.
       int i_copy = i;
-      this.animator.Add("Animation", 0.066f, 0.0f, 0.0f, 0.0f, com.dornetro.unityLibraries.L2.Animator.Animation.Empty, (Renderer) null, (Color?) null, (BMFont) null, (System.Action) (() => 
+      this.animator.Add("Animation", 0.066f, 0.0f, 0.0f, 0.0f, com.dornetro.unityLibraries.L2.Animator.Animation.Empty, null, null, null, (System.Action) (() => 
       {
         this.SR.sprite = this.spriteCache[this.realGirlData.imageFileName + "_wait" + string.Format("{0:D4}", i_copy)];
         return;
       }
       ));
     }
-    this.animator.Add("Animation", 0.066f, 0.0f, 0.0f, 0.0f, com.dornetro.unityLibraries.L2.Animator.Animation.Empty, (Renderer) null, (Color?) null, (BMFont) null, (System.Action) (() => 
+    this.animator.Add("Animation", 0.066f, 0.0f, 0.0f, 0.0f, com.dornetro.unityLibraries.L2.Animator.Animation.Empty, null, null, null, (System.Action) (() => 
     {
       this.SetAnimation();
       return;

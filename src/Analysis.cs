@@ -2,6 +2,7 @@ using UnityEngine;
 using LitJson;
 
 using com.dornetro.unityLibraries.L2;
+using SystemInfo = UnityEngine.SystemInfo;
 
 /// <summary>
 /// Fire-and-forget usage reports. The success and failure callbacks are empty, so the server's

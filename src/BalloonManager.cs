@@ -3,6 +3,7 @@ using System.Collections;
 using com.dornetro.unityLibraries.L2;
 using com.dornetro.unityLibraries.L2.LGS;
 using SimpleJSON;
+using Animator = UnityEngine.Animator;
 
 public class BalloonManager : L3_MonoBehaviour {
 

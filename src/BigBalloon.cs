@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using com.dornetro.unityLibraries.L2.LGS;
 using com.dornetro.unityLibraries.L2;
+using Debug = com.dornetro.unityLibraries.L2.Debug;
 
 /// <summary>
 /// Static holder for the balloon trip state; every field is overwritten from the latest server

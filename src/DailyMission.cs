@@ -160,7 +160,7 @@ public class DailyMission {
 	}
 
 	// 指定されたミッションに合致するものがあれば カウントを進める
-	public static void UpResultIfNeed(string setting1, string setting2, long upCount) {
+	public static void UpResultIfNeed(string setting1, string setting2, long upCount = 1) {
 		if(missionDetail == null) {
 			return;
 		}

@@ -166,7 +166,7 @@ public class EnemyController : MonoBehaviour
     /// Applies damage taken during normal play. Food drops one piece per fixed share of max HP
     /// lost. Hits on an enemy already at zero HP are ignored.
     /// </summary>
-    public void Damage(long setDamage, Vector3 position, GirlSetting.DropItemSettingBase[] dropItemTable)
+    public void Damage(long setDamage, Vector3 position, GirlSetting.DropItemSettingBase[] dropItemTable = null)
     {
         if (hp <= 0)
         {

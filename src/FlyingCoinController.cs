@@ -136,7 +136,7 @@ public class FlyingCoinController : MonoBehaviour {
 	/// One group id covers all coins in this batch. The combo controller receives the gold total
 	/// once and then gets one ArrivalFlyingCoin call per landed coin.
 	/// </summary>
-	public void SetNewCoinsWithCoinGroupId(int coinCount, long getGold, Vector3 setStartPosition, bool antiFirstWait, string goldCase = "coin") {
+	public void SetNewCoinsWithCoinGroupId(int coinCount, long getGold, Vector3 setStartPosition, bool antiFirstWait = false, string goldCase = "coin") {
 		GlobalLayoutController.antiUpdateHeaderData = true; //get gold したのと同じタイミングでheaderに表示するコインなどが変わってほしい
 		
 		coinGroupIdAutoIncrement++;

@@ -165,7 +165,7 @@ public partial class GirlSetting {
 	/// last entry of maxLvAtLimitOverLevel, then the level to that tier's cap. Neither has a lower
 	/// clamp. An unknown id falls back to "PrKyouka".
 	/// </summary>
-	public static RealGirlData GetRealGirlData(string girlId, int limitOverLevel, int level, bool isBattleMember, bool leaderFlag) {
+	public static RealGirlData GetRealGirlData(string girlId, int limitOverLevel = 0, int level = 1, bool isBattleMember = false, bool leaderFlag = false) {
 		if(!IsExistGirlData(girlId)) {
 			girlId = "PrKyouka";
 		}

@@ -387,6 +387,10 @@ public class GlobalLayoutController : L2_LayoutController
 	/// Tabs 1, 7 and any number not listed are always open. Once the bottom menu flag is set, every
 	/// tab is open.
 	/// </summary>
+	// Raid is bottom tab 4; Banner belongs to no tab, so no tab rule holds it back.
+	public enum BottomType { Banner = 0, Raid = 4 }
+	public static bool IsBottomOpen(BottomType type){ return IsBottomOpen((int)type); }
+
 	public static bool IsBottomOpen(int tabNumber){
 
 		if(UserData.IsBottomMenuOpen()){ return true; }

@@ -3,6 +3,7 @@ using UnityEngine;
 using com.dornetro.unityLibraries;
 using com.dornetro.unityLibraries.L2.LGS;
 using com.dornetro.unityLibraries.L2;
+using Animator = UnityEngine.Animator;
 
 /// <summary>
 /// A witch that flies in on a cycle, drops gold and leaves; it also pays out gold for full cycles

@@ -293,7 +293,7 @@ public class Layout_Battle : L2_LayoutController
                 (Asset.Load("SE_ButtonTap", typeof(AudioClip)) as AudioClip).PlaySEAutoChannel();
                 // Confirming the prompt sets the reply flag back to true and restarts the idle
                 // count.
-                battleManager.SetPleaseReplyFlag(flag: true);
+                battleManager.SetPleaseReplyFlag(setFlag: true);
                 checkReplyTime = 0f;
                 GetLayout("Popup_Reply").GetComponent<PopupController>().ClosePopup();
             });
@@ -516,7 +516,7 @@ public class Layout_Battle : L2_LayoutController
         battleManager.Reset();
 
         // 放置ボーナス初期化
-        BattleManager.Absence(flag: false);
+        BattleManager.Absence(onResumeFlag: false);
 
         //バトルの開始
         battleManager.BattleStart();
@@ -576,7 +576,7 @@ public class Layout_Battle : L2_LayoutController
             if (checkReplyTime >= maxReplyTime)
             {
                 //返信を促すポップアップ表示
-                battleManager.SetPleaseReplyFlag(flag: false);
+                battleManager.SetPleaseReplyFlag(setFlag: false);
                 GetLayout("Popup_Reply").GetComponent<PopupController>().OpenPopup();
             }
             else

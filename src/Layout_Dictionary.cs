@@ -5,6 +5,7 @@ using Constant;
 
 using com.dornetro.unityLibraries.L1;
 using com.dornetro.unityLibraries.L2;
+using Debug = com.dornetro.unityLibraries.L2.Debug;
 
 
 /// <summary>

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using Debug = com.dornetro.unityLibraries.L2.Debug;
 using SystemInfo = com.dornetro.unityLibraries.L2.SystemInfo;
 using Time = com.dornetro.unityLibraries.L2.LGS.Time;
+using Input = UnityEngine.Input;
 
 /// <summary>
 /// Main farm screen layout. Static fields expose this screen's controllers to other classes, so

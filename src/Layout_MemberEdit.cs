@@ -315,8 +315,8 @@ public class Layout_MemberEdit : L2_LayoutController
 							statusPopupTF.Find("SpecialAttackData").gameObject.SetActive(false);
 						}else{
 							statusPopupTF.Find("SpecialAttackData/SpecialAttackName").GetComponent<UISprite>().spriteName = "Popup_CharaStatus_SpecialAttack_" + realGirlData.girlId;
-							statusPopupTF.Find("SpecialAttackData/Attack").GetComponent<ImageNumber2US>().SetNumber(realGirlData.specialAttackSetting.value1);
-							statusPopupTF.Find("SpecialAttackData/DeadCount").GetComponent<ImageNumber2US>().SetNumber(realGirlData.specialAttackSetting.value2);
+							statusPopupTF.Find("SpecialAttackData/Attack").GetComponent<ImageNumber2US>().SetNumber((long)realGirlData.specialAttackSetting.value1);
+							statusPopupTF.Find("SpecialAttackData/DeadCount").GetComponent<ImageNumber2US>().SetNumber((long)realGirlData.specialAttackSetting.value2);
 
 							statusPopupTF.Find("Base").gameObject.SetActive(false);
 							statusPopupTF.Find("Popup_CharaStatus_ButtonClose").gameObject.SetActive(false);

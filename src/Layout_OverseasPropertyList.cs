@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System;
 
 using com.dornetro.unityLibraries.L2;
+using Debug = com.dornetro.unityLibraries.L2.Debug;
 
 public class Layout_OverseasPropertyList : L2_LayoutController
 {

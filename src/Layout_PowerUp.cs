@@ -442,8 +442,8 @@ void SetListImage(Transform listObject, int girlListIndex, bool resetGirlControl
 		listObject.Find("SpecialAttack").GetComponent<ClickTargetController>().onClickAction = () => {
 			Find("SpecialAttackPopup/Name").GetComponent<UITexture>().mainTexture = Asset.Load("SpecialAttackPopup_Name_" + realGirlData.girlId, typeof(Texture2D)) as Texture2D;
 			Find("SpecialAttackPopup/CutIn").GetComponent<UITexture>().mainTexture = Asset.Load("SpecialAttackPopup_CutIn_" + realGirlData.girlId, typeof(Texture2D)) as Texture2D;
-			Find("SpecialAttackPopup/Attack").GetComponent<ImageNumber2US>().SetNumber(realGirlData.specialAttackSetting.value1);
-			Find("SpecialAttackPopup/DeadCount").GetComponent<ImageNumber2US>().SetNumber(realGirlData.specialAttackSetting.value2);
+			Find("SpecialAttackPopup/Attack").GetComponent<ImageNumber2US>().SetNumber((long)realGirlData.specialAttackSetting.value1);
+			Find("SpecialAttackPopup/DeadCount").GetComponent<ImageNumber2US>().SetNumber((long)realGirlData.specialAttackSetting.value2);
 
 			Sound.PlaySEAutoChannel(Asset.Load("SE_ButtonTap", typeof(AudioClip)) as AudioClip);
 			Show("SpecialAttackPopup");

@@ -67,7 +67,7 @@ public class Layout_ShopDesignChange : L2_LayoutController {
 		listObject.Find("ShopImage").GetComponent<UISprite>().spriteName = "ShopDesignChange_ShopImage_" + Value.UIImageName;
 		listObject.Find("ShopName").GetComponent<UISprite>().spriteName = "ShopDesignChange_ShopName_" + Value.UIImageName;
 
-		if (Value.selectedEffective == MainShopSetting.EffectiveType.None) {
+		if (Value.selectedEffective == MainShopSetting.SelectedEffective.None) {
 			listObject.Find("Effective").gameObject.SetActive(false);
 		} else {
 			listObject.Find("Effective/Label").GetComponent<UILabel>().text = MainShopSetting.EffectiveName[Value.selectedEffective];

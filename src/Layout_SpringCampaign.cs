@@ -109,7 +109,7 @@ public class Layout_SpringCampaign : L2_LayoutController
                         // bought flag set below.
                         Hide("Scroll/Button2800");
                         Hide("Scroll/Button2800_2");
-                        UserData.SetCampaignItemBought("2016StartDashCampaign2_2800");
+                        UserData.SetCampaignItemBought("2016StartDashCampaign2_2800", true);
                         GlobalLayoutController.HideConnecting();
                     }, delegate
                     {

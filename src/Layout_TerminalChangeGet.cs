@@ -2,6 +2,7 @@ using System;
 
 using UnityEngine;
 using com.dornetro.unityLibraries.L2;
+using Debug = com.dornetro.unityLibraries.L2.Debug;
 
 /// <summary>
 /// Code-entry screen on the new device. errorCount and lastErrorTime are static, so the lockout

@@ -2,6 +2,7 @@ using System;
 
 using UnityEngine;
 using com.dornetro.unityLibraries.L2;
+using Debug = com.dornetro.unityLibraries.L2.Debug;
 
 /// <summary>
 /// Game Center version of the receive screen. The login's uniqueId takes the place of the typed

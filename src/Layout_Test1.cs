@@ -2,6 +2,7 @@ using System;
 
 using UnityEngine;
 using com.dornetro.unityLibraries.L2;
+using Debug = com.dornetro.unityLibraries.L2.Debug;
 
 public class Layout_Test1 : L2_LayoutController {
 

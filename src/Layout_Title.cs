@@ -253,7 +253,7 @@ public class Layout_Title : L2_LayoutController {
 		// Reaching farm level 8 counts as having finished the first tutorial, even without the
 		// flag.
 		if (UserData.IsTutorialViewed("FirstTutorialEnd") || UserData.Farm_GetFarmLevel() >= 8) {
-			UserData.SetTutorialViewed("TitleAfterFirstTutorialEnd");
+			UserData.SetTutorialViewed("TitleAfterFirstTutorialEnd", true);
 		}
 		
 		if (UserData.IsTutorialViewed("TitleAfterFirstTutorialEnd")) {

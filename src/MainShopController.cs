@@ -541,7 +541,7 @@ public class MainShopController : L2_MonoBehaviour {
         UserData.Farm_SetMainShopTambourineStock( getTambourineStock );
 
         // ゴールド
-        getGoldStock += Layout_Farm.farmLevelSetting.mainShopGoldBase * itemOnTableRealData[buyItemNumber].priceMagnification * buyCount;
+        getGoldStock += (long)(Layout_Farm.farmLevelSetting.mainShopGoldBase * itemOnTableRealData[buyItemNumber].priceMagnification * buyCount);
 
 
         // あとはゲームデータの中身を書き換えるだけ
@@ -639,7 +639,7 @@ public class MainShopController : L2_MonoBehaviour {
             }
             UserData.Farm_SetMainShopTambourineStock( getTambourineStock );
             // 実データ反映といこうか
-            getGoldStock += Layout_Farm.farmLevelSetting.mainShopGoldBase * itemOnTableRealData[i].priceMagnification * salesStock[lineCount-1];
+            getGoldStock += (long)(Layout_Farm.farmLevelSetting.mainShopGoldBase * itemOnTableRealData[i].priceMagnification * salesStock[lineCount-1]);
             UserData.Farm_SetMainShopGoldStock( getGoldStock );
             UserData.UpFoodItemCount( itemOnTableRealData[i].id, 0 - salesStock[lineCount-1] );      // 使えないのは判ってるのだがなんかこえー
             itemOnTableRealData[i].stock -= salesStock[lineCount-1];

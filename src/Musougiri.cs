@@ -324,7 +324,7 @@ public class Musougiri
 		UserData.UpMedalCount(getMedal);
 		for (int i = 0; i < getFood; i++)
 		{
-			UserData.UpFoodItemCount(GirlSetting.DropItemLot());
+			UserData.UpFoodItemCount(GirlSetting.DropItemLot(), 1);
 		}
 
 		SendMusouGiriResult(

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using com.dornetro.unityLibraries;
 using com.dornetro.unityLibraries.L2;
+using Animator = UnityEngine.Animator;
 
 public class ParadeController : L2_MonoBehaviour
 {

@@ -1,5 +1,6 @@
 using UnityEngine;
 using com.dornetro.unityLibraries.L2;
+using Animator = com.dornetro.unityLibraries.L2.Animator;
 
 public class Popup_ExCharacterPromotionController : MonoBehaviour
 {

@@ -17,6 +17,7 @@ public class Prize
 		public int time;
 		public int receivedTime;
 		public int sellCount;
+		public int amount { set { this.value = value.ToString(); } }
 	}	
 	
 	public static PrizeSettingBase[] prizeList = new PrizeSettingBase[0]{};

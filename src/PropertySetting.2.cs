@@ -1,13 +1,10 @@
 using UnityEngine;
 using System.Collections.Generic;
 using com.dornetro.unityLibraries.L2;
+using Debug = com.dornetro.unityLibraries.L2.Debug;
 
 public partial class PropertySetting {
     //海外相場setting.
-    public static int overseasPropertyGettableLevel = 0;
-    private static System.Collections.Generic.List<string> enableOverseasPropertyList;
-    public static System.Collections.Generic.Dictionary<string, Prize.PrizeSettingBase> overseasPropertyKaishimeBonus;
-    public static System.Collections.Generic.Dictionary<string, System.Collections.Generic.Dictionary<string, PropertySetting.PropertySettingBase[]>> overseasPropertySetting;
 
 
 	public class PropertySettingBase {

@@ -14,11 +14,9 @@ public partial class PropertySetting
 	/// </summary>
 	public static System.Collections.Generic.Dictionary<string, System.Collections.Generic.Dictionary<string, PropertySetting.PropertySettingBase[]>> overseasPropertySetting;
 
-	private static System.Collections.Generic.Dictionary<int, int> rankBonus;
 	public static string[] areaList;
 	public static System.Collections.Generic.Dictionary<string, string> rubyList;
 	public static System.Collections.Generic.Dictionary<string, Prize.PrizeSettingBase> kaishimeBonus;
-	private static System.Collections.Generic.Dictionary<string, System.Collections.Generic.Dictionary<string, PropertySetting.PropertySettingBase[]>> girlBaseData;
 	/// <summary>
 	/// The three delegate fields are static, so one stored callback is shared across every use of
 	/// PropertySetting.

@@ -1,8 +1,9 @@
 using UnityEngine;
 using System.Collections.Generic;
 using MiniJSON;
-using Prize;
+using static Prize;
 using com.dornetro.unityLibraries.L2;
+using Debug = com.dornetro.unityLibraries.L2.Debug;
 
 public class RaidBoss2
 {

@@ -58,7 +58,7 @@ public class RaidBossBattleManager : L2_MonoBehaviour {
 		_enableBattleProgress = false;
 		timeUpUIObject.SetActive(false);
 		//	iOSの場合はバナー広告を表示
-		if (platformMode == PlatformMode.iOS) {
+		if (Globals.platformMode == PlatformMode.iOS) {
 			timeUpUIObject.transform.Find("NendBanner").GetComponent<NendUnityPlugin.AD.NendAdBanner>().Show();
 		}
 		playingStageNumber = 0;
@@ -165,7 +165,7 @@ public class RaidBossBattleManager : L2_MonoBehaviour {
 				SendBattleResult(() => {
 					timeUpUIObject.SetActive(true);
 					//	iOSの場合はバナー広告を表示
-					if (platformMode == PlatformMode.iOS) {
+					if (Globals.platformMode == PlatformMode.iOS) {
 						timeUpUIObject.transform.Find("NendBanner").GetComponent<NendUnityPlugin.AD.NendAdBanner>().Show();
 					}
 				});

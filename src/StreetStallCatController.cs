@@ -7,6 +7,7 @@ using com.dornetro.unityLibraries.L2;
 using com.dornetro.unityLibraries.L3;
 using com.dornetro.unityLibraries.L2.LGS;
 using Time = com.dornetro.unityLibraries.L2.LGS.Time;
+using Animator = UnityEngine.Animator;
 
 public class StreetStallCatController : L3_MonoBehaviour {
 	

@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using com.dornetro.unityLibraries.L2;
+using Debug = com.dornetro.unityLibraries.L2.Debug;
 
 /// <summary>
 /// Moves saved data between devices with a server-issued transfer code; state is cached in
@@ -44,7 +45,7 @@ public static class TerminalChange{
 			if(s=="0"){
 				GlobalLayoutController.ViewServerError ();
 				return;
-			}else if(platformMode != PlatformMode.iOS){
+			}else if(Globals.platformMode != PlatformMode.iOS){
 				if(s.Length!=12){
 					GlobalLayoutController.ViewServerError ();
 					return;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using com.dornetro.unityLibraries.L2;
+using Animator = com.dornetro.unityLibraries.L2.Animator;
 
 /// <summary>
 /// A present box that squashes, stretches and jumps, repeating every 2 seconds.

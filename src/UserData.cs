@@ -6,6 +6,7 @@ using com.dornetro.unityLibraries.L2;
 using com.dornetro.unityLibraries.L2.Savable;
 using MiniJSON;
 using Debug = com.dornetro.unityLibraries.L2.Debug;
+using WWW = UnityEngine.WWW;
 
 public class UserData
 {
