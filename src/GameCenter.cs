@@ -27,7 +27,15 @@ public class GameCenter {
 		}
 		
 		GlobalLayoutController.ViewConnecting();
-
+		GameCenterSignIn.Authenticate((id, name) => {
+			GlobalLayoutController.HideConnecting();
+			_uniqueId = id;
+			_userName = name;
+			successAction();
+		}, () => {
+			GlobalLayoutController.HideConnecting();
+			errorAction();
+		});
 	}
 
 	private static string GetUUID() {
