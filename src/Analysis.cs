@@ -3,6 +3,7 @@ using LitJson;
 
 using com.dornetro.unityLibraries.L2;
 using SystemInfo = UnityEngine.SystemInfo;
+using L2 = com.dornetro.unityLibraries.L2;
 
 /// <summary>
 /// Fire-and-forget usage reports. The success and failure callbacks are empty, so the server's

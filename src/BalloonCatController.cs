@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using com.dornetro.unityLibraries;
+using L2 = com.dornetro.unityLibraries.L2;
 
 /// <summary>
 /// Visiting cat that follows the balloon course corner to corner, may detour to the main shop to

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using com.dornetro.unityLibraries.L2;
-using com.dornetro.unityLibraries.L2.LGS;
 using SimpleJSON;
 using Animator = UnityEngine.Animator;
 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using com.dornetro.unityLibraries.L2;
+using L2 = com.dornetro.unityLibraries.L2;
 
 /// <summary>
 /// Shows one randomly chosen banner each time the object is enabled, and runs that banner's action
@@ -69,7 +70,7 @@ public class BannerController : MonoBehaviour
 		// Integer Random.Range excludes the upper bound, so with four entries the index is 0 to 3.
 		viewingBannerSetting = bannerSetting[UnityEngine.Random.Range (0, bannerSetting.Length)];
 
-		if (L2.platformMode == L2.PlatformMode.iOS && !string.IsNullOrEmpty (viewingBannerSetting.imageURL_iOS)) {
+		if (L2.Globals.platformMode == L2.PlatformMode.iOS && !string.IsNullOrEmpty (viewingBannerSetting.imageURL_iOS)) {
 			GetComponent<UITexture> ().mainTexture = Resources.Load (viewingBannerSetting.imageURL_iOS) as Texture2D;
 		} else {
 			// If nothing exists at the path, Resources.Load returns null and the texture is
@@ -84,7 +85,7 @@ public class BannerController : MonoBehaviour
     /// </summary>
     public void OnClick()
     {
-        if (L2.platformMode == L2.PlatformMode.iOS && viewingBannerSetting.clickAction_iOS != null)
+        if (L2.Globals.platformMode == L2.PlatformMode.iOS && viewingBannerSetting.clickAction_iOS != null)
         {
             viewingBannerSetting.clickAction_iOS();
         }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using com.dornetro.unityLibraries.L2.LGS;
 using com.dornetro.unityLibraries.L2;
 using Debug = com.dornetro.unityLibraries.L2.Debug;
 

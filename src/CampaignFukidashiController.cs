@@ -1,5 +1,6 @@
 using UnityEngine;
 using com.dornetro.unityLibraries.L2;
+using com.dornetro.unityLibraries;
 
 public class CampaignFukidashiController : L2_MonoBehaviour
 {

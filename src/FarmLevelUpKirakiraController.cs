@@ -1,6 +1,7 @@
 using UnityEngine;
 using com.dornetro.unityLibraries;
 using com.dornetro.unityLibraries.L2;
+using L2 = com.dornetro.unityLibraries.L2;
 
 /// <summary>
 /// A sparkle that appears at a random spot, pops in with a random peak scale, and then starts again

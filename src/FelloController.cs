@@ -1,6 +1,7 @@
 using System;
 using com.dornetro.unityLibraries;
 using UnityEngine;
+using L2 = com.dornetro.unityLibraries.L2;
 
 public class FelloController : MonoBehaviour
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using com.dornetro.unityLibraries;
-using com.dornetro.unityLibraries.L2.LGS;
 using com.dornetro.unityLibraries.L2;
 
 /// <summary>

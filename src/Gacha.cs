@@ -2,6 +2,7 @@ using com.dornetro.unityLibraries;
 using UnityEngine;
 using System.Collections.Generic;
 using MiniJSON;
+using L2 = com.dornetro.unityLibraries.L2;
 
 // ガチャのクラスです。
 public class Gacha

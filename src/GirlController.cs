@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using com.dornetro.unityLibraries;
 using com.dornetro.unityLibraries.L2;
+using L2 = com.dornetro.unityLibraries.L2;
 
 public class GirlController : L2_MonoBehaviour
 {
@@ -49,7 +50,7 @@ public class GirlController : L2_MonoBehaviour
 
 		int setAnimationFrameCount = 0;
 		//iosAfter版の場合はスプライトキャッシュをしない
-		if (L2.platformMode == L2.PlatformMode.iOS) {
+		if (L2.Globals.platformMode == L2.PlatformMode.iOS) {
 			// On iOS frames come from SpriteStudio animations instead, so the cache stays empty.
 			return;
 		}
@@ -329,7 +330,7 @@ public class GirlController : L2_MonoBehaviour
 		}
 
 		//初期フレーム調整
-		if (realGirlData.characterVersion == 1 && L2.platformMode != L2.PlatformMode.iOS) {
+		if (realGirlData.characterVersion == 1 && L2.Globals.platformMode != L2.PlatformMode.iOS) {
 			// Shows frame 0 at once, since the queued steps below only start with frame 1.
 			girlImageSprite.sprite = spriteCache [realGirlData.imageFileName + "_attack02_f6" + string.Format ("{0:D4}", 0)];
 		}
@@ -363,7 +364,7 @@ public class GirlController : L2_MonoBehaviour
 				int i_copy = i;
 				
 				setAct = delegate() {
-					if (realGirlData.characterVersion == 1 && L2.platformMode != L2.PlatformMode.iOS) {
+					if (realGirlData.characterVersion == 1 && L2.Globals.platformMode != L2.PlatformMode.iOS) {
 						girlImageSprite.sprite = spriteCache [realGirlData.imageFileName + "_attack02_f6" + string.Format ("{0:D4}", i_copy)];
 					} else {
 						if( i_copy == 1){
@@ -416,7 +417,7 @@ public class GirlController : L2_MonoBehaviour
 			if (realGirlData.characterVersion == 2) {
 				girl2MotionController.SetGutPoseUp();
 			}else{
-				if (L2.platformMode != L2.PlatformMode.iOS) {
+				if (L2.Globals.platformMode != L2.PlatformMode.iOS) {
 					girlImageSprite.sprite = spriteCache [realGirlData.imageFileName + "_attack02_f6" + string.Format ("{0:D4}", 0)];
 					girlImageSpriteGO.SetActive (true);
 					SSSpriteGO.SetActive (false);
@@ -432,7 +433,7 @@ public class GirlController : L2_MonoBehaviour
 			if (realGirlData.characterVersion == 2) {
 				girl2MotionController.SetGutPoseDown();
 			}else{
-				if (L2.platformMode != L2.PlatformMode.iOS) {
+				if (L2.Globals.platformMode != L2.PlatformMode.iOS) {
 					girlImageSprite.sprite = spriteCache [realGirlData.imageFileName + "_wait0000"];
 				} else {
 					SSSprite.Animation = SSCache ["wait"];
@@ -447,7 +448,7 @@ public class GirlController : L2_MonoBehaviour
 				if (realGirlData.characterVersion == 2) {
 					girl2MotionController.SetGutPoseUp();
 				}else{
-					if (L2.platformMode != L2.PlatformMode.iOS) {
+					if (L2.Globals.platformMode != L2.PlatformMode.iOS) {
 						girlImageSprite.sprite = spriteCache [realGirlData.imageFileName + "_attack02_f6" + string.Format ("{0:D4}", 0)];
 						girlImageSpriteGO.SetActive (true);
 						SSSpriteGO.SetActive (false);
@@ -463,7 +464,7 @@ public class GirlController : L2_MonoBehaviour
 				if (realGirlData.characterVersion == 2) {
 					girl2MotionController.SetGutPoseDown();
 				}else{
-					if (L2.platformMode != L2.PlatformMode.iOS) {
+					if (L2.Globals.platformMode != L2.PlatformMode.iOS) {
 						girlImageSprite.sprite = spriteCache [realGirlData.imageFileName + "_wait0000"];
 					} else {
 						SSSprite.Animation = SSCache ["wait"];
@@ -589,7 +590,7 @@ public class GirlController : L2_MonoBehaviour
 		if (setAction == "attack02_f6" || SSSprite == null)
 		{
 			//SS
-			if (L2.platformMode == L2.PlatformMode.iOS) {
+			if (L2.Globals.platformMode == L2.PlatformMode.iOS) {
 				SSSprite.Animation = SSCache [animationAction];
 				SSSprite.AnimFrame = 0f;
 				SSMode = true;
@@ -759,7 +760,7 @@ public class GirlController : L2_MonoBehaviour
 				SSCache ["wait"] = (L2.Asset.Load (realGirlData.imageFileName + "_wait_ssa", typeof(GameObject)) as GameObject).GetComponent<SsSprite> ().Animation;
 				SSCache ["attack01"] = (L2.Asset.Load (realGirlData.imageFileName + "_attack01_ssa", typeof(GameObject)) as GameObject).GetComponent<SsSprite> ().Animation;
 				SSCache ["attack03"] = (L2.Asset.Load (realGirlData.imageFileName + "_attack03_ssa", typeof(GameObject)) as GameObject).GetComponent<SsSprite> ().Animation;
-				if (L2.platformMode == L2.PlatformMode.iOS) {
+				if (L2.Globals.platformMode == L2.PlatformMode.iOS) {
 					SSCache ["attack02_f6"] = (L2.Asset.Load (realGirlData.imageFileName + "_attack02_f6_ssa", typeof(GameObject)) as GameObject).GetComponent<SsSprite> ().Animation;
 				}
 			} catch (Exception) {

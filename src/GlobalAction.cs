@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using com.dornetro.unityLibraries;
+using L2 = com.dornetro.unityLibraries.L2;
 
 // ゲーム全体で利用するメソッド等を定義したクラス
 public class GlobalAction {
@@ -31,7 +32,7 @@ public class GlobalAction {
 	// ゲームレジューム時に呼ばれるメソッド
 	public static void GameOnResume() {
 		if(Application.loadedLevelName == "TerminalChangeScene") {
-			L2.ReInitialize();
+			L2.Control.ReInitialize();
 			return;
 		}
 
@@ -60,7 +61,7 @@ public class GlobalAction {
 
 		if(Application.loadedLevelName == "TitleScene") {
 			Time.timeScale = 1;
-			L2.ReInitialize();
+			L2.Control.ReInitialize();
 			return;
 		}
 		
@@ -79,7 +80,7 @@ public class GlobalAction {
 		Time.timeScale = 1;
 
 		if(onPauseYmd != L2.LGS.Time.Ymd) {
-			L2.ReInitialize();
+			L2.Control.ReInitialize();
 			return;
 		}
 		
@@ -133,7 +134,7 @@ public class GlobalAction {
 				
 				// メンテ中だったら再起動
 				if(serverData["maintenanceFlag"] == "1") {
-					L2.ReInitialize();
+					L2.Control.ReInitialize();
 					return;
 				}
 				
@@ -146,7 +147,7 @@ public class GlobalAction {
 				} catch(Exception) {}
 				
 				if(needUpdateVersion >= userVersion) {
-					L2.ReInitialize();
+					L2.Control.ReInitialize();
 					return;
 				}
 				
@@ -170,7 +171,7 @@ public class GlobalAction {
 		// サーバーのログインを実行する
 		UserData.ServerLogin(() => {
 			if(UserData.banFlag) {
-				L2.ReInitialize();
+				L2.Control.ReInitialize();
 				return;
 			}
 			

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using com.dornetro.unityLibraries;
-using com.dornetro.unityLibraries.L2.LGS;
 using com.dornetro.unityLibraries.L2;
 using Animator = UnityEngine.Animator;
 

@@ -43,12 +43,12 @@ public class Initializer : L2_Initializer {
         dornetroUnityPlugin3.BASE_HEIGHT = 720;
         dornetroUnityPlugin3.Initialize();
 
-        com.dornetro.unityLibraries.L2.Initialize ();
+        com.dornetro.unityLibraries.L2.Control.Initialize ();
         Globals.SetDornetroAppIDs("YOUR_APP_ID", "YOUR_SUB_APP_ID");
         Globals.dornetroAppCategory = "moe";
         Globals.androidPackage = "com.MIVATRA.NarikinDentetsu";
         Globals.appAppleId = "YOUR_APPLE_APP_ID";
-        com.dornetro.unityLibraries.L2.platformMode = PlatformMode.iOS;
+        com.dornetro.unityLibraries.L2.Globals.platformMode = PlatformMode.iOS;
         // The persistent data path contains the Windows user folder, so it tells development PCs
         // apart and gives each a fixed debug UUID.
         if (Application.persistentDataPath.Contains("C:/Users/devuser1/AppData/LocalLow/dornetro/")) {
@@ -61,7 +61,7 @@ public class Initializer : L2_Initializer {
         AdSetting.Initialize();
         AssetList.Initialize();
         // The font prefab must exist at this Resources path, or this line throws.
-        com.dornetro.unityLibraries.L2.L2_Font = (Resources.Load("Common/Font/font", typeof(GameObject)) as GameObject).GetComponent<UIFont>();
+        com.dornetro.unityLibraries.L2.Globals.L2_Font = (Resources.Load("Common/Font/font", typeof(GameObject)) as GameObject).GetComponent<UIFont>();
         Control.SetOnApplicationPauseEvent(() => { GlobalAction.GameOnPause(); });
         Control.SetOnApplicationResumeEvent(() => { GlobalAction.GameOnResume(); });
 
@@ -78,7 +78,7 @@ public class Initializer : L2_Initializer {
                  Application.persistentDataPath.Contains("C:/Users/devuser6/AppData/LocalLow/dornetro/")   ) {
                 LGS.serverURL = "http://127.0.0.1/LGS_NarikinDentetsu/";
             }
-            else if (com.dornetro.unityLibraries.L2.platformMode == PlatformMode.Android) {
+            else if (com.dornetro.unityLibraries.L2.Globals.platformMode == PlatformMode.Android) {
                 LGS.serverURL = "http://wgs-test.example/test/NarikinDentetsu/";
             }
             else {
@@ -86,7 +86,7 @@ public class Initializer : L2_Initializer {
             }
         }
         else {
-            if (com.dornetro.unityLibraries.L2.platformMode == PlatformMode.iOS) {
+            if (com.dornetro.unityLibraries.L2.Globals.platformMode == PlatformMode.iOS) {
                 LGS.serverURL = "https://narikindentetsuios.example/";
             }
             else {

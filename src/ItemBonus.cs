@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System;
 using com.dornetro.unityLibraries;
 using MiniJSON;
+using L2 = com.dornetro.unityLibraries.L2;
 
 // 商品ボーナスの操作クラス
 public class ItemBonus {

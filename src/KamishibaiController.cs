@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using com.dornetro.unityLibraries;
+using L2 = com.dornetro.unityLibraries.L2;
 
 /// <summary>
 /// Shows one picture story frame by frame on each tap, with its own BGM, then restores the previous

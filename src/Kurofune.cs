@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using com.dornetro.unityLibraries;
+using L2 = com.dornetro.unityLibraries.L2;
 
 // 黒船期間を操作するスクリプト
 public class Kurofune {

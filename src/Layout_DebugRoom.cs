@@ -72,7 +72,7 @@ public class Layout_DebugRoom : L2_LayoutController
 		}, UIButtonMessage.Trigger.OnClick);
 		com.dornetro.unityLibraries.L2.ClickEvent.SetOnClickEvent(Find("Title"), () =>
 		{
-			com.dornetro.unityLibraries.L2.ReInitialize();
+			com.dornetro.unityLibraries.L2.Control.ReInitialize();
 		}, UIButtonMessage.Trigger.OnClick);
 		com.dornetro.unityLibraries.L2.ClickEvent.SetOnClickEvent(Find("TutorialOff"), () =>
 		{

@@ -1,6 +1,5 @@
 using UnityEngine;
 using com.dornetro.unityLibraries.L2;
-using com.dornetro.unityLibraries.L2.LGS;
 using System.Collections.Generic;
 using Debug = com.dornetro.unityLibraries.L2.Debug;
 using SystemInfo = com.dornetro.unityLibraries.L2.SystemInfo;

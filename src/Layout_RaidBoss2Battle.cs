@@ -2,7 +2,6 @@ using com.dornetro.unityLibraries.L2;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using com.dornetro.unityLibraries.L2.LGS;
 
 /// <summary>
 /// Raid-boss battle screen. It wires tap and long-tap attacks, item-drop spawners and the time-up

@@ -1,6 +1,7 @@
 using UnityEngine;
 using com.dornetro.unityLibraries.L2;
 using System;
+using L2 = com.dornetro.unityLibraries.L2;
 
 /// <summary>
 /// Static, so it outlives ReInitialize and layout switches. It stays false until AfterLogin has run
@@ -73,7 +74,7 @@ public class Layout_RaidBoss2Top : L2_LayoutController {
 		GameObject _bossChangeButton = GetLayout ("Popup_BossChange").Find("Alpha/Contents/PopupName_ButtonOK");
 		ClickEvent.SetOnClickEvent (_bossChangeButton, () => {
 			Sound.PlaySEAutoChannel(Asset.Load("SE_ButtonTap", typeof(AudioClip)) as AudioClip);
-			L2.ReInitialize();
+			L2.Control.ReInitialize();
 		});
 
 		// トータル中です

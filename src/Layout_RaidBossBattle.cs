@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using com.dornetro.unityLibraries;
 using NendUnityPlugin.AD;
+using L2 = com.dornetro.unityLibraries.L2;
 
 /// <summary>
 /// Battle screen layout. Components are wired through static fields so other controllers can reach
@@ -276,7 +277,7 @@ public class Layout_RaidBossBattle : L2_LayoutController
         });
 
         // The nend banner is hidden on iOS only.
-        if(L2.platformMode == L2.PlatformMode.iOS)
+        if(L2.Globals.platformMode == L2.PlatformMode.iOS)
         {
             Find("UI/TimeUp/NendBanner").GetComponent<NendAdBanner>().Hide();
         }

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using com.dornetro.unityLibraries;
 using com.dornetro.unityLibraries.L2;
-using com.dornetro.unityLibraries.L2.LGS;
 
 /// <summary>
 /// Confirmation screen for selling the characters picked on Layout_SaleCharacter; it lists up to

@@ -16,7 +16,7 @@ public class Layout_Support : L2_LayoutController
 		string urlBase = "http://support.example/app";
 		// Every other platform uses the base path; all four support links hang off whichever base
 		// is chosen here.
-		if (L2.platformMode == L2.PlatformMode.iOS) urlBase = "http://support.example/app_ios";
+		if (L2.Globals.platformMode == L2.PlatformMode.iOS) urlBase = "http://support.example/app_ios";
 
 		L2.ClickEvent.SetOnClickEvent(Find("Button_Back"), () => {
 			L2.Sound.PlaySEAutoChannel(
@@ -83,7 +83,7 @@ public class Layout_Support : L2_LayoutController
 			if(dummyClickCount >= 10){
 				UserData.SetTutorialOff(true);
 				UserData.SetBottomMenuOpen(true);
-				L2.ReInitialize();
+				L2.Control.ReInitialize();
 			}
 		});
 	}

@@ -1,5 +1,6 @@
 using UnityEngine;
 using com.dornetro.unityLibraries;
+using L2 = com.dornetro.unityLibraries.L2;
 
 public class MachineSpec
 {
@@ -31,7 +32,7 @@ public class MachineSpec
 	
 	public static float GetUseSSPercentage(int memberCount)
 	{
-		if( L2.platformMode == L2.PlatformMode.iOS )
+		if( L2.Globals.platformMode == L2.PlatformMode.iOS )
 			return 1.0f;
 
 		if( MachineSpec._performanceRank < 1 )

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using com.dornetro.unityLibraries;
 using com.dornetro.unityLibraries.L2;
 using com.dornetro.unityLibraries.L2.Runnable;
+using L2 = com.dornetro.unityLibraries.L2;
 
 public class MainShopController : L2_MonoBehaviour {
     const int maxBuyerCount = 3; // 最大購入希望者数

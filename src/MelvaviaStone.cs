@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using com.dornetro.unityLibraries;
 using MiniJSON;
+using L2 = com.dornetro.unityLibraries.L2;
 
 // 紳士石の処理
 public class MelvaviaStone {

@@ -1,5 +1,6 @@
 using UnityEngine;
 using com.dornetro.unityLibraries.L2;
+using L2 = com.dornetro.unityLibraries.L2;
 
 /// <summary>
 /// Behaves like BannerController but uses its own list of mini banner images. The setting type is
@@ -47,7 +48,7 @@ public class MiniBannrtController : MonoBehaviour
         // The random pick works as in BannerController, and a later ForceBanner call replaces it.
         viewingBannerSetting = bannerSetting[UnityEngine.Random.Range(0, bannerSetting.Length)];
 
-		if (L2.platformMode == L2.PlatformMode.iOS && !string.IsNullOrEmpty (viewingBannerSetting.imageURL_iOS)) {
+		if (L2.Globals.platformMode == L2.PlatformMode.iOS && !string.IsNullOrEmpty (viewingBannerSetting.imageURL_iOS)) {
 			GetComponent<UITexture> ().mainTexture = Resources.Load (viewingBannerSetting.imageURL_iOS) as Texture2D;
 		} else {
 			GetComponent<UITexture> ().mainTexture = Resources.Load (viewingBannerSetting.imageURL) as Texture2D;
@@ -57,7 +58,7 @@ public class MiniBannrtController : MonoBehaviour
 
     public void OnClick()
     {
-        if (L2.platformMode == L2.PlatformMode.iOS && viewingBannerSetting.clickAction_iOS != null)
+        if (L2.Globals.platformMode == L2.PlatformMode.iOS && viewingBannerSetting.clickAction_iOS != null)
         {
             viewingBannerSetting.clickAction_iOS();
         }
@@ -75,7 +76,7 @@ public class MiniBannrtController : MonoBehaviour
     {
         viewingBannerSetting = bannerSetting[number];
 
-		if (L2.platformMode == L2.PlatformMode.iOS && !string.IsNullOrEmpty (viewingBannerSetting.imageURL_iOS)) {
+		if (L2.Globals.platformMode == L2.PlatformMode.iOS && !string.IsNullOrEmpty (viewingBannerSetting.imageURL_iOS)) {
 			GetComponent<UITexture> ().mainTexture = Resources.Load (viewingBannerSetting.imageURL_iOS) as Texture2D;
 		} else {
 			GetComponent<UITexture> ().mainTexture = Resources.Load (viewingBannerSetting.imageURL) as Texture2D;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using com.dornetro.unityLibraries;
 using com.dornetro.unityLibraries.L2;
 using Animator = UnityEngine.Animator;
+using L2 = com.dornetro.unityLibraries.L2;
 
 public class ParadeController : L2_MonoBehaviour
 {

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using com.dornetro.unityLibraries;
+using L2 = com.dornetro.unityLibraries.L2;
 
 public class Popup_FarmLevelUpController : L2_MonoBehaviour{
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using com.dornetro.unityLibraries.L2;
-using com.dornetro.unityLibraries.L2.LGS;
 
 public class Popup_LimitOverConfirm : PopupController
 {

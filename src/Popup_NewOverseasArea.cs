@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using UniLinq;
 using com.dornetro.unityLibraries;
+using com.dornetro.unityLibraries.L2;
+using L2 = com.dornetro.unityLibraries.L2;
 
 public class Popup_NewOverseasArea : L3_MonoBehaviour
 {

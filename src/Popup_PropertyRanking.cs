@@ -1,5 +1,6 @@
 using UnityEngine;
 using com.dornetro.unityLibraries;
+using L2 = com.dornetro.unityLibraries.L2;
 
 /// <summary>
 /// あそんでる商店街効果ランキング

@@ -1,5 +1,6 @@
 using UnityEngine;
 using com.dornetro.unityLibraries;
+using L2 = com.dornetro.unityLibraries.L2;
 
 /// <summary>
 /// Fixed pool of medal objects shared through statics; Initialize must run once, after baseObject,

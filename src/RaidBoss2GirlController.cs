@@ -2,6 +2,7 @@ using UnityEngine;
 using com.dornetro.unityLibraries;
 using System.Collections.Generic;
 using System;
+using L2 = com.dornetro.unityLibraries.L2;
 
 /// <summary>
 /// One party member on the raid battle; attacks on its own timer or on tap, using SpriteStudio or
@@ -106,7 +107,7 @@ public class RaidBoss2GirlController : L2_MonoBehaviour {
 
 			// The attack02_f6 SpriteStudio clip is cached only on iOS; other platforms play it
 			// from the sprite cache frame by frame.
-			if(L2.platformMode == com.dornetro.unityLibraries.L2.PlatformMode.iOS){
+			if(L2.Globals.platformMode == com.dornetro.unityLibraries.L2.PlatformMode.iOS){
 				SSCache["attack02_f6"] = (L2.Asset.Load(realGirlData.imageFileName + "_attack02_f6_ssa", typeof(GameObject)) as GameObject).GetComponent<SsSprite>().Animation;
 			}
 		}catch(Exception){
@@ -200,7 +201,7 @@ public class RaidBoss2GirlController : L2_MonoBehaviour {
 			viewDamageMagnification = 1;
 		}
 		enableFrameAnimation = false;
-		if(realGirlData.characterVersion == 1 && L2.platformMode != com.dornetro.unityLibraries.L2.PlatformMode.iOS){
+		if(realGirlData.characterVersion == 1 && L2.Globals.platformMode != com.dornetro.unityLibraries.L2.PlatformMode.iOS){
 			girlImageSprite.sprite = GirlController.spriteCache[realGirlData.imageFileName + "_attack02_f6" + string.Format("{0:D4}", 0)];
 		}
 		SetNewAnimation("attack02_f6");
@@ -253,7 +254,7 @@ public class RaidBoss2GirlController : L2_MonoBehaviour {
 			for (int i = 1; i < realGirlData.attackAnimationFrameCount; i++) {
 				int i_copy = i;
 				Action action = () => {
-					if(realGirlData.characterVersion == 1 && L2.platformMode != com.dornetro.unityLibraries.L2.PlatformMode.iOS){
+					if(realGirlData.characterVersion == 1 && L2.Globals.platformMode != com.dornetro.unityLibraries.L2.PlatformMode.iOS){
 						girlImageSprite.sprite = GirlController.spriteCache[realGirlData.imageFileName + "_attack02_f6" + string.Format("{0:D4}", i_copy)];
 					}else if(i_copy == 1){
 						SetNewAnimation("attack02_f6");
@@ -358,7 +359,7 @@ public class RaidBoss2GirlController : L2_MonoBehaviour {
 		if(setAction == "wait"){
 			// Wait uses SpriteStudio always on iOS, elsewhere with probability useSSPercentage;
 			// the choice is rerolled each time wait begins.
-			if(L2.platformMode == com.dornetro.unityLibraries.L2.PlatformMode.iOS || UnityEngine.Random.Range(0.0f, 1.0f) <= GirlManager.useSSPercentage){
+			if(L2.Globals.platformMode == com.dornetro.unityLibraries.L2.PlatformMode.iOS || UnityEngine.Random.Range(0.0f, 1.0f) <= GirlManager.useSSPercentage){
 				SSSprite.Animation = SSCache[animationAction];
 				SSMode = true;
 				girlImageSpriteGO.SetActive(false);
@@ -370,7 +371,7 @@ public class RaidBoss2GirlController : L2_MonoBehaviour {
 				SSSpriteGO.SetActive(false);
 			}
 		}else if(setAction == "attack02_f6"){
-			if(L2.platformMode == com.dornetro.unityLibraries.L2.PlatformMode.iOS){
+			if(L2.Globals.platformMode == com.dornetro.unityLibraries.L2.PlatformMode.iOS){
 				SSSprite.Animation = SSCache[animationAction];
 				SSSprite.AnimFrame = 0.0f;
 				SSMode = true;

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using com.dornetro.unityLibraries;
+using L2 = com.dornetro.unityLibraries.L2;
 
 // 戦闘時のキャラクターを管理する
 public class RaidBoss2GirlManager : L2_MonoBehaviour {

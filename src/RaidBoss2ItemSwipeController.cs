@@ -1,5 +1,6 @@
 using UnityEngine;
 using com.dornetro.unityLibraries;
+using L2 = com.dornetro.unityLibraries.L2;
 
 /// <summary>
 /// Swipe collection: any active falling object whose x lies within 70 units of the pointer is

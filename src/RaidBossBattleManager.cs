@@ -1,6 +1,7 @@
 using UnityEngine;
 using com.dornetro.unityLibraries.L2;
 using Animator = com.dornetro.unityLibraries.L2.Animator;
+using com.dornetro.unityLibraries;
 
 /// <summary>
 /// Battle state lives in statics, so Reset must run before BattleStart each time the screen opens;

@@ -2,6 +2,7 @@ using UnityEngine;
 
 using System;
 using com.dornetro.unityLibraries;
+using L2 = com.dornetro.unityLibraries.L2;
 
 /// <summary>
 /// Controls the enemy on the raid battle screen: HP, the HP meter, animations, and drops when a

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using com.dornetro.unityLibraries.L3;
-using com.dornetro.unityLibraries.L2.LGS;
-using com.dornetro.unityLibraries.L2.LGS.Layout;
 using com.dornetro.unityLibraries.L2;
 using StringEx = com.dornetro.unityLibraries.L2.StringEx;
 using Debug = com.dornetro.unityLibraries.L2.Debug;

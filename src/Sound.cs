@@ -26,6 +26,16 @@ public class Sound
 		com.dornetro.unityLibraries.L2.Sound.StopAllSE();
 	}
 
+	public static bool mute { get { return com.dornetro.unityLibraries.L2.Sound.mute; } set { com.dornetro.unityLibraries.L2.Sound.mute = value; } }
+	public static void PlaySEAutoChannel(AudioClip clip, float volume = 1f){ com.dornetro.unityLibraries.L2.Sound.PlaySEAutoChannel (clip, volume); }
+	public static void PlaySEAutoChannel(string fileName){ PlaySEAutoChannel (Asset.Load (fileName, typeof(AudioClip)) as AudioClip); }
+	public static void PlaySE(AudioClip clip, int channel, float volume = 1f){ com.dornetro.unityLibraries.L2.Sound.PlaySE (clip, channel, volume); }
+	public static bool IsPlayingSE(int channel){ return com.dornetro.unityLibraries.L2.Sound.IsPlayingSE (channel); }
+	public static AudioClip GetPlayingBGM(){ return com.dornetro.unityLibraries.L2.Sound.GetPlayingBGM (); }
+	public static float GetPlayingBGMVolume(){ return com.dornetro.unityLibraries.L2.Sound.GetPlayingBGMVolume (); }
+	public static void PlayBGM(AudioClip clip, bool loop = true, float volume = 0.4f){ com.dornetro.unityLibraries.L2.Sound.PlayBGM (clip, loop, volume); }
+	public static void PlayBGM(string fileName, bool loop, float volume){ PlayBGM (Asset.Load (fileName, typeof(AudioClip)) as AudioClip, loop, volume); }
+
 	private static AudioClip SE_GetFood;
 	private static AudioClip SE_ItemSwipe;
 	public static AudioClip SE_LevelUp;

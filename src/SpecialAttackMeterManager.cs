@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using UniLinq;
 using com.dornetro.unityLibraries;
+using L2 = com.dornetro.unityLibraries.L2;
 
 /// <summary>
 /// Shows up to three special-attack buttons plus a fire-all button, each bound to a girl position,

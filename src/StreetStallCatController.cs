@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using com.dornetro.quadQuestDefense;
 using com.dornetro.unityLibraries.L2;
 using com.dornetro.unityLibraries.L3;
-using com.dornetro.unityLibraries.L2.LGS;
 using Time = com.dornetro.unityLibraries.L2.LGS.Time;
 using Animator = UnityEngine.Animator;
 

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using com.dornetro.unityLibraries;
+using L2 = com.dornetro.unityLibraries.L2;
 
 public class SummonExManager : L2_MonoBehaviour {
 

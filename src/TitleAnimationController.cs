@@ -1,5 +1,6 @@
 using UnityEngine;
 using com.dornetro.unityLibraries;
+using L2 = com.dornetro.unityLibraries.L2;
 
 public class TitleAnimationController : MonoBehaviour {
 	

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using com.dornetro.unityLibraries;
+using L2 = com.dornetro.unityLibraries.L2;
 
 public class TutorialManager : MonoBehaviour {
 	
@@ -907,7 +908,7 @@ public class TutorialManager : MonoBehaviour {
 			new TutorialSettingBase{targetScene = "RaidBoss2Scene", targetLayout = "Layout_RaidBoss2March", checkAction = (tutorialManager)=>{return true;}, action = (tutorialManager)=>{
 				L2_LayoutController.GetLayout("Layout_RaidBoss2March").Show("Stage1/TutrialFinger");
 				// The spotlight height differs on Android for the same target.
-				if(L2.platformMode == L2.PlatformMode.Android){
+				if(L2.Globals.platformMode == L2.PlatformMode.Android){
 					GlobalLayoutController.SpotLightOn(-333f, -117f);
 				} else {
 					GlobalLayoutController.SpotLightOn(-333f, 24f);

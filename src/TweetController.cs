@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 
 using com.dornetro.unityLibraries;
+using L2 = com.dornetro.unityLibraries.L2;
 
 public class TweetController : L2_MonoBehaviour {
 	private Transform TF;
@@ -26,7 +27,7 @@ public class TweetController : L2_MonoBehaviour {
 		TF.Find("ButtonMedalGet").gameObject.SetActive(false);
 
 		//トリプルバッジ対応　iOSの場合ここでリターン
-		if(L2.platformMode == L2.PlatformMode.iOS) {
+		if(L2.Globals.platformMode == L2.PlatformMode.iOS) {
 			return;
 		}
 

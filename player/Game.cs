@@ -1,0 +1,106 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using LGS = com.dornetro.unityLibraries.L2.LGS;
+
+namespace Player
+{
+	// Unity's part of a run: loads BootScene, runs frames at 60 a second, delivers taps and shows the screen as text.
+	// The game-server stand-in is started here unless a server URL is given.
+	public class Game : IDisposable
+	{
+		public GameServer.Server server;
+		public string serverUrl;
+		string scene;
+		double nextFrame;
+		readonly Stopwatch clock = Stopwatch.StartNew();
+
+		public void Start(string dataDir, string serverUrl, bool debug)
+		{
+			Engine.Reset();
+			Engine.dataPath = Path.GetFullPath(dataDir);
+			Directory.CreateDirectory(Engine.dataPath);
+			com.dornetro.unityLibraries.L2.Debug.isEnableDebug = debug;
+			if (serverUrl == null)
+			{
+				server = new GameServer.Server();
+				server.Start();
+				serverUrl = server.Url;
+			}
+			this.serverUrl = serverUrl;
+			scene = null;
+			Scenes.Register();
+			SceneManager.LoadScene("BootScene");
+		}
+
+		// Runs n frames (fewer when the game quits), each 1/60 s of real time as the game's server replies come in real time.
+		public void Frames(int n)
+		{
+			for (int i = 0; i < n && !Engine.quitRequested; i++)
+			{
+				double wait = nextFrame - clock.Elapsed.TotalMilliseconds;
+				if (wait > 0) Thread.Sleep(TimeSpan.FromMilliseconds(wait));
+				nextFrame = Math.Max(nextFrame, clock.Elapsed.TotalMilliseconds) + 1000.0 / 60;
+				Engine.Step();
+				// The code names its own server (Initializer.GlobalInitialize): every run talks to the stand-in instead.
+				if (LGS.serverURL != null && LGS.serverURL != serverUrl) LGS.serverURL = serverUrl;
+				if (Application.loadedLevelName != scene)
+				{
+					scene = Application.loadedLevelName;
+					if (Scenes.extras.TryGetValue(scene, out var extras))
+						foreach (var extra in extras)
+						{
+							GameObject go = Engine.GetRootObjects().Find(g => g.name == extra.root);
+							if (go != null && go.GetComponent(extra.component) == null) go.AddComponent(extra.component);
+						}
+				}
+			}
+		}
+
+		// NGUI's touch on the object at path: OnPress(true), OnClick, OnPress(false). False when no active object is there.
+		public bool Tap(string path)
+		{
+			GameObject go = GameObject.Find(path);
+			if (go == null)
+			{
+				Console.WriteLine("Error: tap: no active object at " + path);
+				return false;
+			}
+			go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+			go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+			go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+			return true;
+		}
+
+		// The loaded scene, the active layouts and the text of every active UILabel under them (path: text).
+		public string Screen()
+		{
+			var text = new StringBuilder("scene: " + Application.loadedLevelName + "\n");
+			foreach (GameObject root in Engine.GetRootObjects())
+			{
+				if (!root.activeInHierarchy || !Array.Exists(root.GetComponentsInChildren<L2_LayoutController>(), l => l.gameObject == root)) continue;
+				text.Append("layout: " + root.name + "\n");
+				foreach (UILabel label in root.GetComponentsInChildren<UILabel>())
+				{
+					if (!label.enabled) continue;
+					string path = label.name;
+					for (Transform t = label.transform.parent; t != null; t = t.parent) path = t.name + "/" + path;
+					text.Append("  " + path + ": " + (label.text ?? "").Replace("\n", "\\n") + "\n");
+				}
+			}
+			return text.ToString();
+		}
+
+		// The run ends as a Unity player quits: PlayerPrefs are written, the server stand-in stops.
+		public void Dispose()
+		{
+			PlayerPrefs.Save();
+			server?.Stop();
+			server = null;
+		}
+	}
+}

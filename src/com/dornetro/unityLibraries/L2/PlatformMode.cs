@@ -1,0 +1,6 @@
+namespace com.dornetro.unityLibraries.L2 {
+	public enum PlatformMode {
+		iOS,
+		Android
+	}
+}
