@@ -89,8 +89,11 @@ namespace UnityEngine
 		public Component GetComponent(Type type)
 		{
 			foreach (Component c in components) if (!c.destroyed && type.IsInstanceOfType(c)) return c;
-			if (blank && !destroyed && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) return AddComponent(type);
-			return null;
+			if (!blank || destroyed || !typeof(Component).IsAssignableFrom(type) || type.IsAbstract) return null;
+			Component added = AddComponent(type);
+			// The art that the scene would have held is a blank placeholder too.
+			if (added is SpriteRenderer renderer) renderer.sprite = new Sprite { name = name };
+			return added;
 		}
 		public T[] GetComponentsInChildren<T>()
 		{
