@@ -219,7 +219,13 @@ namespace UnityEngine
 
 	public static class Caching
 	{
-		public static bool CleanCache() { return true; }
+		// Downloaded asset bundles are kept in the folder "Caching" of the data path (L2.Asset writes them there).
+		public static bool CleanCache()
+		{
+			string path = System.IO.Path.Combine(Engine.dataPath, "Caching");
+			if (System.IO.Directory.Exists(path)) System.IO.Directory.Delete(path, true);
+			return true;
+		}
 	}
 }
 

@@ -33,10 +33,20 @@ namespace com.dornetro.unityLibraries.L2 {
 
 		// onStart runs at once; onComplete on a later frame, when the bundle is loaded, or onError after
 		// retryCountMax more failed attempts.
+		// A bundle once downloaded is kept in the engine's cache (the folder "Caching" of the data path, which
+		// Caching.CleanCache empties) and loads from there, as Unity's cached download does.
 		public static void DownloadAssetBundle(string bundleName, Action onStart, Action onComplete, Action onError, int retryCountMax) {
 			onStart();
+			string cached = System.IO.Path.Combine(Application.persistentDataPath, "Caching", bundleName);
+			if (System.IO.File.Exists(cached)) {
+				loadedBundles[bundleName] = System.IO.File.ReadAllLines(cached);
+				onComplete();
+				return;
+			}
 			LGSRequestRunner.Send(LGS.serverURL + "assetbundle/" + bundleName, null, retryCountMax, downloadTimeout, (text) => {
 				loadedBundles[bundleName] = text.Split(new[] { '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries);
+				System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(cached));
+				System.IO.File.WriteAllLines(cached, loadedBundles[bundleName]);
 				onComplete();
 			}, onError);
 		}
