@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using UnityEngine;
@@ -85,14 +86,20 @@ namespace Player
 				if (!root.activeInHierarchy || !Array.Exists(root.GetComponentsInChildren<L2_LayoutController>(), l => l.gameObject == root)) continue;
 				text.Append("layout: " + root.name + "\n");
 				foreach (UILabel label in root.GetComponentsInChildren<UILabel>())
-				{
-					if (!label.enabled) continue;
-					string path = label.name;
-					for (Transform t = label.transform.parent; t != null; t = t.parent) path = t.name + "/" + path;
-					text.Append("  " + path + ": " + (label.text ?? "").Replace("\n", "\\n") + "\n");
-				}
+					if (label.enabled) text.Append("  " + PathOf(label) + ": " + (label.text ?? "").Replace("\n", "\\n") + "\n");
+				// The game's number images (ImageNumber, ImageNumber2, ImageNumber2US) show the digits of the number last set.
+				foreach (MonoBehaviour number in root.GetComponentsInChildren<MonoBehaviour>())
+					if (number.GetType().Name.StartsWith("ImageNumber") && number.GetType().GetField("setNumberString", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(number) is string digits)
+						text.Append("  " + PathOf(number) + ": " + digits + "\n");
 			}
 			return text.ToString();
+		}
+
+		static string PathOf(Component c)
+		{
+			string path = c.name;
+			for (Transform t = c.transform.parent; t != null; t = t.parent) path = t.name + "/" + path;
+			return path;
 		}
 
 		// The run ends as a Unity player quits: PlayerPrefs are written, the server stand-in stops.

@@ -5,19 +5,22 @@ using UnityEngine;
 namespace Player
 {
 	// The scene table (shared/scenes.md, read from the code's GetLayout/ChangeLayout/ChangeScene names): scene → its root objects.
-	// A word is "Name" (component: the class Name), "Name=Class" ("Name=": a plain object) or "Name+Extra" (the scene
+	// A word is "Name" (component: the class Name), "Name=Class" ("Name=": a plain object; "Root/Path=": a blank object below a root) or "Name+Extra" (the scene
 	// also holds an Extra on that object); words after "|" are popups whose class is PopupController unless named.
 	// Classes are looked up by name at run time, so the table holds classes that are not in the build yet.
 	public static class Scenes
 	{
 		const string G = "GlobalLayout=GlobalLayoutController ";
+		// The farm's tree groups, which FarmManager counts and then looks up by name.
+		const string Trees = "Layout_Farm/Scroll/Sizer/Ground/Tree/1= Layout_Farm/Scroll/Sizer/Ground/Tree/2= Layout_Farm/Scroll/Sizer/Ground/Tree/6= Layout_Farm/Scroll/Sizer/Ground/Tree/7= "
+			+ "Layout_Farm/Scroll/Sizer/Ground/Tree/9= Layout_Farm/Scroll/Sizer/Ground/Tree/10= Layout_Farm/Scroll/Sizer/Ground/Tree/11= Layout_Farm/Scroll/Sizer/Ground/Tree/12= ";
 
 		static readonly string[] table = {
 			"BootScene: Initializer BootScript FabricInit= CrashlyticsInit=",
 			"LoadingScene: LoadingLayout",
 			"AssetBundleLoadScene: AssetBundleLoadSceneScript",
 			"TitleScene: " + G + "Layout_Title Layout_Init | Popup_CeatDevice Popup_Maintenance Popup_NeedUpdate Popup_YouAreBan Popup_AssetBundleError Popup_DisableCode",
-			"FarmScene: " + G + "Layout_Farm | Popup_Tutorial Popup_Tutorial2 Popup_Tweet Popup_Parade Popup_GetWeeklyPassPrize Popup_GetMonthlyPassPrize Popup_UserWarning",
+			"FarmScene: " + G + "Layout_Farm " + Trees + "| Popup_Tutorial Popup_Tutorial2 Popup_Tweet Popup_Parade Popup_GetWeeklyPassPrize Popup_GetMonthlyPassPrize Popup_UserWarning",
 			"FarmUIScene: " + G + "Layout_PresentBox Layout_PresentBoxReceived Layout_DailyMission Layout_TrainDetail Layout_GotBonusList Layout_ItemSelect Layout_ItemSelectList Layout_BonusList Layout_ShopDesignChange Layout_BigPlantSeed Layout_ItemList"
 				+ " | Popup_GetPresent Popup_BigPlantSeedReceived Popup_DailyMissionAbout Popup_DailyMissionGetPrize Popup_DailyMissionChanged Popup_PropertySort Popup_GotBonusList_Hatena_1 Popup_GotBonusList_Hatena_2 Popup_RockOnEnable Popup_RockOnError Popup_Tutorial3 Popup_BigPlantConfirm",
 			"ShopScene: " + G + "Layout_ShopTop Layout_FarmShop Layout_BattleShop Layout_RaidBossShop Layout_BuyDia Layout_CampaignDetail Layout_SpringCampaign"

@@ -14,6 +14,7 @@ public class BigMushroomCatController : MonoBehaviour {
 	string imageName;
 	Dictionary<string, int> animationFrameCount = new Dictionary<string, int>(){
 		{"mushroom", 4},
+		{"vip", 4},
 		{"bamboo", 6},
 		{"present", 6},
 	};

@@ -75,9 +75,11 @@ namespace UnityEngine
 			if (!scenes.TryGetValue(scene, out var roots)) { Debug.LogError("Scene '" + scene + "' couldn't be loaded because it has not been added to the build settings"); return; }
 			foreach (GameObject go in GetRootObjects()) if (!go.keep) DestroyNow(go);
 			loadedLevel = scene;
+			// A name with a path ("Root/A/B") is a blank object below a root that the code counts children for.
 			var made = new List<GameObject>();
-			foreach (var root in roots) { var go = new GameObject(root.name, true, false); go.transform.Register(false); go.wasActive = true; made.Add(go); }
-			for (int i = 0; i < roots.Length; i++) if (roots[i].component != null) made[i].AddComponent(roots[i].component);
+			foreach (var root in roots) if (!root.name.Contains('/')) { var go = new GameObject(root.name, true, false); go.transform.Register(false); go.wasActive = true; made.Add(go); }
+			foreach (var root in roots) if (root.name.Contains('/')) made.Find(g => g.name == root.name.Split('/')[0]).transform.Find(root.name.Substring(root.name.IndexOf('/') + 1));
+			foreach (var root in roots) if (root.component != null) made.Find(g => g.name == root.name).AddComponent(root.component);
 		}
 
 		internal static void Awaken(MonoBehaviour mb)

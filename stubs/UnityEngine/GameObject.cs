@@ -81,6 +81,7 @@ namespace UnityEngine
 			var c = (Component)Activator.CreateInstance(componentType, true);
 			c.gameObject = this;
 			components.Add(c);
+			if (placeholder || blank) SetSerializedDefaults(c);
 			if (c is MonoBehaviour mb && wasActive) { Engine.Awaken(mb); if (mb.enabledField && !mb.destroyed && wasActive) Engine.Call(mb, "OnEnable"); }
 			return c;
 		}

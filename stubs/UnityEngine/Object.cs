@@ -90,8 +90,13 @@ namespace UnityEngine
 		// copies the fields that Unity would serialize (public or [SerializeField]; all fields of the stand-ins' own components)
 		static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
 		{
-			Type type = from.GetType();
-			if (type == typeof(Transform)) return;
+			if (from is Transform) return;
+			if (from is Behaviour b) ((Behaviour)to).enabledField = b.enabledField;
+			foreach (FieldInfo f in SerializedFields(from.GetType())) f.SetValue(to, Copy(f.GetValue(from), map));
+		}
+
+		static List<FieldInfo> SerializedFields(Type type)
+		{
 			if (!fieldCache.TryGetValue(type, out var fields))
 			{
 				fields = new List<FieldInfo>();
@@ -101,8 +106,15 @@ namespace UnityEngine
 							&& (f.IsPublic || f.IsDefined(typeof(SerializeField)) || t.Assembly == typeof(Object).Assembly)) fields.Add(f);
 				fieldCache[type] = fields;
 			}
-			if (from is Behaviour b) ((Behaviour)to).enabledField = b.enabledField;
-			foreach (FieldInfo f in fields) f.SetValue(to, Copy(f.GetValue(from), map));
+			return fields;
+		}
+
+		// A component that a scene or prefab holds: Unity's serializer leaves none of its arrays and lists null.
+		internal static void SetSerializedDefaults(Component c)
+		{
+			foreach (FieldInfo f in SerializedFields(c.GetType()))
+				if (f.GetValue(c) == null && (f.FieldType.IsArray || f.FieldType.IsGenericType))
+					f.SetValue(c, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
 		}
 
 		static bool Serialized(Type t)
