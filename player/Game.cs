@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Threading;
@@ -35,6 +36,11 @@ namespace Player
 			this.serverUrl = serverUrl;
 			scene = null;
 			Scenes.Register();
+			// The attack effects' frames (AttackEffectSetting names each effect and its frame count) in their sprite sheet.
+			Engine.spriteSheets["AttackEffectTexture_1"] = AttackEffectSetting.effectSetting.SelectMany(e => Enumerable.Range(1, e.Value.frameCount).Select(i => e.Key + "_" + i)).ToArray();
+			// Each walking cat's frames (WalkCatController reads WalkCat_<id>[Dash]_<direction 1-4>_<frame 1-8>) in its sheet WalkCatSprite_<id>.
+			foreach (string id in ((System.Collections.IDictionary)typeof(WalkCatSetting).GetField("walkCatBaseData", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Keys)
+				Engine.spriteSheets["WalkCatSprite_" + id] = (from dash in new[] { "", "Dash" } from d in Enumerable.Range(1, 4) from f in Enumerable.Range(1, 8) select "WalkCat_" + id + dash + "_" + d + "_" + f).ToArray();
 			SceneManager.LoadScene("BootScene");
 		}
 

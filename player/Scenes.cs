@@ -20,7 +20,7 @@ namespace Player
 			"LoadingScene: LoadingLayout",
 			"AssetBundleLoadScene: AssetBundleLoadSceneScript",
 			"TitleScene: " + G + "Layout_Title Layout_Init | Popup_CeatDevice Popup_Maintenance Popup_NeedUpdate Popup_YouAreBan Popup_AssetBundleError Popup_DisableCode",
-			"FarmScene: " + G + "Layout_Farm " + Trees + "| Popup_Tutorial Popup_Tutorial2 Popup_Tweet Popup_Parade Popup_GetWeeklyPassPrize Popup_GetMonthlyPassPrize Popup_UserWarning",
+			"FarmScene: " + G + "Layout_Farm " + Trees + "Layout_Farm/FrontUI/DailyMission=DailyMissyionIconController | Popup_Tutorial Popup_Tutorial2 Popup_Tweet Popup_Parade Popup_GetWeeklyPassPrize Popup_GetMonthlyPassPrize Popup_UserWarning",
 			"FarmUIScene: " + G + "Layout_PresentBox Layout_PresentBoxReceived Layout_DailyMission Layout_TrainDetail Layout_GotBonusList Layout_ItemSelect Layout_ItemSelectList Layout_BonusList Layout_ShopDesignChange Layout_BigPlantSeed Layout_ItemList"
 				+ " | Popup_GetPresent Popup_BigPlantSeedReceived Popup_DailyMissionAbout Popup_DailyMissionGetPrize Popup_DailyMissionChanged Popup_PropertySort Popup_GotBonusList_Hatena_1 Popup_GotBonusList_Hatena_2 Popup_RockOnEnable Popup_RockOnError Popup_Tutorial3 Popup_BigPlantConfirm",
 			"ShopScene: " + G + "Layout_ShopTop Layout_FarmShop Layout_BattleShop Layout_RaidBossShop Layout_BuyDia Layout_CampaignDetail Layout_SpringCampaign"

@@ -18,6 +18,7 @@ public class Layout_RaidBossTop : L2_LayoutController {
 	public int beforBossId = 0;
 
 	public override void Initialize(){
+		isFirstLayout = true;
 		ClickEvent.SetOnClickEvent(Find("Header/Button_Back"), () => {
 			Control.ChangeScene("FarmScene");
 		});

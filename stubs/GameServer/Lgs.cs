@@ -231,7 +231,8 @@ namespace GameServer {
 			return b == null ? "{}" : J.S(J.D("save_data", b.Data));
 		}
 
-		private TransferCode Code(string code) { return s.Codes.Find(c => c.Code == code); }
+		// A code, or a Game Center player id (the iOS transfer sends it as the code): the latest code set with it.
+		private TransferCode Code(string code) { return s.Codes.Find(c => c.Code == code) ?? s.Codes.FindLast(c => code != "" && c.GameCenterId == code); }
 
 		// A new 12-character code for the device's save data (its earlier code ends); "0" without a uuid.
 		private string CodeSet(Args a) {

@@ -25,11 +25,11 @@ namespace GameServer {
 			case "app_api/raidboss/send_clap_list.php": return ClapList(U(a, "user_id"), false);
 			case "app_api/raidboss2/setting.php": return Setting(U(a, "user_id"));
 			case "app_api/raidboss2/situation.php": return Situation(U(a, "user_id"));
-			case "app_api/raidboss2/time_table_list.php": return TimeTableList(a.I("boss_index"));
+			case "app_api/raidboss2/time_table_list.php": return TimeTableList(-a.I("boss_index"));
 			case "app_api/raidboss2/time_table_detail.php": return TimeTableDetail(a.I("timeTableId"));
 			case "app_api/raidboss2/attack_result.php": return AttackResult2(U(a, "user_id"), a);
 			case "app_api/raidboss2/new_encount.php": return NewEncount(U(a, "user_id"));
-			case "app_api/raidboss2/ranking_list.php": return Ranking2(U(a, "user_id"), a.I("timeTableId"), a.I("rankingIndex"));
+			case "app_api/raidboss2/ranking_list.php": return Ranking2(U(a, "user_id"), Math.Max(0, a.I("timeTableId")), -a.I("rankingIndex"));
 			case "app_api/raidboss2/top1_list.php": return Top1List(a.I("bossId"));
 			}
 			return null;
@@ -164,7 +164,9 @@ namespace GameServer {
 				"TT", slots.ToDictionary(n => n.ToString(), n => (object)J.D("F0", TeamSlot(boss, 0, n).ToString(), "F1", TeamSlot(boss, 1, n).ToString())),
 				"TR", slots.Where(n => SlotRanking(boss, n).Count > 0).ToDictionary(n => n.ToString(), n => (object)SlotRanking(boss, n).Take(3)
 					.Select((x, i) => (object)J.D("N", x.u.Name, "R", (i + 1).ToString(), "T", x.u.Team.ToString())).ToList()),
-				"playLog", self.PlayLog.ToDictionary(kv => kv.Key.ToString(), kv => (object)kv.Value.ToString()), "rankLog", J.D(),
+				"playLog", self.PlayLog.ToDictionary(kv => kv.Key.ToString(), kv => (object)kv.Value.ToString()),
+				"rankLog", slots.Where(n => s.BossStart(0) + n * 86400 <= s.Now && SlotRanking(boss, n).Any(x => x.u == u))
+					.ToDictionary(n => n.ToString(), n => (object)(SlotRanking(boss, n).FindIndex(x => x.u == u) + 1).ToString()),
 				"dialyRanking", SlotRanking(boss, 0).Take(10).Select((x, i) => (object)J.D("R", (i + 1).ToString(), "U", x.u.Id.ToString(),
 					"N", x.u.Name, "P", x.p.ToString(), "T", x.u.Team.ToString())).ToList()));
 		}
@@ -224,7 +226,7 @@ namespace GameServer {
 			return J.S(d);
 		}
 
-		// Points in one time slot (0: the whole boss); rankingIndex is the boss index (0 current, 1 the one before).
+		// Points in one time slot (0: the whole boss, which the client asks as -1); the client counts bosses 0 current, -1 the one before.
 		private string Ranking2(User u, int slot, int index) {
 			int boss = s.BossId(index), end = s.BossStart(index) + (slot >= 1 && slot <= State.Slots ? slot * 86400 : State.Week);
 			List<(User u, long p)> list = SlotRanking(boss, slot);

@@ -7,7 +7,7 @@ public class UIBasicSprite : UIWidget
 
 public class UISprite : UIBasicSprite
 {
-	public string spriteName;
+	public string spriteName = "";
 	public UIAtlas atlas;
 }
 

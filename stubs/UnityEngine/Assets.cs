@@ -23,7 +23,11 @@ namespace UnityEngine
 			}
 			return Engine.assets[(path, systemTypeInstance)] = asset;
 		}
-		public static T[] LoadAll<T>(string path) where T : Object { return new[] { (T)Load(path, typeof(T)) }; }
+		public static T[] LoadAll<T>(string path) where T : Object
+		{
+			if (typeof(T) == typeof(Sprite) && Engine.spriteSheets.TryGetValue(path, out string[] names)) return Array.ConvertAll(names, n => (T)(Object)new Sprite { name = n });
+			return new[] { (T)Load(path, typeof(T)) };
+		}
 		public static void UnloadAsset(Object assetToUnload) { }
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
 	}

@@ -23,6 +23,10 @@ namespace UnityEngine
 
 		/// <summary>What Application.persistentDataPath returns (PlayerPrefs are kept there).</summary>
 		public static string dataPath = Path.Combine(Path.GetTempPath(), "unity-player-data");
+		/// <summary>The sprites that a sprite sheet holds, by sheet name (Resources.LoadAll): the art is missing, so the player names them.</summary>
+		public static readonly Dictionary<string, string[]> spriteSheets = new Dictionary<string, string[]>();
+		/// <summary>Where the pointer is (Input.mousePosition); a test moves it for a swipe.</summary>
+		public static Vector3 mousePosition;
 		/// <summary>Raised by Application.Quit.</summary>
 		public static bool quitRequested;
 
@@ -68,6 +72,9 @@ namespace UnityEngine
 
 		static bool Running(MonoBehaviour mb) { return !mb.destroyed && mb.enabledField && mb.gameObject.activeInHierarchy; }
 
+		/// <summary>The app goes to the background (true) or comes back (false): Unity's OnApplicationPause to every running MonoBehaviour.</summary>
+		public static void Pause(bool pause) { foreach (GameObject go in objects.ToArray()) foreach (Component c in go.components.ToArray()) if (c is MonoBehaviour mb && Running(mb)) Call(mb, "OnApplicationPause", pause, true); }
+
 		static void LoadScene()
 		{
 			string scene = pendingScene;
@@ -75,11 +82,11 @@ namespace UnityEngine
 			if (!scenes.TryGetValue(scene, out var roots)) { Debug.LogError("Scene '" + scene + "' couldn't be loaded because it has not been added to the build settings"); return; }
 			foreach (GameObject go in GetRootObjects()) if (!go.keep) DestroyNow(go);
 			loadedLevel = scene;
-			// A name with a path ("Root/A/B") is a blank object below a root that the code counts children for.
+			// A name with a path ("Root/A/B") is a blank object below a root that the code counts children for, or that holds a component of the scene.
 			var made = new List<GameObject>();
 			foreach (var root in roots) if (!root.name.Contains('/')) { var go = new GameObject(root.name, true, false); go.transform.Register(false); go.wasActive = true; made.Add(go); }
 			foreach (var root in roots) if (root.name.Contains('/')) made.Find(g => g.name == root.name.Split('/')[0]).transform.Find(root.name.Substring(root.name.IndexOf('/') + 1));
-			foreach (var root in roots) if (root.component != null) made.Find(g => g.name == root.name).AddComponent(root.component);
+			foreach (var root in roots) if (root.component != null) (root.name.Contains('/') ? made.Find(g => g.name == root.name.Split('/')[0]).transform.Find(root.name.Substring(root.name.IndexOf('/') + 1)).gameObject : made.Find(g => g.name == root.name)).AddComponent(root.component);
 		}
 
 		internal static void Awaken(MonoBehaviour mb)

@@ -115,6 +115,9 @@ namespace UnityEngine
 			foreach (FieldInfo f in SerializedFields(c.GetType()))
 				if (f.GetValue(c) == null && (f.FieldType.IsArray || f.FieldType.IsGenericType))
 					f.SetValue(c, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
+				// a game component's reference to another (a number image's sprite sheet) is a blank placeholder beside it
+				else if (f.GetValue(c) == null && typeof(MonoBehaviour).IsAssignableFrom(f.FieldType) && f.DeclaringType.Assembly != typeof(Object).Assembly)
+				{ var go = new GameObject(f.Name, true, true); go.transform.parent = c.transform; f.SetValue(c, go.GetComponent(f.FieldType)); }
 		}
 
 		static bool Serialized(Type t)

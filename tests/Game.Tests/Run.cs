@@ -52,7 +52,7 @@ namespace Game.Tests
 				return;
 			}
 			if (Application.loadedLevelName != "FarmScene") Control.ChangeScene("FarmScene");
-			Assert.True(Until(() => Application.loadedLevelName == "FarmScene" && Shown("Layout_Farm") && !Control.changingScene, 1200), Screen());
+			Assert.True(Until(() => Application.loadedLevelName == "FarmScene" && Shown("Layout_Farm") && !Control.changingScene && L2_LayoutController.GetLayout("Layout_Farm").initialized && Screen().Contains("GlobalLayout/Header/GoldNumber"), 1200), Screen());
 		}
 
 		static void BootToFarm()

@@ -109,9 +109,11 @@ public class L2_LayoutController : com.dornetro.unityLibraries.L2_MonoBehaviour 
 		target.SetActive(platformMode == mode);
 	}
 
-	// Shows this layout over the active one (a popup); it runs Loop while shown.
+	// Shows this layout over the active one until the next layout change and runs its OnActiveLayout; it runs Loop while shown.
 	public void SetEnable() {
 		gameObject.SetActive(true);
+		Control.overlay = this;
+		OnActiveLayout();
 	}
 
 	public void ReInitialize() {

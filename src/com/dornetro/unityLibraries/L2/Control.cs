@@ -14,6 +14,8 @@ namespace com.dornetro.unityLibraries.L2 {
 		public static bool changingScene;
 		public static bool changingLayout;
 		public static bool changingSceneToLoadingScene;
+		// The layout shown over the active one (L2_LayoutController.SetEnable); the next ChangeLayout hides it.
+		public static L2_LayoutController overlay;
 
 		// The layouts of the loaded scene (and those instantiated later) and the one now active.
 		private static readonly List<L2_LayoutController> layouts = new List<L2_LayoutController>();
@@ -68,6 +70,8 @@ namespace com.dornetro.unityLibraries.L2 {
 			}
 			changingLayout = true;
 			LeaveActiveLayout(true);
+			if (overlay != null && overlay != next) overlay.gameObject.SetActive(false);
+			overlay = null;
 			activeLayout = next;
 			next.gameObject.SetActive(true);
 			Run(next.OnActiveLayout);

@@ -1,0 +1,194 @@
+using com.dornetro.unityLibraries.L2;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class FarmTests
+	{
+		const string Sizer = "Layout_Farm/Scroll/Sizer/", Root = "L2_LayoutRoot/";
+
+		static void Reload()
+		{
+			FarmManager old = Layout_Farm.farmManager;
+			Control.ChangeScene("FarmScene");
+			Assert.True(Session.Until(() => Layout_Farm.farmManager != old && Layout_Farm.farmManager.enableTimeProgress, 1200), Session.Screen());
+		}
+
+		// The app goes to the background for the given seconds of the server's clock and comes back.
+		static void AwayFor(int seconds)
+		{
+			GameObject initializer = Session.Find("Initializer");
+			initializer.SendMessage("OnApplicationPause", true);
+			Session.server.State.TimeOffset += seconds;
+			initializer.SendMessage("OnApplicationPause", false);
+		}
+
+		static void Shows(string path, int frames = 300) { Assert.True(Session.Until(() => Session.Find(path) != null, frames), Session.Screen()); }
+
+		static void TapMainShop()
+		{
+			Assert.True(Session.Tap(Sizer + "MainShop/ImagePrefab/" + Layout_Farm.mainShopController.transform.Find("ImagePrefab").GetChild(0).name + "/ClickTarget"));
+		}
+
+		// Empties the shelves and puts count of food 1 on shelf 1, as the item select screen does.
+		static void Shelve(int count)
+		{
+			for (int i = 1; i <= 6; i++) UserData.Farm_SetMainShopShelfItem(i, 0);
+			UserData.UpFoodItemCount(1, count - UserData.GetFoodItemCount(1));
+			UserData.Farm_SetMainShopShelfItemInEmpty(1);
+		}
+
+		[Fact]
+		public void WalkingCatsBuyTheShelvedFoodAndATapOnTheShopCollectsTheSales()
+		{
+			Session.Farm();
+			UserData.SetClearStage(1);
+			Shelve(20);
+			Reload();
+			Assert.True(Session.Until(() => UserData.Farm_GetMainShopGoldStock() > 0, 1800), Session.Screen());
+			Assert.True(UserData.Farm_GetMainShopShelfStockCount(1) < 20);
+			long gold = UserData.GetGoldCount(), sales = UserData.Farm_GetMainShopGoldStock();
+			TapMainShop();
+			Assert.Equal(gold + sales, UserData.GetGoldCount());
+			Assert.Equal(0, UserData.Farm_GetMainShopGoldStock() + UserData.Farm_GetMainShopTambourineStock());
+		}
+
+		[Fact]
+		public void ExperienceFromTheShopRaisesTheFarmLevelWithAPopup()
+		{
+			Session.Farm();
+			UserData.SetClearStage(1);
+			int level = UserData.Farm_GetFarmLevel();
+			UserData.Farm_SetFarmLevelExp(FarmSetting.GetRealFarmLevelData(level).nextLevelUpExp - 1);
+			UserData.Farm_SetMainShopGoldStock(5);
+			UserData.Farm_SetMainShopTambourineStock(1);
+			Reload();
+			TapMainShop();
+			Assert.Equal(level + 1, UserData.Farm_GetFarmLevel());
+			Assert.True(Popup_FarmLevelUpController.isEnable);
+			const string ok = Root + "Popup_FarmLevelUp(Clone)/Alpha/Contents/Popup_FarmLevelUp_ButtonOK";
+			Shows(ok);
+			Assert.True(Session.Tap(ok));
+			Assert.True(Session.Until(() => !Popup_FarmLevelUpController.isEnable, 120));
+			Assert.True(Session.Until(() => Session.Screen().Contains("LevelNumber: " + (level + 1)), 300));
+		}
+
+		[Fact]
+		public void ABalloonTripCarriesFoodAwayAndBringsItsPriceBackAsAPresent()
+		{
+			Session.Farm();
+			int level = UserData.Farm_GetFarmLevel();
+			try
+			{
+				UserData.Farm_SetFarmLevel(FarmSetting.balloonBuyableFarmLevel);
+				Shelve(0);
+				UserData.UpFoodItemCount(2, 150 - UserData.GetFoodItemCount(2));
+				Reload();
+				Shows("Layout_Farm/FrontUI/BalloonReady", 180);
+				Assert.True(Session.Tap("Layout_Farm/FrontUI/BalloonReady"));
+				const string ui = Root + "BalloonDepartureUI(Clone)/UI/";
+				Shows(ui + "Departure");
+				Assert.True(Session.Tap(ui + "Departure_Button2"));
+				Assert.True(Session.Tap(ui + "Departure"));
+				Assert.True(Session.Tap(Root + "Popup_BalloonDeparture(Clone)/Alpha/Contents/DeparturePopup_ButtonOK"));
+				GameServer.User user = Session.server.State.UserById(UserData.serverUserId);
+				Assert.True(Session.Until(() => user.TripEnd != 0 && UserData.GetFoodItemCount(2) == 50, 300), Session.Screen());
+				int presents = Session.server.State.Presents.Count;
+				// The player comes back when the trip has ended (the resume's login brings the end time), then to the farm.
+				user.TripEnd = Session.server.State.Now - 1;
+				AwayFor(0);
+				Assert.True(Session.Until(() => BigBalloon.endTime == user.TripEnd, 300));
+				Reload();
+				Shows("Layout_Farm/FrontUI/BalloonFinish", 180);
+				Assert.True(Session.Tap("Layout_Farm/FrontUI/BalloonFinish"));
+				Shows(Root + "Balloon_Success(Clone)");
+				Assert.Equal(0, user.TripEnd);
+				GameServer.Present present = Session.server.State.Presents[presents];
+				long price = (long)(ItemSetting.GetRealItemData(2).priceMagnification * 100);
+				Assert.Equal(("gold", (price + (long)(price * UserData.GetBonusValue("farmSaleUp") / 100f)).ToString()), (present.Type, present.Value));
+			}
+			finally { UserData.Farm_SetFarmLevel(level); }
+		}
+
+		[Fact]
+		public void ATappedReceptionCatTakesAnotherPlayersBalloonCatIntoTheStall()
+		{
+			Session.Farm();
+			int level = UserData.Farm_GetFarmLevel();
+			try
+			{
+				UserData.Farm_SetFarmLevel(FarmSetting.balloonBuyableFarmLevel);
+				GameServer.State state = Session.server.State;
+				GameServer.User user = state.UserById(UserData.serverUserId);
+				for (int i = 1; i <= 4; i++) user.Stall[i] = null;
+				var other = new GameServer.User { Id = state.NextId++, Name = "Tama" };
+				other.LastTripFoods["2"] = 5000;
+				state.Users.Add(other);
+				AwayFor(0);
+				Assert.True(Session.Until(() => StreetStall.GetNowStreetStallCat() == 0, 300));
+				Reload();
+				Assert.True(Session.Tap(Sizer + "StreetStall/ReceptionCat(Clone)/ClickTarget"));
+				const string stall = Root + "Layout_SelectStall(Clone)/Bottom/";
+				Shows(stall + "SelectStall_ButtonOmakase");
+				Assert.True(Session.Tap(stall + "SelectStall_ButtonOmakase"));
+				Assert.True(Session.Tap(stall + "SelectStall_ButtonOK"));
+				Assert.True(Session.Until(() => System.Array.Exists(user.Stall, c => c != null && c.Name == "Tama"), 300), Session.Screen());
+				Assert.Contains(StreetStall.nowCats.Values, c => c.userName == "Tama" && c.itemData[2] == 5000);
+				Assert.True(Session.Until(() => Session.Find(Root + "Layout_SelectStall(Clone)") == null, 120));
+			}
+			finally { UserData.Farm_SetFarmLevel(level); }
+		}
+
+		[Fact]
+		public void WhileAwayTheShopSellsAllItHoldsOrWhatTheTimeAllows()
+		{
+			Session.Farm();
+			Shelve(0);
+			Reload();
+			UserData.Farm_SetMainShopGoldStock(0);
+			UserData.Farm_SetMainShopTambourineStock(0);
+			Shelve(20);
+			AwayFor(600);
+			Assert.True(Session.Until(() => UserData.Farm_GetMainShopGoldStock() > 0, 600), Session.Screen());
+			Assert.Equal((long)(Layout_Farm.farmLevelSetting.mainShopGoldBase * ItemSetting.GetRealItemData(1).priceMagnification * 20), UserData.Farm_GetMainShopGoldStock());
+			Assert.Equal(20, UserData.Farm_GetMainShopTambourineStock());
+			Assert.Equal(0, UserData.GetFoodItemCount(1));
+			Assert.Equal(0, UserData.Farm_GetMainShopShelfItem(1));
+			// What sells is the level's sales a minute times the minutes since the farm last noted the time.
+			int rate = Layout_Farm.farmLevelSetting.absenceSellCountAtOneMinute;
+			int budget = (int)((LGS.Time.GetUnixTime() + 600 - UserData.GetFarmSceneStayTime()) / 60f * rate);
+			Shelve(3 * budget);
+			int tambourines = UserData.Farm_GetMainShopTambourineStock();
+			AwayFor(600);
+			Assert.True(Session.Until(() => UserData.Farm_GetMainShopShelfStockCount(1) < 3 * budget, 600), Session.Screen());
+			int sold = 3 * budget - UserData.Farm_GetMainShopShelfStockCount(1);
+			Assert.InRange(sold, budget, budget + rate / 6);
+			Assert.Equal(ItemSetting.GetRealItemData(1).getTambourineCount * sold, UserData.Farm_GetMainShopTambourineStock() - tambourines);
+		}
+
+		[Fact]
+		public void TappingARipePlantOpensItsBoxThenHarvestsGold()
+		{
+			Session.Farm();
+			UserData.Farm_SetPlantLevel("Wheat", 3, 1);
+			UserData.Farm_SetOpenedPlantPresentBox("Wheat", 3, false);
+			UserData.Farm_SetPlantGrowStartTime("Wheat", 3, 0);
+			Reload();
+			long gold = UserData.GetGoldCount();
+			Assert.True(Session.Tap(Sizer + "Plant/Wheat/Wheat_3"));
+			Session.Frames(40);
+			Assert.True(UserData.Farm_IsOpenedPlantPresentBox("Wheat", 3));
+			Assert.Equal(gold, UserData.GetGoldCount());
+			Assert.True(Session.Tap(Sizer + "Plant/Wheat/Wheat_3"));
+			Session.Frames(30);
+			long got = (long)System.Math.Ceiling(Layout_Farm.farmLevelSetting.plantGoldBase * 60f);
+			Assert.Equal(gold + got, UserData.GetGoldCount());
+			Assert.True(Session.Until(() => Session.Screen().Contains("GoldNumber: " + (gold + got)), 300), Session.Screen());
+			// Harvested, it grows again from now: a tap before it is ripe brings nothing.
+			Assert.True(Session.Tap(Sizer + "Plant/Wheat/Wheat_3"));
+			Session.Frames(2);
+			Assert.Equal(gold + got, UserData.GetGoldCount());
+		}
+	}
+}
