@@ -19,11 +19,11 @@ namespace Game.Tests
 			UserData.SetPlayingStageNumber(stage);
 			UserData.SetPlayingEnemyNumber(enemy);
 			GlobalLayoutController.SetBottomButtonActive(true);
-			object left = Layout_Battle.enemyController;
+			EnemyController left = Layout_Battle.enemyController;
 			Assert.True(Session.Tap("GlobalLayout/BottomButtons/BottomButton_3"));
 			Session.Frames(2);
 			if (Session.Shown("Popup_Parade")) Assert.True(Session.Tap("Popup_Parade/Alpha/Contents/ButtonOK"));
-			Assert.True(Session.Until(() => Layout_Battle.enemyController != left && Layout_Battle.enemyController.realEnemyData != null && BattleManager.enableBattleProgress, 600), Session.Screen());
+			Assert.True(Session.Until(() => (object)Layout_Battle.enemyController != left && Layout_Battle.enemyController.realEnemyData != null && BattleManager.enableBattleProgress, 600), Session.Screen());
 		}
 
 		static bool TapUntil(System.Func<bool> done, int max = 1200) { return Session.Until(() => { Session.Tap(TapArea); return done(); }, max); }
@@ -41,7 +41,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ZTheTeamBeatsEnemiesAndASwipeCollectsTheirDrops()
+		public void TheTeamBeatsEnemiesAndASwipeCollectsTheirDrops()
 		{
 			Battle(1, 1);
 			long food = Food();
@@ -83,6 +83,7 @@ namespace Game.Tests
 		[Fact]
 		public void AFullSpecialAttackMeterKillsSeveralEnemiesAndThenWaitsAgain()
 		{
+			Session.Farm();
 			int girl = UserData.NewGirlGet("Ver2Alice");
 			UserData.SetNewMember(girl);
 			try

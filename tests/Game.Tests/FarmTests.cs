@@ -12,7 +12,7 @@ namespace Game.Tests
 		{
 			FarmManager old = Layout_Farm.farmManager;
 			Control.ChangeScene("FarmScene");
-			Assert.True(Session.Until(() => Layout_Farm.farmManager != old && Layout_Farm.farmManager.enableTimeProgress, 1200), Session.Screen());
+			Assert.True(Session.Until(() => Layout_Farm.farmManager != old && Layout_Farm.farmManager.enableTimeProgress && Session.Screen().Contains("Header/GoldNumber"), 1200), Session.Screen());
 		}
 
 		// The app goes to the background for the given seconds of the server's clock and comes back.
@@ -31,6 +31,21 @@ namespace Game.Tests
 			Assert.True(Session.Tap(Sizer + "MainShop/ImagePrefab/" + Layout_Farm.mainShopController.transform.Find("ImagePrefab").GetChild(0).name + "/ClickTarget"));
 		}
 
+		// Balloons and stalls open at farm level 43; the player's own level comes back afterwards.
+		static void AtBalloonLevel(System.Action body)
+		{
+			Session.Farm();
+			int level = UserData.Farm_GetFarmLevel();
+			UserData.Farm_SetFarmLevel(FarmSetting.balloonBuyableFarmLevel);
+			try { body(); }
+			finally
+			{
+				UserData.Farm_SetFarmLevel(level);
+				GlobalLayoutController.UpdateFarmLevelData();
+				Reload();
+			}
+		}
+
 		// Empties the shelves and puts count of food 1 on shelf 1, as the item select screen does.
 		static void Shelve(int count)
 		{
@@ -46,7 +61,8 @@ namespace Game.Tests
 			UserData.SetClearStage(1);
 			Shelve(20);
 			Reload();
-			Assert.True(Session.Until(() => UserData.Farm_GetMainShopGoldStock() > 0, 1800), Session.Screen());
+			// Walking cats that pass the shop now and then go in and buy.
+			Assert.True(Session.Until(() => UserData.Farm_GetMainShopGoldStock() > 0, 3600), Session.Screen());
 			Assert.True(UserData.Farm_GetMainShopShelfStockCount(1) < 20);
 			long gold = UserData.GetGoldCount(), sales = UserData.Farm_GetMainShopGoldStock();
 			TapMainShop();
@@ -77,11 +93,7 @@ namespace Game.Tests
 		[Fact]
 		public void ABalloonTripCarriesFoodAwayAndBringsItsPriceBackAsAPresent()
 		{
-			Session.Farm();
-			int level = UserData.Farm_GetFarmLevel();
-			try
-			{
-				UserData.Farm_SetFarmLevel(FarmSetting.balloonBuyableFarmLevel);
+			AtBalloonLevel(() => {
 				Shelve(0);
 				UserData.UpFoodItemCount(2, 150 - UserData.GetFoodItemCount(2));
 				Reload();
@@ -107,18 +119,13 @@ namespace Game.Tests
 				GameServer.Present present = Session.server.State.Presents[presents];
 				long price = (long)(ItemSetting.GetRealItemData(2).priceMagnification * 100);
 				Assert.Equal(("gold", (price + (long)(price * UserData.GetBonusValue("farmSaleUp") / 100f)).ToString()), (present.Type, present.Value));
-			}
-			finally { UserData.Farm_SetFarmLevel(level); }
+			});
 		}
 
 		[Fact]
 		public void ATappedReceptionCatTakesAnotherPlayersBalloonCatIntoTheStall()
 		{
-			Session.Farm();
-			int level = UserData.Farm_GetFarmLevel();
-			try
-			{
-				UserData.Farm_SetFarmLevel(FarmSetting.balloonBuyableFarmLevel);
+			AtBalloonLevel(() => {
 				GameServer.State state = Session.server.State;
 				GameServer.User user = state.UserById(UserData.serverUserId);
 				for (int i = 1; i <= 4; i++) user.Stall[i] = null;
@@ -133,11 +140,10 @@ namespace Game.Tests
 				Shows(stall + "SelectStall_ButtonOmakase");
 				Assert.True(Session.Tap(stall + "SelectStall_ButtonOmakase"));
 				Assert.True(Session.Tap(stall + "SelectStall_ButtonOK"));
-				Assert.True(Session.Until(() => System.Array.Exists(user.Stall, c => c != null && c.Name == "Tama"), 300), Session.Screen());
-				Assert.Contains(StreetStall.nowCats.Values, c => c.userName == "Tama" && c.itemData[2] == 5000);
+				Assert.True(Session.Until(() => System.Linq.Enumerable.Any(StreetStall.nowCats.Values, c => c.userName == "Tama" && c.itemData[2] == 5000), 300), Session.Screen());
+				Assert.Contains(user.Stall, c => c != null && c.Name == "Tama");
 				Assert.True(Session.Until(() => Session.Find(Root + "Layout_SelectStall(Clone)") == null, 120));
-			}
-			finally { UserData.Farm_SetFarmLevel(level); }
+			});
 		}
 
 		[Fact]

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Text.RegularExpressions;
 using com.dornetro.unityLibraries.L2;
 using UnityEngine;
@@ -29,7 +30,20 @@ namespace Game.Tests
 
 		static void Tap(string path) { Session.Tap(path); Session.Frames(30); }
 		static void SetGold(long gold) { UserData.UpGoldCount(gold - UserData.GetGoldCount()); }
-		static long Shown(string path) { return long.Parse(Regex.Match(Session.Screen(), Regex.Escape(path) + ": (\\d+)").Groups[1].Value); }
+		// Tried one gold short (the gold-short popup shows, the check holds), then with just enough gold.
+		static void ShortThenEnough(long cost, System.Action buy, System.Action unchanged)
+		{
+			SetGold(cost - 1);
+			buy();
+			Assert.NotNull(Session.Find("GlobalLayout/GoldTarinai"));
+			unchanged();
+			Session.Tap("GlobalLayout/GoldTarinai/Alpha/Small/PopUp_Peke");
+			SetGold(cost);
+			buy();
+			Assert.Equal(0, UserData.GetGoldCount());
+		}
+
+		static long Shown(string path) { return long.Parse(Regex.Match(Session.Screen(), Regex.Escape(path) + ": ([\\d,]+)").Groups[1].Value.Replace(",", "")); }
 
 		[Fact]
 		public void LevelUpSpendsGoldAndShortGoldLeavesTheLevel()
@@ -61,18 +75,12 @@ namespace Game.Tests
 			PowerUp();
 			Assert.Null(Session.Find(Row1 + "Cost/LevelUpCostNumber"));
 			long cost = Shown(Row1 + "Cost/LimitOverCostNumber");
-			SetGold(cost - 1);
-			Tap(Row1 + "UI25/Button_LimitOver");
-			Assert.True(Session.Shown("Popup_LimitOverConfirm"), Session.Screen());
-			Tap("Popup_LimitOverConfirm/Alpha/Contents/Button_Yes");
-			Assert.NotNull(Session.Find("GlobalLayout/GoldTarinai"));
-			Assert.Equal(0, UserData.GetGirlLimitOverLevel(girl));
-			Session.Tap("GlobalLayout/GoldTarinai/Alpha/Small/PopUp_Peke");
-			SetGold(cost);
-			Tap(Row1 + "UI25/Button_LimitOver");
-			Tap("Popup_LimitOverConfirm/Alpha/Contents/Button_Yes");
+			ShortThenEnough(cost, () => {
+				Tap(Row1 + "UI25/Button_LimitOver");
+				Assert.True(Session.Shown("Popup_LimitOverConfirm"), Session.Screen());
+				Tap("Popup_LimitOverConfirm/Alpha/Contents/Button_Yes");
+			}, () => Assert.Equal(0, UserData.GetGirlLimitOverLevel(girl)));
 			Assert.Equal(1, UserData.GetGirlLimitOverLevel(girl));
-			Assert.Equal(0, UserData.GetGoldCount());
 			Assert.Contains(Row1 + "Name: [ffde00]" + GirlSetting.GetRealGirlData(UserData.GetGirlListId(girl), 0, 1).name + " [ff0000]1\n", Session.Screen());
 		}
 
@@ -97,13 +105,7 @@ namespace Game.Tests
 			Assert.Contains(Row1 + "Name: [ffde00]" + GirlSetting.GetRealGirlData(UserData.GetLeaderGirlId(), 0, 1).name, Session.Screen());
 		}
 
-		// Battle members (or how often one girl is among them).
-		static int Members(int girl = -1)
-		{
-			int n = 0;
-			for (int i = 1; i <= 19; i++) if (UserData.GetBattleMemberGirlListIndex(i) != 0 && (girl < 0 || UserData.GetBattleMemberGirlListIndex(i) == girl)) n++;
-			return n;
-		}
+		static int Members() { return Enumerable.Range(1, 19).Count(i => UserData.GetBattleMemberGirlListIndex(i) != 0); }
 
 		// The first shown row of the layout's list whose child (a mark) is not shown.
 		static string Rows(string layout, string mark)
@@ -123,7 +125,7 @@ namespace Game.Tests
 			for (int i = 1; Layout_SaleCharacter.selectedTartget.Count == 0; i++)
 				Assert.True(Session.Tap("Layout_SaleCharacter/Scroll/ListParent/List_" + i + "/ClickTarget"));
 			int girl = Layout_SaleCharacter.selectedTartget[0];
-			Assert.Equal(0, Members(girl));
+			Assert.DoesNotContain(girl, Enumerable.Range(1, 19).Select(UserData.GetBattleMemberGirlListIndex));
 			long price = GirlSetting.GetSellPrice(girl), gold = UserData.GetGoldCount();
 			Go("Layout_SaleCharacter/Front/ButtonSale", "Layout_SaleCharacterConf");
 			Assert.Contains("SaleAmountWindow/Label: " + price.ToString("#,0"), Session.Screen());
@@ -139,28 +141,14 @@ namespace Game.Tests
 			Shop();
 			const string row = "Layout_AddCharacter/Scroll/ListParent/List_1/", buy = "Popup_CharaBuyConfirm/Alpha/Contents/CharaShop_Popup_Button";
 			string id = GirlSetting.GetAddCharacterList((int)LGS.Time.GetDateTime().DayOfWeek)[0].girlId;
-			long price = long.Parse(Regex.Match(Session.Screen(), "List_1/CharaShop_ButtonGold/Label: ([\\d,]+)").Groups[1].Value.Replace(",", ""));
+			long price = Shown(row + "CharaShop_ButtonGold/Label");
 			int owned = Owned(id);
-			SetGold(price - 1);
-			Tap(row + "CharaShop_ButtonGold");
-			Tap(buy);
-			Assert.NotNull(Session.Find("GlobalLayout/GoldTarinai"));
-			Assert.Equal(owned, Owned(id));
-			Session.Tap("GlobalLayout/GoldTarinai/Alpha/Small/PopUp_Peke");
-			SetGold(price);
-			Tap(row + "CharaShop_ButtonGold");
-			Tap(buy);
+			ShortThenEnough(price, () => { Tap(row + "CharaShop_ButtonGold"); Tap(buy); }, () => Assert.Equal(owned, Owned(id)));
 			Assert.True(Session.Shown("Popup_CharaBuyDone"), Session.Screen());
 			Assert.Equal(owned + 1, Owned(id));
-			Assert.Equal(0, UserData.GetGoldCount());
 		}
 
-		static int Owned(string id)
-		{
-			int n = 0;
-			for (int i = 1; i <= 9999; i++) if (UserData.GetGirlListId(i) == id) n++;
-			return n;
-		}
+		static int Owned(string id) { return Enumerable.Range(1, 9999).Count(i => UserData.GetGirlListId(i) == id); }
 
 		static GameServer.User Dia(int stone)
 		{

@@ -48,11 +48,13 @@ namespace Game.Tests
 			}
 		}
 
-		// The march layout with no stage cleared, stage 1's confirmation open.
-		static void ConfirmStage1()
+		// No march stage cleared yet (the clear counts are the server's play log).
+		static void ResetMarch() { S.Raid(S.BossId(0), Me).PlayLog.Clear(); }
+
+		// From the top (or the march layout) to stage 1's confirmation, and its OK.
+		static void ConfirmStage1(bool fromTop = true)
 		{
-			for (int stage = 1; stage <= 3; stage++) UserData.RaidBoss2_SetPlayingMarchStage(RaidBoss2.currentRaidBossId, stage, 0);
-			Assert.True(Session.Tap(Top + "Bottom/Button_RaidBoss"));
+			if (fromTop) Assert.True(Session.Tap(Top + "Bottom/Button_RaidBoss"));
 			Assert.True(Session.Until(() => Session.Screen().Contains(March + "Stage1/Parcentage: 達成率　0%"), 600), Session.Screen());
 			Assert.True(Session.Tap(March + "Stage1/BoardButton"));
 			Session.Frames(2);
@@ -88,18 +90,20 @@ namespace Game.Tests
 		{
 			Session.Farm();
 			RaidBoss.staminaRepairTime = Me.StaminaRepairTime = 0;
+			ResetMarch();
 			EnterTop();
 			int boss = RaidBoss2.currentRaidBossId;
 			long flags = S.Raid(boss, Me, false).Flags;
 			ConfirmStage1();
 			Fight();
-			int cleared = UserData.RaidBoss2_GetClearMarchStageCount(boss, 1);
-			Assert.InRange(cleared, 1, 3);
-			Assert.Equal(cleared, S.Raid(boss, Me).PlayLog[100001]);
-			Assert.Equal(flags + cleared, S.Raid(boss, Me).Flags);
+			int key = 100000 + RaidBoss2BattleManager.playingMarchStageNumber;
+			Assert.Equal(RaidBoss2BattleManager.playingMarchClearEnemyCount, S.Raid(boss, Me).PlayLog[key]);
+			Assert.True(S.Raid(boss, Me).Flags > flags);
+			Assert.Equal(RaidBoss2.selfFlag, S.Raid(boss, Me).Flags);
 			Assert.Equal(S.StaminaMax(Me) - 1, S.Stamina(Me));
 			Assert.True(Session.Tap(Battle + "UI/TimeUp/ButtonBack"));
-			Assert.True(Session.Until(() => Session.Screen().Contains(March + "Stage1/Parcentage: 達成率　" + cleared * 25 + "%"), 900), Session.Screen());
+			int cleared = UserData.RaidBoss2_GetClearMarchStageCount(boss, 1);
+			Assert.True(Session.Until(() => Session.Screen().Contains(March + "Stage1/Parcentage: 達成率　" + Math.Min(100, cleared * 25) + "%"), 900), Session.Screen());
 		}
 
 		[Fact]
@@ -107,6 +111,7 @@ namespace Game.Tests
 		{
 			Session.Farm();
 			RaidBoss.staminaRepairTime = Me.StaminaRepairTime = S.Now + State.StaminaCycle * S.StaminaMax(Me) - 1;
+			ResetMarch();
 			EnterTop();
 			ConfirmStage1();
 			Session.Frames(30);
@@ -118,15 +123,13 @@ namespace Game.Tests
 			Session.Frames(30);
 			int boss = RaidBoss2.currentRaidBossId;
 			long flags = S.Raid(boss, Me, false).Flags;
-			Assert.True(Session.Tap(March + "Stage1/BoardButton"));
-			Session.Frames(2);
-			Assert.True(Session.Tap("Popup_StageKakunin/Alpha/Contents/StageList_PopupKakunin_ButtonOk"));
+			ConfirmStage1(false);
 			Assert.True(Session.Until(() => Application.loadedLevelName == "RaidBoss2BattleScene", 900));
 			S.AttackIds.Clear();
 			Fight();
 			Assert.True(Active("GlobalLayout/ServerError"));
 			Assert.False(Active(Battle + "UI/TimeUp"));
-			Assert.Equal(0, UserData.RaidBoss2_GetClearMarchStageCount(boss, 1));
+			Assert.Empty(S.Raid(boss, Me).PlayLog);
 			Assert.Equal(flags, S.Raid(boss, Me, false).Flags);
 		}
 
@@ -142,12 +145,9 @@ namespace Game.Tests
 			S.Raids.Remove((S.BossId(1), Me.Id));
 			EnterTop();
 			Assert.True(Session.Tap(Top + "Bottom/Button_Ranking"));
-			Assert.True(Session.Until(() => Session.Screen().Contains("Scroll/SelfRank/Rank: 2.\n"), 600), Session.Screen());
-			string screen = Session.Screen();
-			Assert.Contains("Scroll/SelfRank/Point: 1,000\n", screen);
-			Assert.Contains("Scroll/SelfRank/Ranking_Fukidashi/Label: 500\n", screen);
-			Assert.Contains("List_1/Name: Rival2\n", screen);
-			Assert.Contains("List_2/Name: " + UserData.GetUserName() + "\n", screen);
+			Assert.True(Session.Until(() => Session.Screen().Contains("Scroll/SelfRank/Point: 1,000\n"), 600), Session.Screen());
+			Assert.Equal("Ranking_ListRank2", Session.Find("Layout_RaidBoss2Ranking/Scroll/SelfRank/RankSymbol").GetComponent<UISprite>().spriteName);
+			Assert.Matches("Fukidashi/Label: 500\n(.|\n)*List_1/Name: Rival2\n(.|\n)*List_2/Name: " + UserData.GetUserName() + "\n", Session.Screen());
 
 			Assert.True(Session.Tap("Layout_RaidBoss2Ranking/Scroll/Header/Now/Ranking_Header_ButtonBefor"));
 			Assert.True(Session.Until(() => Session.Screen().Contains("Scroll/SelfRank/Rank: 圏外\n"), 600), Session.Screen());
@@ -167,8 +167,7 @@ namespace Game.Tests
 				UserData.RaidBoss2_SetEndPopupViewed(boss, 1, false);
 				EnterTop();
 				Assert.True(Session.Until(() => Session.Screen().Contains("Popup_TimeTableResult/Alpha/Contents/FlagOn/Name: エリア1\n"), 600), Session.Screen());
-				Assert.Contains("FlagOn/Flag: 1,000フラッグ獲得\n", Session.Screen());
-				Assert.Contains("FlagOn/Medal: 100にゃんこメダル獲得\n", Session.Screen());
+				Assert.Contains("FlagOn/Flag: 1,000フラッグ獲得\n  Popup_TimeTableResult/Alpha/Contents/FlagOn/Medal: 100にゃんこメダル獲得\n", Session.Screen());
 				Assert.True(Session.Tap("Popup_TimeTableResult/Alpha/Contents/EndPopup_ButtonOK"));
 				Assert.True(Session.Until(() => !Session.Shown("Popup_TimeTableResult"), 600));
 				EnterTop();

@@ -52,7 +52,14 @@ namespace Game.Tests
 				return;
 			}
 			if (Application.loadedLevelName != "FarmScene") Control.ChangeScene("FarmScene");
-			Assert.True(Until(() => Application.loadedLevelName == "FarmScene" && Shown("Layout_Farm") && !Control.changingScene && L2_LayoutController.GetLayout("Layout_Farm").initialized && Screen().Contains("GlobalLayout/Header/GoldNumber"), 1200), Screen());
+			Assert.True(Until(AtFarm, 1200), Screen());
+		}
+
+		// The farm is set up: its layout and the tabs of GlobalLayout are ready for taps.
+		static bool AtFarm()
+		{
+			return Application.loadedLevelName == "FarmScene" && Shown("Layout_Farm") && !Control.changingScene && L2_LayoutController.GetLayout("Layout_Farm").initialized
+				&& L2_LayoutController.GetLayout("GlobalLayout").initialized;
 		}
 
 		static void BootToFarm()
@@ -66,7 +73,7 @@ namespace Game.Tests
 			}
 			Frames(30);
 			Assert.True(Tap("Layout_Title/Sky"));
-			Assert.True(Until(() => Screen().Contains("layout: Layout_Farm") && Screen().Contains("GlobalLayout/Header/GoldNumber"), 2400), Screen());
+			Assert.True(Until(() => AtFarm() && Screen().Contains("GlobalLayout/Header/GoldNumber"), 2400), Screen());
 		}
 
 		// A new process of the player (dotnet run's program) over dataDir with the given script; its standard output.

@@ -7,7 +7,7 @@ namespace Game.Tests
 {
 	public class ShopTests
 	{
-		const string G = "GlobalLayout/", FarmShop = "Layout_FarmShop/Scroll/", LongTap = "Layout_BattleShop/Scroll/SpecialItem/LongTap/Button";
+		const string G = "GlobalLayout/", FarmShop = "Layout_FarmShop/Scroll/", LongTap = "Layout_BattleShop/Scroll/SpecialItem/LongTap/Button", Dia = "Layout_BuyDia/Scroll/Button/";
 		static GameServer.User Me { get { return Session.server.State.UserById(UserData.serverUserId); } }
 		static bool Active(string path) { return Session.Find(path) != null; }
 		static void SetGold(long gold) { UserData.UpGoldCount(gold - UserData.GetGoldCount()); }
@@ -102,6 +102,7 @@ namespace Game.Tests
 			Session.Frames(5);
 			Assert.Equal(600, Me.Stone);
 			Assert.Contains(LongTap + "/Label: 600", Session.Screen());
+			UserData.SetLongTapLevel(0);
 		}
 
 		[Fact]
@@ -121,28 +122,39 @@ namespace Game.Tests
 		[Fact]
 		public void RaidBossShopSellsTheOniMusougiriAndAStaminaBooster()
 		{
-			Shop(1200, "RaidBossShop", "Layout_RaidBossShop", () => {
-				UserData.SetTutorialViewed("trainFingerOut", true);
-				UserData.SetMusouGiriLevel(0);
-				Me.Booster = RaidBoss.staminaBoosterLevel = 0;
-			});
-			Buy("Layout_RaidBossShop/Scroll/OniMusouGiri/Button", "Popup_RaidBossShop_OniMusouGiri", "Popup_ButtonBuy");
-			Assert.Equal(1, UserData.GetMusouGiriLevel());
-			Assert.Equal(800, Me.Stone);
-			Buy("Layout_RaidBossShop/Scroll/Right/RaidBossShop_RightButton", "Popup_RaidBossShop", "Popup_ButtonBuy");
-			Assert.Equal(0, Me.Stone);
-			Assert.Equal(1, Me.Booster);
-			Assert.Equal(1, RaidBoss.staminaBoosterLevel);
+			int level = 0, booster = 0;
+			try
+			{
+				Shop(1200, "RaidBossShop", "Layout_RaidBossShop", () => {
+					UserData.SetTutorialViewed("trainFingerOut", true);
+					level = UserData.GetMusouGiriLevel();
+					booster = Me.Booster;
+					UserData.SetMusouGiriLevel(0);
+					Me.Booster = RaidBoss.staminaBoosterLevel = 0;
+				});
+				Buy("Layout_RaidBossShop/Scroll/OniMusouGiri/Button", "Popup_RaidBossShop_OniMusouGiri", "Popup_ButtonBuy");
+				Assert.Equal(1, UserData.GetMusouGiriLevel());
+				Assert.Equal(800, Me.Stone);
+				Buy("Layout_RaidBossShop/Scroll/Right/RaidBossShop_RightButton", "Popup_RaidBossShop", "Popup_ButtonBuy");
+				Assert.Equal(0, Me.Stone);
+				Assert.Equal(1, Me.Booster);
+				Assert.Equal(1, RaidBoss.staminaBoosterLevel);
+			}
+			finally	// the raid tests count on the level and the booster they found
+			{
+				UserData.SetMusouGiriLevel(level);
+				Me.Booster = RaidBoss.staminaBoosterLevel = booster;
+			}
 		}
 
 		[Fact]
 		public void BuyingDiaEndsUnpaidUnlessTheStorePays()
 		{
 			Shop(50, "ShopTop_DiaPlus", "Layout_BuyDia");
-			Session.Tap("Layout_BuyDia/Scroll/Button/Dia_120");
+			Session.Tap(Dia + "Dia_120");
 			Session.Frames(60);
 			Assert.Equal(50, Me.Stone);
-			Paid(() => Assert.True(Session.Tap("Layout_BuyDia/Scroll/Button/Dia_120") && Session.Until(() => Me.Stone == 170, 300)));
+			Paid(() => Assert.True(Session.Tap(Dia + "Dia_120") && Session.Until(() => Me.Stone == 170, 300)));
 			Session.Frames(30);
 			Assert.Contains("Layout_BuyDia/Scroll/DiaCount: 170ダイヤ", Session.Screen());
 		}
@@ -152,11 +164,11 @@ namespace Game.Tests
 		{
 			Shop(0, "ShopTop_DiaPlus", "Layout_BuyDia", () => Me.WeeklyDay = -1);
 			Assert.True(Session.Until(() => Session.Screen().Contains("Weekly480/Label: 0"), 300), Session.Screen());
-			Paid(() => Assert.True(Session.Tap("Layout_BuyDia/Scroll/Button/Weekly480") && Session.Until(() => Session.Shown("Popup_BuyPass"), 300)));
+			Paid(() => Assert.True(Session.Tap(Dia + "Weekly480") && Session.Until(() => Session.Shown("Popup_BuyPass"), 300)));
 			Assert.True(Active("Popup_BuyPass/Alpha/Contents/Weekly"));
 			Assert.NotEqual(-1, Me.WeeklyDay);
 			Assert.Contains("Weekly480/Label: 6", Session.Screen());
-			Session.Tap("Layout_BuyDia/Scroll/Button/Weekly480");
+			Session.Tap(Dia + "Weekly480");
 			Assert.True(Session.Until(() => Session.Shown("Popup_CanNotBuyPass"), 60));
 		}
 
@@ -165,12 +177,7 @@ namespace Game.Tests
 		{
 			Shop(0, "ShopTop_DiaPlus", "Layout_BuyDia");
 			for (int i = 0; i < 30 && !Active("Layout_BuyDia/Scroll/BigBanner"); i++)	// it shows this banner or another at random
-			{
-				Control.ChangeLayout("Layout_ShopTop");
-				Session.Frames(3);
-				Control.ChangeLayout("Layout_BuyDia");
-				Session.Frames(3);
-			}
+				foreach (string layout in new[] { "Layout_ShopTop", "Layout_BuyDia" }) { Control.ChangeLayout(layout); Session.Frames(3); }
 			Assert.True(Session.Tap("Layout_BuyDia/Scroll/BigBanner"));
 			Assert.True(Session.Until(() => Session.Shown("Layout_CampaignDetail"), 120));
 			Session.Frames(5);
@@ -189,7 +196,7 @@ namespace Game.Tests
 			UserData.SetCampaignItemBought("2016StartDashCampaign2_2800", false);
 			Control.ChangeScene("FarmScene");
 			const string cat = "Layout_Farm/Scroll/Sizer/FukubukuroCat/ClickTarget";
-			Assert.True(Session.Until(() => Session.Shown("Layout_Farm") && Active(cat), 600), Session.Screen());
+			Assert.True(Session.Until(() => !Control.changingScene && Session.Find(cat)?.GetComponent<ClickTargetController>().onClickAction != null, 600), Session.Screen());
 			Me.Stone = 2800;
 			MelvaviaStone.GetCurrentStoneCount();
 			Assert.True(Session.Until(() => MelvaviaStone.currentStoneCount == 2800, 300));

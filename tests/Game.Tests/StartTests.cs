@@ -9,6 +9,7 @@ namespace Game.Tests
 		public void BootGoesFromTheTitleToTheFarm()
 		{
 			Session.Farm();
+			Assert.True(Session.Until(() => Session.Screen().Contains("GlobalLayout/Header/GoldNumber: "), 120));
 			string screen = Session.Screen();
 			Assert.Contains("scene: FarmScene", screen);
 			Assert.Contains("GlobalLayout/Header/LevelNumber: " + UserData.Farm_GetFarmLevel(), screen);
