@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UILabel, UIFont and BMFont: the label holds its text; its printed size is
+// Stand-in for NGUI's UILabel and UIFont: the label holds its text; its printed size is
 // plain arithmetic on the text (longest line and line count times fontSize); nothing is drawn.
 using UnityEngine;
 
@@ -20,9 +20,5 @@ public class UILabel : UIWidget
 }
 
 public class UIFont : MonoBehaviour
-{
-}
-
-public class BMFont
 {
 }

@@ -24,12 +24,9 @@ namespace UnityEngine
 
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { string v = Get(key, "int"); return v == null ? defaultValue : int.Parse(v, CultureInfo.InvariantCulture); }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) { string v = Get(key, "float"); return v == null ? defaultValue : float.Parse(v, CultureInfo.InvariantCulture); }
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { return Get(key, "string") ?? defaultValue; }
 		public static void SetInt(string key, int value) { Prefs[key] = new[] { "int", value.ToString(CultureInfo.InvariantCulture) }; }
-		public static void SetFloat(string key, float value) { Prefs[key] = new[] { "float", value.ToString("R", CultureInfo.InvariantCulture) }; }
 		public static void SetString(string key, string value) { Prefs[key] = new[] { "string", value }; }
 		public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
 		public static void DeleteKey(string key) { Prefs.Remove(key); }

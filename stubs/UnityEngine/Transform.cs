@@ -27,7 +27,6 @@ namespace UnityEngine
 				gameObject.RunActivation(true);
 			}
 		}
-		public void SetParent(Transform parent) { this.parent = parent; }
 
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 		public int childCount { get { return children.Count; } }

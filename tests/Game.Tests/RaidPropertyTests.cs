@@ -165,7 +165,7 @@ namespace Game.Tests
 		[Fact]
 		public void AnInstantClearUsesThreeStaminaAndClearsWhatThePartyCanDefeat()
 		{
-			Raid(20, 5, u => {
+			Raid(20, 5, u => WithEnemies(() => {
 				MusougiriLayoutController.isRaidboss2 = false;
 				long medals = UserData.GetMedalCount(), points = Session.server.State.Raid(RaidBoss.currentRaidBossId, u, false).Point;
 				MusouGiri(null);
@@ -178,14 +178,23 @@ namespace Game.Tests
 				Session.Frames(120);
 				Assert.True(Session.Tap(Result));
 				See(Stage1 + "Percentage: 20", 900);
-			});
+			}));
 		}
 
-		// The party's 80 taps (1,600 damage) defeat sub-stage 1-1 (1,000 HP) but not 1-2 (2,000 HP).
+		// Sub-stage 1-1 falls to any party and 1-2 to none, whatever party the tests before have built.
+		static void WithEnemies(System.Action body)
+		{
+			var stage = RaidBoss.subStageSetting[1];
+			long hp1 = stage[1].enemyHp, hp2 = stage[2].enemyHp;
+			stage[1].enemyHp = 1;
+			stage[2].enemyHp = long.MaxValue;
+			try { body(); } finally { stage[1].enemyHp = hp1; stage[2].enemyHp = hp2; }
+		}
+
 		[Fact]
 		public void AnInstantClearIsRefusedWithTwoStaminaOrWhenThePartyCannotDefeatTheNextEnemy()
 		{
-			Raid(13, 2, u => {
+			Raid(13, 2, u => WithEnemies(() => {
 				UserData.RaidBoss_SetClearSubStage(RaidBoss.currentRaidBossId, 1, 1);
 				MusouGiri("Popup_StaminaRepair");
 				MelvaviaStone.currentStoneCount = 50;
@@ -197,7 +206,7 @@ namespace Game.Tests
 				MusouGiri("Popup_MusouGiriDekinai");
 				Assert.Equal(2, Session.server.State.Stamina(u));
 				Assert.False(UserData.RaidBoss_IsClearSubStage(RaidBoss.currentRaidBossId, 1, 2));
-			});
+			}));
 		}
 	}
 }
