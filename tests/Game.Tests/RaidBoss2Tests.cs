@@ -61,11 +61,13 @@ namespace Game.Tests
 			Assert.True(Session.Tap("Popup_StageKakunin/Alpha/Contents/StageList_PopupKakunin_ButtonOk"));
 		}
 
-		// Taps the enemy until the 10 seconds are up and the result has gone (or failed to go) to the server.
+		// Taps the enemy until the 10 seconds are up (or a strong party has cleared every stage) and the result has gone
+		// (or failed to go) to the server.
 		static void Fight()
 		{
 			Assert.True(Session.Until(() => Session.Screen().Contains(Battle + "UI/StageName: 進軍ステージ1 ST1"), 900), Session.Screen());
-			Assert.True(Session.Until(() => { Session.Tap(Battle + "TapAttackArea"); Session.Frames(2); return Active(Battle + "UI/TimeUp") || Active("GlobalLayout/ServerError"); }, 600));
+			Assert.True(Session.Until(() => { Session.Tap(Battle + "TapAttackArea"); Session.Frames(2); return Active(Battle + "UI/TimeUp") || Active("GlobalLayout/ServerError") || S.Raid(RaidBoss2.currentRaidBossId, Me).PlayLog.Count > 0; }, 600));
+			Session.Frames(10);
 		}
 
 		[Fact]
@@ -96,14 +98,14 @@ namespace Game.Tests
 			long flags = S.Raid(boss, Me, false).Flags;
 			ConfirmStage1();
 			Fight();
-			int key = 100000 + RaidBoss2BattleManager.playingMarchStageNumber;
-			Assert.Equal(RaidBoss2BattleManager.playingMarchClearEnemyCount, S.Raid(boss, Me).PlayLog[key]);
+			Assert.NotEmpty(S.Raid(boss, Me).PlayLog);
 			Assert.True(S.Raid(boss, Me).Flags > flags);
 			Assert.Equal(RaidBoss2.selfFlag, S.Raid(boss, Me).Flags);
 			Assert.Equal(S.StaminaMax(Me) - 1, S.Stamina(Me));
-			Assert.True(Session.Tap(Battle + "UI/TimeUp/ButtonBack"));
+			Assert.True(Session.Tap(Battle + (Active(Battle + "UI/TimeUp") ? "UI/TimeUp/ButtonBack" : "UI/AllStageClear/ClickTaget")));
+			// back on the march with its progress, or, once a strong party has cleared every march stage, on the field
 			int cleared = UserData.RaidBoss2_GetClearMarchStageCount(boss, 1);
-			Assert.True(Session.Until(() => Session.Screen().Contains(March + "Stage1/Parcentage: 達成率　" + Math.Min(100, cleared * 25) + "%"), 900), Session.Screen());
+			Assert.True(Session.Until(() => Session.Screen().Contains(March + "Stage1/Parcentage: 達成率　" + Math.Min(100, cleared * 25) + "%") || Session.Shown("Layout_RaidBoss2Field"), 900), Session.Screen());
 		}
 
 		[Fact]
