@@ -21,7 +21,7 @@ namespace Player
 		double nextFrame;
 		readonly Stopwatch clock = Stopwatch.StartNew();
 
-		public void Start(string dataDir, string serverUrl, bool debug)
+		public void Start(string dataDir, string serverUrl, bool debug, DateTime? date = null)
 		{
 			Engine.Reset();
 			Engine.dataPath = Path.GetFullPath(dataDir);
@@ -30,8 +30,11 @@ namespace Player
 			if (serverUrl == null)
 			{
 				server = new GameServer.Server();
+				// The stand-in's clock starts on the given day at the current time of day (Japan's, as the game's dates are).
+				if (date != null) server.State.TimeOffset = (long)(date.Value - GameServer.State.Jst(server.State.Now).Date).TotalSeconds;
 				server.Start();
 				serverUrl = server.Url;
+				Console.WriteLine("server: " + serverUrl);
 			}
 			this.serverUrl = serverUrl;
 			scene = null;
@@ -71,16 +74,57 @@ namespace Player
 		// NGUI's touch on the object at path: OnPress(true), OnClick, OnPress(false). False when no active object is there.
 		public bool Tap(string path)
 		{
-			GameObject go = GameObject.Find(path);
-			if (go == null)
-			{
-				Console.WriteLine("Error: tap: no active object at " + path);
-				return false;
-			}
+			GameObject go = Find(path, "tap");
+			if (go == null) return false;
 			go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 			go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 			go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 			return true;
+		}
+
+		// A finger put down on (true) or lifted from (false) the object at path: NGUI's OnPress; it stays down across frames.
+		public bool Press(string path, bool down)
+		{
+			GameObject go = Find(path, down ? "press" : "release");
+			go?.SendMessage("OnPress", down, SendMessageOptions.DontRequireReceiver);
+			return go != null;
+		}
+
+		// The keyboard's text in the UIInput at path.
+		public bool Type(string path, string text)
+		{
+			GameObject go = Find(path, "type");
+			if (go != null) go.GetComponent<UIInput>().value = text;
+			return go != null;
+		}
+
+		// The app goes to the background, the stand-in's clock moves the given seconds ahead, and the app comes back.
+		public bool Away(int seconds)
+		{
+			if (server == null)
+			{
+				Console.WriteLine("Error: away: the server's clock is not the player's own (--server)");
+				return false;
+			}
+			Engine.Pause(true);
+			server.State.TimeOffset += seconds;
+			Engine.Pause(false);
+			return true;
+		}
+
+		// The active object at path (null with an error line when there is none); a step #N is the N-th active child (from 1) of the one before it.
+		static GameObject Find(string path, string command)
+		{
+			string[] steps = path.Split('/');
+			int first = Array.FindIndex(steps, s => s.StartsWith("#"));
+			GameObject go = GameObject.Find(first < 0 ? path : string.Join("/", steps, 0, first));
+			for (int i = first; i >= 0 && i < steps.Length && go != null; i++)
+			{
+				var children = go.transform.Cast<Transform>().Select(t => t.gameObject).Where(g => g.activeSelf);
+				go = steps[i].StartsWith("#") ? children.ElementAtOrDefault(int.TryParse(steps[i].Substring(1), out int n) ? n - 1 : -1) : children.FirstOrDefault(g => g.name == steps[i]);
+			}
+			if (go == null) Console.WriteLine("Error: " + command + ": no active object at " + path);
+			return go;
 		}
 
 		// The loaded scene, the active layouts and the text of every active UILabel under them (path: text).

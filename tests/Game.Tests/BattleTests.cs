@@ -113,14 +113,14 @@ namespace Game.Tests
 			Battle(1, 1);
 			int waiting = UserData.GetWaitHarvestItem().Values.Sum();
 			Away(1200);
-			Assert.True(Session.Until(() => BattleManager.enableBattleProgress && Layout_Battle.enemyController.realEnemyData.isBoss, 900), Session.Screen());
+			Assert.True(Session.Until(() => BattleManager.enableBattleProgress && Layout_Battle.enemyController.realEnemyData.isBoss), Session.Screen());
 			Assert.Equal(0, UserData.GetPlayingEnemyNumber());
 			Assert.True(UserData.GetWaitHarvestItem().Values.Sum() > waiting);
 			Assert.Null(Session.Find("Layout_Battle/UI/EnemyCount"));
 
 			// Away on the boss: it falls while away, and the stage is cleared on return.
 			Away(1200);
-			Assert.True(Session.Until(() => UserData.GetPlayingStageNumber() == 2 && UserData.IsClearStage(1), 300), Session.Screen());
+			Assert.True(Session.Until(() => UserData.GetPlayingStageNumber() == 2 && UserData.IsClearStage(1)), Session.Screen());
 		}
 
 		// The app is sent to the background for the given seconds and comes back.
