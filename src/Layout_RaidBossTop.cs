@@ -25,6 +25,9 @@ public class Layout_RaidBossTop : L2_LayoutController {
 		ClickEvent.SetOnClickEvent(Find("Bottom/Button_RaidBoss"), () => {
 			Control.ChangeLayout("Layout_RaidBoss");
 		});
+		ClickEvent.SetOnClickEvent(Find("Bottom/Button_Ranking"), () => {
+			Control.ChangeLayout("Layout_RaidBossRanking");
+		});
 		ClickEvent.SetOnClickEvent(Find("TeamChangeEffect"), () => {
 			Hide("TeamChangeEffect");
 		});

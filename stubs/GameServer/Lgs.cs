@@ -112,8 +112,8 @@ namespace GameServer {
 				r["beforSelfTeamId"] = u.Team.ToString();
 				r["isTeamWin"] = s.TeamSum(u.LastBossId, u.Team, x => x.Damage) > s.TeamSum(u.LastBossId, 1 - u.Team, x => x.Damage) ? "1" : "0";
 				r["getRankingPrizeRank"] = (ranking.FindIndex(x => x.u == u) + 1).ToString();
-				r["getWinPrize"] = new List<object>();
-				r["getRankingPrize"] = new List<object>();
+				r["getWinPrize"] = (string)r["isTeamWin"] == "1" ? Raid.WinPrize() : new List<object>();
+				r["getRankingPrize"] = Raid.RankingPrize(int.Parse((string)r["getRankingPrizeRank"]));
 			}
 			u.LastBossId = boss;
 			r["balloonData"] = J.D("data", s.StallData(u));

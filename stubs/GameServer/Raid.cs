@@ -48,7 +48,7 @@ namespace GameServer {
 				"userData", J.D("raid_boss_stamina_repair_time", u.StaminaRepairTime.ToString(), "raid_boss_stamina_booster", u.Booster.ToString(),
 					"raid_boss_stamina_max", s.StaminaMax(u).ToString(), "raid_boss_ranking_point", s.Raid(boss, u, false).Point.ToString(),
 					"raid_boss_team_id", u.Team.ToString(), "raid_boss_clap_count_repair_time", u.ClapRepairTime.ToString()),
-				"win_prize", new List<object>(), "ranking_prize", J.D()));
+				"win_prize", WinPrize(), "ranking_prize", RankingPrizes()));
 		}
 
 		// The new attack's id; refused (409) when the stamina is short.
@@ -95,6 +95,17 @@ namespace GameServer {
 			return items.ToDictionary(x => (++i).ToString(), x => x);
 		}
 
+		// The prizes: for each rank up to a bracket's number, a main prize (a girl or gold) and medals; the winning team's gold and medals.
+		private static readonly int[] PrizeRanks = { 1, 3, 10, 30, 50, 100, 200, 500, 1000 };
+		private static readonly string[] PrizeMains = { "Ver2Tsukuyomi", "Ver2Fujin", "100000", "50000", "Ver2Ruby", "30000", "20000", "10000", "Ver2Raijin" };
+		private static Dictionary<string, object> P(string type, string value) { return J.D("type", type, "value", value); }
+		public static List<object> RankingPrize(int rank) {
+			int i = Array.FindIndex(PrizeRanks, r => rank >= 1 && rank <= r);
+			return i < 0 ? L() : L(P(PrizeMains[i].StartsWith("Ver2") ? "girl" : "gold", PrizeMains[i]), P("medal", (1000 / (i + 1)).ToString()));
+		}
+		private static Dictionary<string, object> RankingPrizes() { return PrizeRanks.ToDictionary(r => r.ToString(), r => (object)RankingPrize(r)); }
+		public static List<object> WinPrize() { return L(P("gold", "10000"), P("medal", "100")); }
+
 		private string Ranking(User u, int index) {
 			int boss = s.BossId(index), start = s.BossStart(index);
 			List<(User u, long p)> list = s.Ranking(boss, r => r.Point);
@@ -138,7 +149,7 @@ namespace GameServer {
 
 		private string Setting(User u) {
 			int start = s.BossStart(0);
-			return J.S(J.D("bossId", s.BossId(0).ToString(), "startTime", start.ToString(), "endTime", (start + State.Week).ToString(), "selfTeamId", u.Team.ToString(),
+			return J.S(J.D("bossId", s.BossId(0).ToString(), "startTime", start.ToString(), "endTime", (start + State.Week - 1).ToString(), "selfTeamId", u.Team.ToString(),
 				"MSName", Per3(i => "進軍ステージ" + i), "MSBGI", Per3(i => "BackgroundImage_kazan"), "MSBGM", Per3(i => "BGM_Boss"),
 				"MSEC", Per3(i => L("3", "1")), "MSIB", Per3(i => L("0", "1")), "MSBHP", Per3(i => L((1000 * i).ToString(), (5000 * i).ToString())),
 				"MSUHP", Per3(i => L("100", "0")), "MSTI", Per3(i => L("1", "1")), "MSTF", Per3(i => L("3", "5")), "MSTM", Per3(i => L("1", "2")),
@@ -146,7 +157,7 @@ namespace GameServer {
 				"BF", J.D("1", J.D("EC", L("5", "4", "1"), "IB", L("0", "1", "1"), "BHP", L("1000", "5000", "20000"), "UHP", L("100", "500", "0"),
 					"TI", L("1", "1", "1"), "TF", L("5", "8", "10"), "TM", L("1", "1", "2"))),
 				"TT", Enumerable.Range(1, State.Slots).ToDictionary(n => n.ToString(), n => (object)Slot(n)),
-				"RP", J.D(), "WP", L()));
+				"RP", RankingPrizes(), "WP", WinPrize()));
 		}
 
 		private long TeamSlot(int boss, int team, int slot) { return s.TeamSum(boss, team, r => r.SlotFlags.GetValueOrDefault(slot)); }
@@ -220,15 +231,16 @@ namespace GameServer {
 				d["beforTeam"] = u.Team.ToString();
 				d["isTeamWin"] = s.TeamSum(before, u.Team, r => r.Flags) > s.TeamSum(before, 1 - u.Team, r => r.Flags) ? "1" : "0";
 				d["getRankingPrizeRank"] = (ranking.FindIndex(x => x.u == u) + 1).ToString();
-				d["getWinPrize"] = L();
-				d["getRankingPrize"] = L();
+				d["getWinPrize"] = (string)d["isTeamWin"] == "1" ? WinPrize() : L();
+				d["getRankingPrize"] = RankingPrize(int.Parse((string)d["getRankingPrizeRank"]));
 			}
 			return J.S(d);
 		}
 
 		// Points in one time slot (0: the whole boss, which the client asks as -1); the client counts bosses 0 current, -1 the one before.
+		// The whole boss ends at the week's last second (Sunday 23:59:59 JST), as in the setting: the client shows the day it falls on.
 		private string Ranking2(User u, int slot, int index) {
-			int boss = s.BossId(index), end = s.BossStart(index) + (slot >= 1 && slot <= State.Slots ? slot * 86400 : State.Week);
+			int boss = s.BossId(index), end = s.BossStart(index) + (slot >= 1 && slot <= State.Slots ? slot * 86400 : State.Week - 1);
 			List<(User u, long p)> list = SlotRanking(boss, slot);
 			int self = list.FindIndex(x => x.u == u);
 			Dictionary<string, object> detail = J.D("endTime", end.ToString());

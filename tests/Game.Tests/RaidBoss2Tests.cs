@@ -178,5 +178,14 @@ namespace Game.Tests
 			}
 			finally { S.TimeOffset -= shift; }
 		}
+
+		[Fact]
+		public void ThePrizeListShowsEachRankingPrizeAndTheWinPrize()
+		{
+			EnterTop();
+			Assert.True(Session.Tap(Top + "Bottom/Button_Prize"));
+			Assert.True(Session.Until(() => Session.Screen().Contains("RankingPrizeList/1000/Medal/Count: 111\n"), 600), Session.Screen());
+			Assert.Contains("WinPrize/GoldCount: 10000\n", Session.Screen());
+		}
 	}
 }

@@ -208,5 +208,27 @@ namespace Game.Tests
 				Assert.False(UserData.RaidBoss_IsClearSubStage(RaidBoss.currentRaidBossId, 1, 2));
 			}));
 		}
+
+		[Fact]
+		public void TheRaidBossRankingShowsTheSelfRankAndItsPrizeListGoesBack()
+		{
+			Session.Farm();
+			ClockAt(1460516400 + 9 * 86400);
+			try
+			{
+				GameServer.State s = Session.server.State;
+				s.Raid(s.BossId(0), s.UserById(UserData.serverUserId)).Point = 1234;
+				Tab(4, "Layout_RaidBossTop");
+				See("Layout_RaidBossTop/Data/UserName");
+				Go("Layout_RaidBossTop/Bottom/Button_Ranking", "Layout_RaidBossRanking");
+				See("Layout_RaidBossRanking/Scroll/SelfRank/Point: 1,234\n");
+				Assert.Equal("Ranking_ListRank1", Session.Find("Layout_RaidBossRanking/Scroll/SelfRank/RankSymbol").GetComponent<UISprite>().spriteName);
+				Assert.Contains("Layout_RaidBossRanking/Scroll/Rank/ListParent/List_1/Name: " + UserData.GetUserName() + "\n", Session.Screen());
+				Go("Layout_RaidBossRanking/Scroll/Ranking_ButtonPrize", "Layout_RaidBossRankingPrize");
+				See("RankingPrizeList/1000/Medal/Count: 111\n");
+				Go("Layout_RaidBossRankingPrize/Scroll_iOS/Header/Ranking_Header_ButtonBack", "Layout_RaidBossRanking");
+			}
+			finally { ClockAt(0); }
+		}
 	}
 }
