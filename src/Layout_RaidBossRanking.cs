@@ -57,9 +57,13 @@ public class Layout_RaidBossRanking : L2_LayoutController {
 	private void SetListImage(Transform listObject, RaidBoss.RankingDataBase data){
 		listObject.Find("Name").GetComponent<UILabel>().text = (data.userId == UserData.serverUserId) ? UserData.GetUserName() : data.name;
 		listObject.Find("Point").GetComponent<UILabel>().text = string.Format("{0:#,0}", data.point);
-		listObject.Find("RankSymbol").GetComponent<UISprite>().spriteName = "Ranking_ListRank" + data.rank;
-		listObject.Find("RankSymbol").gameObject.SetActive(data.rank != 0 && data.rank <= 3);
-		listObject.Find("Rank").gameObject.SetActive(data.rank == 0 || data.rank > 3);
-		listObject.Find("Rank").GetComponent<UILabel>().text = (data.rank == 0) ? "圏外" : data.rank + ".";
+		bool symbol = data.rank != 0 && data.rank <= 3;
+		listObject.Find("RankSymbol").gameObject.SetActive(symbol);
+		listObject.Find("Rank").gameObject.SetActive(!symbol);
+		if(symbol){
+			listObject.Find("RankSymbol").GetComponent<UISprite>().spriteName = "Ranking_ListRank" + data.rank;
+		}else{
+			listObject.Find("Rank").GetComponent<UILabel>().text = (data.rank == 0) ? "圏外" : data.rank + ".";
+		}
 	}
 }
