@@ -70,7 +70,8 @@ namespace GameServer {
 				if(u.RenameCount >= 2) throw new Fail(403);
 				u.RenameCount++;
 			}
-			u.Name = a.S("name");
+			// A restart logs in with an empty name (the client keeps the name only from basic data): the stored one stays.
+			if(a.S("name") != "") u.Name = a.S("name");
 			u.DeviceId = a.S("deviceId");
 			return J.S(J.D("id", u.Id.ToString(), "name", u.Name));
 		}
