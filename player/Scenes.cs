@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace Player
@@ -14,13 +15,18 @@ namespace Player
 		// The farm's tree groups, which FarmManager counts and then looks up by name.
 		const string Trees = "Layout_Farm/Scroll/Sizer/Ground/Tree/1= Layout_Farm/Scroll/Sizer/Ground/Tree/2= Layout_Farm/Scroll/Sizer/Ground/Tree/6= Layout_Farm/Scroll/Sizer/Ground/Tree/7= "
 			+ "Layout_Farm/Scroll/Sizer/Ground/Tree/9= Layout_Farm/Scroll/Sizer/Ground/Tree/10= Layout_Farm/Scroll/Sizer/Ground/Tree/11= Layout_Farm/Scroll/Sizer/Ground/Tree/12= ";
+		// The places of each big mushroom farm (plain, bamboo, vip), which BigMashroomManager counts and then pages through.
+		static readonly string Mashrooms = string.Concat(new[] { "BigMashroom", "BigBambooShoot", "BigSerebuMashroom" }.SelectMany(farm => Enumerable.Range(1, 6).Select(place => "Layout_Farm/Scroll/Sizer/" + farm + "/Mashrooms/" + place + "= ")));
+		// The middle soils 1-12 and the super-big soils 1-4, whose controllers register themselves with FarmManager.
+		static readonly string Soils = string.Concat(Enumerable.Range(1, 12).Select(i => "Layout_Farm/Scroll/Sizer/MiddleSoil/MiddleSoil_" + i + "=BigPlantController ")
+			.Concat(Enumerable.Range(1, 4).Select(i => "Layout_Farm/Scroll/Sizer/SuperBigSoil/SuperBigSoil_" + i + "=SuperBigPlantController ")));
 
 		static readonly string[] table = {
 			"BootScene: Initializer BootScript FabricInit= CrashlyticsInit=",
 			"LoadingScene: LoadingLayout",
 			"AssetBundleLoadScene: AssetBundleLoadSceneScript",
 			"TitleScene: " + G + "Layout_Title Layout_Init | Popup_CeatDevice Popup_Maintenance Popup_NeedUpdate Popup_YouAreBan Popup_AssetBundleError Popup_DisableCode",
-			"FarmScene: " + G + "Layout_Farm " + Trees + "Layout_Farm/FrontUI/DailyMission=DailyMissyionIconController | Popup_Tutorial Popup_Tutorial2 Popup_Tweet Popup_Parade Popup_GetWeeklyPassPrize Popup_GetMonthlyPassPrize Popup_UserWarning",
+			"FarmScene: " + G + "Layout_Farm " + Trees + Mashrooms + Soils + "Layout_Farm/FrontUI/DailyMission=DailyMissyionIconController | Popup_Tutorial Popup_Tutorial2 Popup_Tweet Popup_Parade Popup_GetWeeklyPassPrize Popup_GetMonthlyPassPrize Popup_UserWarning",
 			"FarmUIScene: " + G + "Layout_PresentBox Layout_PresentBoxReceived Layout_DailyMission Layout_TrainDetail Layout_GotBonusList Layout_ItemSelect Layout_ItemSelectList Layout_BonusList Layout_ShopDesignChange Layout_BigPlantSeed Layout_ItemList"
 				+ " | Popup_GetPresent Popup_BigPlantSeedReceived Popup_DailyMissionAbout Popup_DailyMissionGetPrize Popup_DailyMissionChanged Popup_PropertySort Popup_GotBonusList_Hatena_1 Popup_GotBonusList_Hatena_2 Popup_RockOnEnable Popup_RockOnError Popup_Tutorial3 Popup_BigPlantConfirm",
 			"ShopScene: " + G + "Layout_ShopTop Layout_FarmShop Layout_BattleShop Layout_RaidBossShop Layout_BuyDia Layout_CampaignDetail Layout_SpringCampaign"

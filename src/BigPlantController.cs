@@ -6,7 +6,7 @@ using com.dornetro.unityLibraries.L2;
 /// The soil's object is named "&lt;anything&gt;_&lt;soil number&gt;" and registers itself with FarmManager.
 /// The plant bears fruit every growFinishTime seconds until deadTimeSecond after planting, then
 /// withers and the soil is empty again. A tap on ripe fruit harvests it; before that it shows
-/// the time left.
+/// the time left; on an empty soil it opens Layout_BigPlantSeed.
 /// </summary>
 public class BigPlantController : MonoBehaviour {
 
@@ -78,7 +78,12 @@ public class BigPlantController : MonoBehaviour {
 	}
 
 	private void OnClickPlant() {
-		if (realData == null) return;
+		if (realData == null) {
+			// An empty soil opens the seed list, which plants in the first free soil.
+			Sound.PlaySEAutoChannel(Asset.Load("SE_ButtonTap", typeof(AudioClip)) as AudioClip, 1f);
+			Control.ChangeScene("FarmUIScene", "Layout_BigPlantSeed");
+			return;
+		}
 		if (!IsRipe()) {
 			restTimeController.SetFinishTimeAndView(GetGrowStartTime() + (int)realData.growFinishTime, seedId);
 			return;

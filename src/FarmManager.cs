@@ -167,8 +167,7 @@ public class FarmManager : com.dornetro.unityLibraries.L2_MonoBehaviour {
         PositionActive_Tree();
         PositionActive_Park();
         PositionActive_Rail();
-        // WildBillCheck is not started here, so bills only fall through WildBillFall being called
-        // elsewhere.
+        WildBillCheck();
         TrainCheck();
     }
 

@@ -167,10 +167,7 @@ public class FlyingCoinController : MonoBehaviour {
 	}
 
 	public void SetNewCoinsForScatterCoin(long getGold, ScatterCoinController[] scatterCoins, Vector3 parentTFPosition, int flyCount = 1) {
-		GlobalLayoutController.antiUpdateHeaderData = true; //get gold したのと同じタイミングでheaderに表示するコインなどが変わってほしい
-		
 		coinGroupIdAutoIncrement++;
-		CoinComboController.AddCoinGroup(coinGroupIdAutoIncrement, getGold);
 		int coinGroupIdAutoIncrement_copy = coinGroupIdAutoIncrement;
 
 		// Only scatter coins that are still shown launch flyers. Each one sends flyCount coins and
@@ -178,7 +175,10 @@ public class FlyingCoinController : MonoBehaviour {
 		foreach(ScatterCoinController controller in scatterCoins) {
 			if(!controller.GO.activeSelf) continue;
 			
-			
+			// The header waits for a group only when a coin of it flies: a pile that shows no coin
+			// (the main shop's other waiters) sends none to arrive.
+			GlobalLayoutController.antiUpdateHeaderData = true; //get gold したのと同じタイミングでheaderに表示するコインなどが変わってほしい
+			CoinComboController.AddCoinGroup(coinGroupIdAutoIncrement_copy, getGold);
 			
 			controller.HarvestReady();
 			for(int i=1; i<=flyCount; i++) {

@@ -1,3 +1,4 @@
+using System.Linq;
 using com.dornetro.unityLibraries.L2;
 using UnityEngine;
 using Xunit;
@@ -12,6 +13,12 @@ namespace Game.Tests
 		{
 			FarmManager old = Layout_Farm.farmManager;
 			Control.ChangeScene("FarmScene");
+			BackOnFarm(old);
+		}
+
+		// The farm that replaces old is set up.
+		static void BackOnFarm(FarmManager old)
+		{
 			Assert.True(Session.Until(() => Layout_Farm.farmManager != old && Layout_Farm.farmManager.enableTimeProgress && Session.Screen().Contains("Header/GoldNumber"), 1200), Session.Screen());
 		}
 
@@ -140,7 +147,7 @@ namespace Game.Tests
 				Shows(stall + "SelectStall_ButtonOmakase");
 				Assert.True(Session.Tap(stall + "SelectStall_ButtonOmakase"));
 				Assert.True(Session.Tap(stall + "SelectStall_ButtonOK"));
-				Assert.True(Session.Until(() => System.Linq.Enumerable.Any(StreetStall.nowCats.Values, c => c.userName == "Tama" && c.itemData[2] == 5000), 300), Session.Screen());
+				Assert.True(Session.Until(() => Enumerable.Any(StreetStall.nowCats.Values, c => c.userName == "Tama" && c.itemData[2] == 5000), 300), Session.Screen());
 				Assert.Contains(user.Stall, c => c != null && c.Name == "Tama");
 				Assert.True(Session.Until(() => Session.Find(Root + "Layout_SelectStall(Clone)") == null, 120));
 			});
@@ -195,6 +202,75 @@ namespace Game.Tests
 			Assert.True(Session.Tap(Sizer + "Plant/Wheat/Wheat_3"));
 			Session.Frames(2);
 			Assert.Equal(gold + got, UserData.GetGoldCount());
+		}
+
+		[Fact]
+		public void WithTheLastFallLongPastAWildBillFallsAndATapCollectsIt()
+		{
+			Session.Farm();
+			for (int i = 1; i <= 12; i++) UserData.Farm_SetWildBillStatus(i, 0);
+			UserData.Farm_SetLastBillFallUnixTime(0);
+			Reload();
+			int bill = 0;
+			Assert.True(Session.Until(() => (bill = Enumerable.Range(1, 12).FirstOrDefault(i => UserData.Farm_GetWildBillStatus(i) != 0)) != 0, 600), Session.Screen());
+			long gold = UserData.GetGoldCount();
+			Assert.True(Session.Tap(Sizer + "WildBills/WildBill_" + bill + "/ClickTarget"));
+			Assert.True(UserData.GetGoldCount() > gold);
+			Assert.Equal(0, UserData.Farm_GetWildBillStatus(bill));
+		}
+
+		[Fact]
+		public void AMushroomFarmGrowsOneMushroomEachTenMinutesAwayAndATapHarvestsIt()
+		{
+			Session.Farm();
+			for (int place = 1; place <= 6; place++) UserData.Farm_SetGrownBigMashroom(1, place, 0);
+			UserData.Farm_SetBigMashroomEnable(1, true);
+			UserData.Farm_SetBigMashroomGrowStartTime(1, LGS.Time.GetUnixTime() - 25 * 60);
+			Reload();
+			Assert.NotEqual(0, UserData.Farm_GetGrownBigMashroom(1, 2));
+			Assert.Equal(0, UserData.Farm_GetGrownBigMashroom(1, 3));
+			Assert.True(Session.Tap(Sizer + "BigMashroom/Mashrooms/1"));
+			Assert.Equal(0, UserData.Farm_GetGrownBigMashroom(1, 1));
+			Assert.Null(Session.Find(Sizer + "BigMashroom/Mashrooms/1"));
+		}
+
+		[Fact]
+		public void ATapOnAnEmptySoilPlantsABigSeedThatHarvestsIntoGoldWhenRipe()
+		{
+			Session.Farm();
+			const string seed = "Middle_Kaki";
+			for (int i = 1; i <= 12; i++) UserData.Farm_SetMiddleSoilSeedId(i, string.Empty);
+			foreach (string id in FarmSetting.bigPlantSettings.Keys) UserData.UpSeedCount(id, (id == seed ? 2 : 0) - UserData.GetSeedCount(id));
+			Reload();
+			Assert.True(Session.Tap(Sizer + "MiddleSoil/MiddleSoil_1/ClickTarget"));
+			Shows("Layout_BigPlantSeed/Scroll/ListParent/List_2/BigPlantSeed_ListButton", 600);
+			Assert.True(Session.Tap("Layout_BigPlantSeed/Scroll/ListParent/List_1/BigPlantSeed_ListButton"));
+			Shows("Popup_BigPlantConfirm/Alpha/Contents/BigPlantSeed_PopupButton");
+			FarmManager old = Layout_Farm.farmManager;
+			Assert.True(Session.Tap("Popup_BigPlantConfirm/Alpha/Contents/BigPlantSeed_PopupButton"));
+			BackOnFarm(old);
+			Assert.NotNull(Session.Find(Sizer + "MiddleSoil/MiddleSoil_1/Image"));
+			Assert.Equal(1, UserData.GetSeedCount(seed));
+			Assert.Equal(seed, UserData.Farm_GetMiddleSoilSeedId(1));
+			FarmSetting.BigPlantSettingBase plant = FarmSetting.bigPlantSettings[seed];
+			Assert.True(Session.Until(() => LGS.Time.GetUnixTime() - UserData.Farm_GetMiddleSoilGrowStartTime(1) >= plant.growFinishTime, 900));
+			long gold = UserData.GetGoldCount();
+			Assert.True(Session.Tap(Sizer + "MiddleSoil/MiddleSoil_1/ClickTarget"));
+			Assert.Equal(gold + (long)(plant.getGoldMagnification * Layout_Farm.farmLevelSetting.bigPlantGoldBase), UserData.GetGoldCount());
+		}
+
+		[Fact]
+		public void AfterCollectingTheShopsSalesTheHeaderShowsTheNewGold()
+		{
+			Session.Farm();
+			UserData.SetClearStage(1);
+			Shelve(0);
+			UserData.Farm_SetMainShopGoldStock(500);
+			UserData.Farm_SetMainShopTambourineStock(0);
+			Reload();
+			TapMainShop();
+			long gold = UserData.GetGoldCount();
+			Assert.True(Session.Until(() => Session.Screen().Contains("GoldNumber: " + gold + "\n"), 600), Session.Screen());
 		}
 	}
 }
