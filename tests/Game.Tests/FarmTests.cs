@@ -229,8 +229,10 @@ namespace Game.Tests
 			Reload();
 			Assert.NotEqual(0, UserData.Farm_GetGrownBigMashroom(1, 2));
 			Assert.Equal(0, UserData.Farm_GetGrownBigMashroom(1, 3));
+			long gold = UserData.GetGoldCount();
 			Assert.True(Session.Tap(Sizer + "BigMashroom/Mashrooms/1"));
 			Assert.Equal(0, UserData.Farm_GetGrownBigMashroom(1, 1));
+			Assert.True(UserData.GetGoldCount() > gold);
 			Assert.Null(Session.Find(Sizer + "BigMashroom/Mashrooms/1"));
 		}
 
