@@ -147,7 +147,7 @@ namespace Game.Tests
 				Shows(stall + "SelectStall_ButtonOmakase");
 				Assert.True(Session.Tap(stall + "SelectStall_ButtonOmakase"));
 				Assert.True(Session.Tap(stall + "SelectStall_ButtonOK"));
-				Assert.True(Session.Until(() => Enumerable.Any(StreetStall.nowCats.Values, c => c.userName == "Tama" && c.itemData[2] == 5000), 300), Session.Screen());
+				Assert.True(Session.Until(() => System.Linq.Enumerable.Any(StreetStall.nowCats.Values, c => c.userName == "Tama" && c.itemData[2] == 5000), 300), Session.Screen());
 				Assert.Contains(user.Stall, c => c != null && c.Name == "Tama");
 				Assert.True(Session.Until(() => Session.Find(Root + "Layout_SelectStall(Clone)") == null, 120));
 			});
