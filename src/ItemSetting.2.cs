@@ -5,7 +5,7 @@ using CustomViewControllers;
 /// <summary>
 /// アイテム(メインショップで販売)情報
 /// </summary>
-public class ItemSetting
+public partial class ItemSetting
 {
     /// <summary>
     /// アイテムのステータス

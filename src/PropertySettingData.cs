@@ -3,7 +3,8 @@ using System.Collections.Generic;
 /// <summary>
 /// Domestic property table in its plainest working form: one station per area, each with one
 /// property. Ids follow the "Station_Name" form that Layout_PropertyArea and UserData use; the
-/// Nkukyu massage shop is the property a new player starts with.
+/// Nkukyu massage shop is the property a new player starts with. A level earns 28800 gold a day,
+/// 100 a train pass.
 /// </summary>
 public partial class PropertySetting
 {
@@ -28,7 +29,7 @@ public partial class PropertySetting
 			girlBaseData[stations[i, 0]] = new Dictionary<string, PropertySettingBase[]> {
 				{ station, new PropertySettingBase[] { new PropertySettingBase {
 					id = station + "_" + stations[i, 2], propertyName = station + " " + stations[i, 2], itemId = 1, itemCountAtOneDay = 1,
-					goldAtOneDayMagnification = new long[] { 10, 20, 30 }, price = new int[] { 10, 20, 30 },
+					goldAtOneDayMagnification = new long[] { 28800, 57600, 86400 }, price = new int[] { 10, 20, 30 },
 					bonusType = "farmSaleUp", bonusValue = new float[] { 1f, 2f, 3f } } } }
 			};
 		}
