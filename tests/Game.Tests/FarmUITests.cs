@@ -260,6 +260,63 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AnArrivedTrainBringsTheGoldOfTheHeldPropertiesThatItsDetailShows()
+		{
+			Session.Farm();
+			UserData.Farm_SetStationLevel(1);
+			UserData.Farm_SetTrainLevel(1);
+			UserData.SetTutorialViewed("Tutorial_StationBuy_Viewed", true);
+			UserData.Farm_SetTrainInField(true);
+			Refarm();
+			Open("Layout_Farm/Scroll/Sizer/Station/ClickTarget", "Layout_TrainDetail");
+			Assert.Contains("/Gold: 100G", Session.Screen());
+			Assert.DoesNotContain("/Gold: 0G", Session.Screen());
+			Open("Layout_TrainDetail/TrainDetail_BubbonBack", "Layout_Farm");
+			long gold = UserData.GetGoldCount(), income = Property.TrainGetGold();
+			Assert.True(Session.Tap("Layout_Farm/Scroll/Sizer/Train/ClickTarget"));
+			Assert.True(income > 0);
+			Assert.Equal(gold + income, UserData.GetGoldCount());
+		}
+
+		// The level's story is read, then its tutorial starts (at 2 a finger on the farm shop); one left running is ended first and after.
+		[Fact]
+		public void ReachingFarmLevelTwoPlaysItsStoryAndThenItsTutorial()
+		{
+			System.Action end = () => {
+				if (GameObject.Find("TutorialManager_PowerUpOpen") != null) Object.Destroy(GameObject.Find("TutorialManager_PowerUpOpen"));
+				TutorialManager.isEnable["PowerUpOpen"] = false;
+				GlobalLayoutController.SpotLightOff();
+			};
+			Session.Farm();
+			int level = UserData.Farm_GetFarmLevel();
+			end();
+			UserData.SetTutorialStep("PowerUpOpen", 0);
+			UserData.SetClearStage(1);
+			UserData.SetTutorialViewed("Tutorial_MainShopTutorial_Start", true);
+			UserData.Farm_SetFarmLevel(1);
+			UserData.Farm_SetFarmLevelExp(FarmSetting.GetRealFarmLevelData(1).nextLevelUpExp - 1);
+			UserData.Farm_SetMainShopGoldStock(5);
+			UserData.Farm_SetMainShopTambourineStock(1);
+			try
+			{
+				Refarm();
+				TapShop(() => Popup_FarmLevelUpController.isEnable);
+				const string ok = "L2_LayoutRoot/Popup_FarmLevelUp(Clone)/Alpha/Contents/Popup_FarmLevelUp_ButtonOK";
+				Assert.True(Session.Until(() => Session.Find(ok) != null, 300), Session.Screen());
+				Assert.True(Session.Tap(ok));
+				Assert.True(Session.Until(() => Session.Find("Story(Clone)") != null, 300), Session.Screen());
+				Assert.Equal(0, UserData.GetTutorialStep("PowerUpOpen"));
+				ReadStory();
+				Assert.True(Session.Until(() => UserData.GetTutorialStep("PowerUpOpen") == 1, 300), Session.Screen());
+			}
+			finally
+			{
+				end();
+				UserData.Farm_SetFarmLevel(System.Math.Max(level, 2));
+			}
+		}
+
+		[Fact]
 		public void AFoodSoldUpToItsBonusBringsTheBonusCatWhoseWindowLeadsToThePresentBox()
 		{
 			Session.Farm();

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using com.dornetro.unityLibraries.L2;
 using UnityEngine;
 using Xunit;
@@ -90,6 +91,28 @@ namespace Game.Tests
 				UserData.Farm_SetFarmLevel(level);
 				UserData.Farm_SetStationLevel(0);
 				UserData.Farm_SetTrainLevel(0);
+			}
+		}
+
+		static bool OnRoad(string shop) { return FarmManager.shopListOnRoad.Values.Any(road => road.Any(c => c.realShopData.id == shop)); }
+
+		[Fact]
+		public void AShopBoughtInTheFarmShopStandsOnTheFarmWithTheShopsAfterIt()
+		{
+			try
+			{
+				Shop(0, "FarmShop", "Layout_FarmShop", () => { UserData.Farm_SetShopLevel("Pudding", 0); UserData.Farm_SetShopLevel("Onigiri", 1); });
+				SetGold(FarmSetting.GetShopListForShop().First(s => s.id == "Pudding").price);
+				string row = Enumerable.Range(1, 99).Select(i => FarmShop + "ListParent/List_" + i).First(r => Session.Find(r + "/Image")?.GetComponent<UISprite>().spriteName == "Pudding");
+				Buy(row + "/Gold", "Popup_FarmShop_BuyConfirm", "Gold/Button");
+				Assert.Equal(1, UserData.Farm_GetShopLevel("Pudding"));
+				Session.Farm();
+				Assert.True(Session.Until(() => OnRoad("Pudding") && OnRoad("Onigiri"), 300), Session.Screen());
+			}
+			finally
+			{
+				UserData.Farm_SetShopLevel("Pudding", 0);
+				UserData.Farm_SetShopLevel("Onigiri", 0);
 			}
 		}
 
