@@ -150,7 +150,7 @@ namespace GameServer {
 		public static string Station(int c) { return Countries[c] + "駅"; }
 		public static List<string[]> PropertiesOf(int c) {
 			return Enumerable.Range(1, 3).Select(p => new[] { Countries[c] + "の物件" + p, "OP" + (c + 1) + "_" + p,
-				(100 * (c + 1)).ToString(), (1000 * (c + 1) * p).ToString(), bonusTypes[p - 1], "1" }).ToList();
+				(28800 * (c + 1)).ToString(), (1000 * (c + 1) * p).ToString(), bonusTypes[p - 1], "1" }).ToList();
 		}
 		public static string[] KaishimeBonus(int c) { return new[] { "farmSaleUp", "5" }; }
 
