@@ -2,8 +2,9 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Item table in its plainest working form: beside the tambourine (1) and its box (2), each food id
-/// up to the highest that the farm's shops name (256), so the ids run without a gap, as the loops
-/// over 1..MaxItemCount read them. Each sells at the tambourine's price and has one bonus.
+/// (3 is the water a new player holds) up to the highest that the farm's shops name (256), so the
+/// ids run without a gap, as the loops over 1..MaxItemCount read them. Each sells at the
+/// tambourine's price and has one bonus.
 /// </summary>
 public partial class ItemSetting
 {
