@@ -312,7 +312,8 @@ namespace Game.Tests
 			finally
 			{
 				end();
-				UserData.Farm_SetFarmLevel(System.Math.Max(level, 2));
+				UserData.Farm_SetFarmLevel(level);
+				GlobalLayoutController.UpdateFarmLevelData();
 			}
 		}
 
