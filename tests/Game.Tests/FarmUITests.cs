@@ -273,12 +273,13 @@ namespace Game.Tests
 			Assert.DoesNotContain("/Gold: 0G", Session.Screen());
 			Open("Layout_TrainDetail/TrainDetail_BubbonBack", "Layout_Farm");
 			long gold = UserData.GetGoldCount(), income = Property.TrainGetGold();
-			Assert.True(Session.Tap("Layout_Farm/Scroll/Sizer/Train/ClickTarget"));
 			Assert.True(income > 0);
+			Assert.True(Session.Tap("Layout_Farm/Scroll/Sizer/Train/ClickTarget"));
 			Assert.Equal(gold + income, UserData.GetGoldCount());
 		}
 
-		// The level's story is read, then its tutorial starts (at 2 a finger on the farm shop); one left running is ended first and after.
+		// The level's story is read, then its tutorial starts (at 2 the power-up one, whose first step points at the farm shop);
+		// one left running is ended first and after.
 		[Fact]
 		public void ReachingFarmLevelTwoPlaysItsStoryAndThenItsTutorial()
 		{
