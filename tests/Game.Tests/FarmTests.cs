@@ -102,6 +102,7 @@ namespace Game.Tests
 		{
 			AtBalloonLevel(() => {
 				Shelve(0);
+				for (int id = 3; id <= ItemSetting.MaxItemCount; id++) UserData.UpFoodItemCount(id, -UserData.GetFoodItemCount(id));
 				UserData.UpFoodItemCount(2, 150 - UserData.GetFoodItemCount(2));
 				Reload();
 				Shows("Layout_Farm/FrontUI/BalloonReady", 180);
