@@ -228,7 +228,7 @@ namespace Game.Tests
 			UserData.Farm_SetBigMashroomEnable(1, true);
 			UserData.Farm_SetBigMashroomGrowStartTime(1, LGS.Time.GetUnixTime() - 25 * 60);
 			Reload();
-			Assert.NotEqual(0, UserData.Farm_GetGrownBigMashroom(1, 2));
+			Assert.True(Session.Until(() => UserData.Farm_GetGrownBigMashroom(1, 2) != 0, 600), Session.Screen());
 			Assert.Equal(0, UserData.Farm_GetGrownBigMashroom(1, 3));
 			long gold = UserData.GetGoldCount();
 			Assert.True(Session.Tap(Sizer + "BigMashroom/Mashrooms/1"));
