@@ -116,7 +116,7 @@ namespace Game.Tests
 			const string badge = "Layout_Farm/FrontUI/DailyMission/PresentBox_NumberBase/Label";
 			int reached = Active(badge) ? int.Parse(Text(badge)) : 0;
 			long done = DailyMission.missionResult["F"].count;
-			DailyMission.UpResultIfNeed(m.setting1, "", m.count);
+			DailyMission.UpResultIfNeed(m.setting1, "", m.count - DailyMission.missionResult[category].count);
 			Assert.Equal("" + (reached + 1), Text(badge));
 			Assert.Equal(done + 1, DailyMission.missionResult["F"].count);
 			Open(Missions, "Layout_DailyMission");
@@ -145,13 +145,13 @@ namespace Game.Tests
 		{
 			Transform row = MissionReached("C");
 			int presents = Server.Presents.Count;
-			Server.TimeOffset = 86400;
+			Server.TimeOffset += 86400;
 			try
 			{
 				Click(row.Find("ListButtonGet"));
 				Assert.True(Session.Until(() => Session.Shown("Popup_DailyMissionChanged"), 600), Session.Screen());
 			}
-			finally { Server.TimeOffset = 0; }
+			finally { Server.TimeOffset -= 86400; }
 			Assert.False(Session.Shown("Popup_DailyMissionGetPrize"));
 			Assert.Equal(presents, Server.Presents.Count);
 			Assert.False(DailyMission.missionResult["C"].isPrizeGet);

@@ -116,8 +116,7 @@ namespace Game.Tests
 			ResetMarch();
 			EnterTop();
 			ConfirmStage1();
-			Session.Frames(30);
-			Assert.True(Session.Shown("Popup_StaminaRepair"));
+			Assert.True(Session.Until(() => Session.Shown("Popup_StaminaRepair"), 600), Session.Screen());
 			Assert.Equal("RaidBoss2Scene", Application.loadedLevelName);
 
 			RaidBoss.staminaRepairTime = Me.StaminaRepairTime = 0;
