@@ -224,10 +224,11 @@ namespace Game.Tests
 		public void AMushroomFarmGrowsOneMushroomEachTenMinutesAwayAndATapHarvestsIt()
 		{
 			Session.Farm();
-			for (int place = 1; place <= 6; place++) UserData.Farm_SetGrownBigMashroom(1, place, 0);
 			UserData.Farm_SetBigMashroomEnable(1, true);
-			UserData.Farm_SetBigMashroomGrowStartTime(1, LGS.Time.GetUnixTime() - 25 * 60);
 			Reload();
+			// The farm's own check, every few seconds, grows what 25 minutes since the last growth bring.
+			for (int place = 1; place <= 6; place++) UserData.Farm_SetGrownBigMashroom(1, place, 0);
+			UserData.Farm_SetBigMashroomGrowStartTime(1, LGS.Time.GetUnixTime() - 25 * 60);
 			Assert.True(Session.Until(() => UserData.Farm_GetGrownBigMashroom(1, 2) != 0, 600), Session.Screen());
 			Assert.Equal(0, UserData.Farm_GetGrownBigMashroom(1, 3));
 			long gold = UserData.GetGoldCount();
