@@ -94,10 +94,13 @@ namespace Game.Tests
 			Assert.Equal(500, UserData.GetMedalCount());
 		}
 
-		// The server's clock, then the client's by its sync, at a unix time (0: back).
+		// The server's clock, then the client's by its sync, at a unix time, or (0) back at the offset it had, so that no
+		// time the game has seen lies ahead.
+		static long before;
 		static void ClockAt(long unixTime)
 		{
-			Session.server.State.TimeOffset = unixTime == 0 ? 0 : unixTime - System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+			if (unixTime != 0) before = Session.server.State.TimeOffset;
+			Session.server.State.TimeOffset = unixTime == 0 ? before : unixTime - System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 			bool synced = false;
 			LGS.Time.CheckServerTimeAsync(() => synced = true, () => { });
 			Assert.True(Session.Until(() => synced, 300));
