@@ -226,10 +226,11 @@ namespace Game.Tests
 			Session.Farm();
 			UserData.Farm_SetBigMashroomEnable(1, true);
 			Reload();
-			// The farm's own check, every few seconds, grows what 25 minutes since the last growth bring.
+			// 25 minutes since the last growth, checked as the farm does on the app's return (Layout_Farm.OnResume).
 			for (int place = 1; place <= 6; place++) UserData.Farm_SetGrownBigMashroom(1, place, 0);
 			UserData.Farm_SetBigMashroomGrowStartTime(1, LGS.Time.GetUnixTime() - 25 * 60);
-			Assert.True(Session.Until(() => UserData.Farm_GetGrownBigMashroom(1, 2) != 0, 600), Session.Screen());
+			Session.Find(Sizer + "BigMashroom").GetComponent<BigMashroomManager>().Initialize(1);
+			Assert.NotEqual(0, UserData.Farm_GetGrownBigMashroom(1, 2));
 			Assert.Equal(0, UserData.Farm_GetGrownBigMashroom(1, 3));
 			long gold = UserData.GetGoldCount();
 			Assert.True(Session.Tap(Sizer + "BigMashroom/Mashrooms/1"));
