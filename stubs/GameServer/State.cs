@@ -144,7 +144,8 @@ namespace GameServer {
 		public static int CountriesAt(int level) { return Math.Min(level - 1, Countries.Length); }
 
 		// Overseas properties: each open country has one station of three properties
-		// (name, id, gold a day, price, bonus type, bonus value) and a bonus for holding them all.
+		// (name, id, gold a day, price, bonus type, bonus value) and a bonus for holding them all;
+		// basic_data carries every station's bonus, as a trip's result opens countries without a new table.
 		public static readonly string[] Countries = { "ニャギリス", "フニャンス", "ニャイツ", "ニャメリカ", "スペニャン", "イタリニャ", "オーストラリニャ" };
 		private static readonly string[] bonusTypes = { "farmSaleUp", "attackUp", "leaderAttackUp" };
 		public static string Station(int c) { return Countries[c] + "駅"; }
@@ -157,7 +158,7 @@ namespace GameServer {
 		public Dictionary<string, object> PropertyData(User u) {
 			int n = CountriesAt(u.BalloonLevel);
 			return J.D("gettableLevel", n.ToString(), "gettableList", GettableList(n), "enableList", u.Properties.ToList<object>(),
-				"KaishimeBonus", Enumerable.Range(0, n).ToDictionary(c => Station(c), c => (object)KaishimeBonus(c)), "bonus", Bonus(u));
+				"KaishimeBonus", Enumerable.Range(0, Countries.Length).ToDictionary(c => Station(c), c => (object)KaishimeBonus(c)), "bonus", Bonus(u));
 		}
 		public static Dictionary<string, object> GettableList(int n) {
 			return Enumerable.Range(0, n).ToDictionary(c => Countries[c], c => (object)J.D(Station(c), PropertiesOf(c)));

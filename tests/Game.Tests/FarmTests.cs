@@ -9,7 +9,7 @@ namespace Game.Tests
 	{
 		const string Sizer = "Layout_Farm/Scroll/Sizer/", Root = "L2_LayoutRoot/";
 
-		static void Reload()
+		internal static void Reload()
 		{
 			FarmManager old = Layout_Farm.farmManager;
 			Control.ChangeScene("FarmScene");
@@ -23,7 +23,7 @@ namespace Game.Tests
 		}
 
 		// The app goes to the background for the given seconds of the server's clock and comes back.
-		static void AwayFor(int seconds)
+		internal static void AwayFor(int seconds)
 		{
 			GameObject initializer = Session.Find("Initializer");
 			initializer.SendMessage("OnApplicationPause", true);
@@ -31,7 +31,7 @@ namespace Game.Tests
 			initializer.SendMessage("OnApplicationPause", false);
 		}
 
-		static void Shows(string path, int frames = 300) { Assert.True(Session.Until(() => Session.Find(path) != null, frames), Session.Screen()); }
+		internal static void Shows(string path, int frames = 300) { Assert.True(Session.Until(() => Session.Find(path) != null, frames), Session.Screen()); }
 
 		static void TapMainShop()
 		{
@@ -39,7 +39,7 @@ namespace Game.Tests
 		}
 
 		// Balloons and stalls open at farm level 43; the player's own level comes back afterwards.
-		static void AtBalloonLevel(System.Action body)
+		internal static void AtBalloonLevel(System.Action body)
 		{
 			Session.Farm();
 			int level = UserData.Farm_GetFarmLevel();

@@ -94,6 +94,30 @@ namespace Game.Tests
 			Assert.Equal(500, UserData.GetMedalCount());
 		}
 
+		[Fact]
+		public void ATripThatOpensACountryOpensItsPropertyListWithItsKaishimeBonusWithoutANewLogin()
+		{
+			FarmTests.AtBalloonLevel(() => {
+				// An arrived trip of 100 foods from balloon level 1 (no country open); the resume's login brings its end time.
+				GameServer.User u = Session.server.State.UserById(UserData.serverUserId);
+				u.BalloonLevel = 1;
+				u.TotalFood = 0;
+				u.TripFoodCount = 100;
+				u.TripEnd = Session.server.State.Now - 1;
+				FarmTests.AwayFor(0);
+				Assert.True(Session.Until(() => BigBalloon.endTime == u.TripEnd, 300));
+				FarmTests.Reload();
+				FarmTests.Shows("Layout_Farm/FrontUI/BalloonFinish", 180);
+				Assert.True(Session.Tap("Layout_Farm/FrontUI/BalloonFinish"));
+				const string ok = "L2_LayoutRoot/Balloon_LevelUp(Clone)/Animator/Button_OK", go = "L2_LayoutRoot/Popup_NewOverseasArea(Clone)/Alpha/Contents/Popup_NewArea_Button";
+				FarmTests.Shows(ok, 600);
+				Assert.True(Session.Tap(ok));
+				FarmTests.Shows(go);
+				Go(go, "Layout_OverseasPropertyList", 600);
+				See("Layout_OverseasPropertyList/OverseasPropertyListLayout(Clone)/Scroll/Header/KaishimeBonus: 牧場収入UP +5%");
+			});
+		}
+
 		// The server's clock, then the client's by its sync, at a unix time, or (0) back at the offset it had, so that no
 		// time the game has seen lies ahead.
 		static long before;
