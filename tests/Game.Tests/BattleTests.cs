@@ -112,23 +112,15 @@ namespace Game.Tests
 		{
 			Battle(1, 1);
 			int waiting = UserData.GetWaitHarvestItem().Values.Sum();
-			Away(1200);
+			Session.Away(1200);
 			Assert.True(Session.Until(() => BattleManager.enableBattleProgress && Layout_Battle.enemyController.realEnemyData.isBoss), Session.Screen());
 			Assert.Equal(0, UserData.GetPlayingEnemyNumber());
 			Assert.True(UserData.GetWaitHarvestItem().Values.Sum() > waiting);
 			Assert.Null(Session.Find("Layout_Battle/UI/EnemyCount"));
 
 			// Away on the boss: it falls while away, and the stage is cleared on return.
-			Away(1200);
+			Session.Away(1200);
 			Assert.True(Session.Until(() => UserData.GetPlayingStageNumber() == 2 && UserData.IsClearStage(1)), Session.Screen());
-		}
-
-		// The app is sent to the background for the given seconds and comes back.
-		static void Away(int seconds)
-		{
-			Engine.Pause(true);
-			Session.server.State.TimeOffset += seconds;
-			Engine.Pause(false);
 		}
 	}
 }

@@ -22,15 +22,6 @@ namespace Game.Tests
 			Assert.True(Session.Until(() => Layout_Farm.farmManager != old && Layout_Farm.farmManager.enableTimeProgress && Session.Screen().Contains("Header/GoldNumber"), 1200), Session.Screen());
 		}
 
-		// The app goes to the background for the given seconds of the server's clock and comes back.
-		internal static void AwayFor(int seconds)
-		{
-			GameObject initializer = Session.Find("Initializer");
-			initializer.SendMessage("OnApplicationPause", true);
-			Session.server.State.TimeOffset += seconds;
-			initializer.SendMessage("OnApplicationPause", false);
-		}
-
 		internal static void Shows(string path, int frames = 300) { Assert.True(Session.Until(() => Session.Find(path) != null, frames), Session.Screen()); }
 
 		static void TapMainShop()
@@ -117,7 +108,7 @@ namespace Game.Tests
 				int presents = Session.server.State.Presents.Count;
 				// The player comes back when the trip has ended (the resume's login brings the end time), then to the farm.
 				user.TripEnd = Session.server.State.Now - 1;
-				AwayFor(0);
+				Session.Away(0);
 				Assert.True(Session.Until(() => BigBalloon.endTime == user.TripEnd, 300));
 				Reload();
 				Shows("Layout_Farm/FrontUI/BalloonFinish", 180);
@@ -140,7 +131,7 @@ namespace Game.Tests
 				var other = new GameServer.User { Id = state.NextId++, Name = "Tama" };
 				other.LastTripFoods["2"] = 5000;
 				state.Users.Add(other);
-				AwayFor(0);
+				Session.Away(0);
 				Assert.True(Session.Until(() => StreetStall.GetNowStreetStallCat() == 0, 300));
 				Reload();
 				Assert.True(Session.Tap(Sizer + "StreetStall/ReceptionCat(Clone)/ClickTarget"));
@@ -163,7 +154,7 @@ namespace Game.Tests
 			UserData.Farm_SetMainShopGoldStock(0);
 			UserData.Farm_SetMainShopTambourineStock(0);
 			Shelve(20);
-			AwayFor(600);
+			Session.Away(600);
 			Assert.True(Session.Until(() => UserData.Farm_GetMainShopGoldStock() > 0, 600), Session.Screen());
 			Assert.Equal((long)(Layout_Farm.farmLevelSetting.mainShopGoldBase * ItemSetting.GetRealItemData(1).priceMagnification * 20), UserData.Farm_GetMainShopGoldStock());
 			Assert.Equal(20, UserData.Farm_GetMainShopTambourineStock());
@@ -174,7 +165,7 @@ namespace Game.Tests
 			int budget = (int)((LGS.Time.GetUnixTime() + 600 - UserData.GetFarmSceneStayTime()) / 60f * rate);
 			Shelve(3 * budget);
 			int tambourines = UserData.Farm_GetMainShopTambourineStock();
-			AwayFor(600);
+			Session.Away(600);
 			Assert.True(Session.Until(() => UserData.Farm_GetMainShopShelfStockCount(1) < 3 * budget, 600), Session.Screen());
 			int sold = 3 * budget - UserData.Farm_GetMainShopShelfStockCount(1);
 			Assert.InRange(sold, budget, budget + rate / 6);

@@ -104,7 +104,7 @@ namespace Game.Tests
 				u.TotalFood = 0;
 				u.TripFoodCount = 100;
 				u.TripEnd = Session.server.State.Now - 1;
-				FarmTests.AwayFor(0);
+				Session.Away(0);
 				Assert.True(Session.Until(() => BigBalloon.endTime == u.TripEnd, 300));
 				FarmTests.Reload();
 				FarmTests.Shows("Layout_Farm/FrontUI/BalloonFinish", 180);

@@ -36,6 +36,7 @@ namespace Game.Tests
 
 		public static void Frames(int n) { game.Frames(n); }
 		public static bool Tap(string path) { return game.Tap(path); }
+		public static void Away(int seconds) { Assert.True(game.Away(seconds)); }
 		public static GameObject Find(string path) { return GameObject.Find(path); }
 		public static string Screen() { return game.Screen(); }
 		public static bool Shown(string layout) { return L2_LayoutController.GetLayout(layout) != null && L2_LayoutController.GetLayout(layout).gameObject.activeSelf; }
@@ -47,6 +48,7 @@ namespace Game.Tests
 			{
 				server.Start();
 				game.Start(dataDir, server.Url, false);
+				game.server = server; // the player's own commands (away) move this server's clock
 				BootToFarm();
 				booted = true;
 				return;
