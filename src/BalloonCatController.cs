@@ -545,13 +545,13 @@ public class BalloonCatController : L2_MonoBehaviour
 			{
 				goingMainShopStep = 99;
 				animatorEnable = true;
-				// Waits buyItemCycle seconds, then clears goingMainShopFlag with step set to 1, so
-				// Move resumes normal walking instead of buying again.
+				// Waits buyItemCycle seconds, then keeps goingMainShopFlag set with step set to 1, so
+				// the cat buys again.
 				animator.Add("GoingMainShopStep3",goingMainShopTotalBuyCycle,0f,0f,0f,L2.Animator.Animation.Empty,null,delegate(){},null
 				             ,()=>{
 					goingMainShopStep = 1;
 					animatorEnable = false;
-					goingMainShopFlag = false;
+					goingMainShopFlag = true;
 				} );
 				// ウエイトタイム
 			}
