@@ -624,10 +624,12 @@ public class BalloonManager : L3_MonoBehaviour {
             balloonLevelUp.transform.Find("Animator/FoodStock/AfterCount/OutLine" + i).GetComponent<TextMesh>().text = string.Format("{0:#,0}", BigBalloon.afterMaxFood);
         }
 
+        bool okClicked = false;
+
         balloonLevelUp.transform.Find("Animator/Button_OK").SetOnClickEvent(() => {
 
-            if (antiChainClick) { return; }
-            antiChainClick = true;
+            if (okClicked) { return; }
+            okClicked = true;
 
             balloonLevelUp.transform.Find("Animator").GetComponent<Animator>().Play("Balloon_LevelUp_Out");
 
@@ -655,6 +657,8 @@ public class BalloonManager : L3_MonoBehaviour {
     public void Fly() {
 
         TaskAllClear();
+
+        returning = false;
 
         if (balloonWait != null) {
             Destroy(balloonWait);
