@@ -145,6 +145,9 @@ public class DailyMission {
 					} else if((string)json["errorCode"] == "dateChanged") {
 						L2_LayoutController.GetLayout("Popup_DailyMissionChanged").GetComponent<PopupController>().OpenPopup();
 						return;
+					} else {
+						GlobalLayoutController.ViewServerError();
+						return;
 					}
 				} catch(Exception e) {
 					Debug.Log(e);
