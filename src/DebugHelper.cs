@@ -57,8 +57,8 @@ public class DebugHelper
 				continue;
 			case "item":
 				Value_int = int.Parse(prizeSettingBase.value);
-				// Inclusive bound: a value of 3 draws four items.
-				for (var i = 0;i <= Value_int;i++)
+				// Exclusive bound: a value of 3 draws three items.
+				for (var i = 0;i < Value_int;i++)
 				{
 					int fallItemId = GirlSetting.DropItemLot();
 					UserData.UpFoodItemCount (fallItemId,1);
