@@ -573,9 +573,9 @@ public class EnemyController : MonoBehaviour
 
             if (!realEnemyData.isBoss)
             {
-                // Starting at 0 runs the loop deadItemCount + 1 times, one more than the live
+                // Starting at 1 runs the loop deadItemCount times, the same as the live
                 // death path in DeadAnimation.
-                for (int i = 0; i <= deadItemCount; i++)
+                for (int i = 1; i <= deadItemCount; i++)
                 {
                     fallItemId = GirlSetting.DropItemLot();
 
