@@ -71,6 +71,7 @@ public class FarmRoadBalloonCourseSetting {
 	public static CornerSettingBase GetNextCorner(CornerSettingBase fromCorner, int catId) {
 
 		returnCorner = new CornerSettingBase();
+		int nextIndex = 0;
 
 		// 到着していないときは、nextCorner[0]を移動先にする。
 		if (BalloonCatController.balloonCatController[catId].balloonCatIsArrive == false) {
@@ -80,9 +81,10 @@ public class FarmRoadBalloonCourseSetting {
 		}
 		// 到着したときは、nextCorner[1]を移動先にする。
 		else {
-			// This throws IndexOutOfRangeException if the starting corner's nextCorner has only
-			// one element, which is the case for corners 1, 2 and 4.
-			baseCorner = cornerSetting[fromCorner.nextCorner[1]];
+			// If the starting corner's nextCorner has only one element, which is the case for
+			// corners 1, 2 and 4, that element is used.
+			nextIndex = fromCorner.nextCorner.Length > 1 ? 1 : 0;
+			baseCorner = cornerSetting[fromCorner.nextCorner[nextIndex]];
 		}
 
 
@@ -96,7 +98,7 @@ public class FarmRoadBalloonCourseSetting {
 		returnCorner.conerCenter = baseCorner.conerCenter;
 
 		// 実際に歩いた道を保存する。
-		returnCorner.realWalkRoadId = fromCorner.connectRoad[0];
+		returnCorner.realWalkRoadId = fromCorner.connectRoad[nextIndex];
 
 
 		// 右上の角に向かっているとき
