@@ -306,7 +306,7 @@ public partial class GirlSetting {
 		
 		retData.antiAttackAnimationLoop = data.antiAttackAnimationLoop;
 		
-		retData.absenceTimeSecond = data.exAbsenceTimeMinutes[level];
+		retData.absenceTimeSecond = data.exAbsenceTimeMinutes[level] * 60;
 
 		retData.dropItemRank = exCharacterDropItemRank;
 		retData.dropItemCycleCount = dropItemCycleCountSetting[retData.dropItemRank];

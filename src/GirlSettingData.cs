@@ -131,7 +131,7 @@ public partial class GirlSetting
 			exGirlBaseData[id] = new GirlSettingBase { name = ex[i, 1], imageFileName = id, imageTextureName = "GirlTexture_" + id,
 				iconTextureName = "UIGirlIcon_" + id, attackEffectName = ex[i, 2], isBigCharacter = true,
 				exAttackCycleSecond = new float[] { 3f, 3f, 2.5f, 2f }, exAttackCount = new int[] { 1, 1, 1, 2 },
-				exAttackMagnification = new float[] { 0f, 0.05f, 0.1f, 0.2f }, exAbsenceTimeMinutes = new int[] { 600, 600, 1200, 1800 } };
+				exAttackMagnification = new float[] { 0f, 0.05f, 0.1f, 0.2f }, exAbsenceTimeMinutes = new int[] { 10, 10, 20, 30 } };
 			exGirlBaseData2[id] = new GirlSettingBase2 { priceType = FirstPriceType.Gold, price = new int[] { 0, 10000, 50000, 100000 } };
 		}
 	}
