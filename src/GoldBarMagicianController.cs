@@ -141,9 +141,9 @@ public class GoldBarMagicianController : L2_MonoBehaviour
         int absenseGoldCount = elapsedTime / realMagicianData.cycle;
         int absenseGoldCountSurplus = elapsedTime % realMagicianData.cycle;
         MagicGroundController.DropGoldFromWitch(realMagicianData.dropCount * absenseGoldCount, true);
-        // The leftover seconds delay the next visit, and the last visit is stored one cycle before
-        // it, so saved state matches a normal visit.
-        realMagicianData.nextAppearanceTime = com.dornetro.unityLibraries.L2.LGS.Time.GetUnixTime() + absenseGoldCountSurplus;
+        // The leftover seconds count toward the next visit, and the last visit is stored one cycle
+        // before it, so saved state matches a normal visit.
+        realMagicianData.nextAppearanceTime = com.dornetro.unityLibraries.L2.LGS.Time.GetUnixTime() + realMagicianData.cycle - absenseGoldCountSurplus;
 
         UserData.SetGoldMagicianLastVisitTime(magicianId,
             realMagicianData.nextAppearanceTime - realMagicianData.cycle);
