@@ -2068,7 +2068,7 @@ public class Layout_Dictionary : L2_LayoutController {
 				// profile table.
 				Find ("Detail/Name").GetComponent<UILabel> ().text			= dictionaryStoreCatBaseData ["StoreIcon_MainShop_1"].name;
 				Find ("Detail/Description").GetComponent<UILabel> ().text	= dictionaryStoreCatBaseData ["StoreIcon_MainShop_1"].text;
-				Find ("Detail/Image").GetComponent<UISprite> ().spriteName	= dictionaryStoreCatBaseData ["StoreIcon_MainShop_1"].imageFileName;
+				Find ("Detail/Image2").GetComponent<UITexture> ().mainTexture	= Asset.Load (dictionaryStoreCatBaseData ["StoreIcon_MainShop_1"].imageFileName, typeof(Texture2D)) as Texture2D;
 
 				foreach(KeyValuePair<int, string> StoreCat in listedList) {
 					counter++;
