@@ -646,18 +646,17 @@ public class Layout_Farm : L2_LayoutController {
 		if (UserData.IsTutorialViewed("Scroll")) {
 			maxZoom = MachineSpec.GetMaxZoomSize();
 			L2_LayoutController.GetLayout("Layout_Farm").Find("Scroll/Sizer").transform.localScale = new Vector3(maxZoom, maxZoom, maxZoom);
-			// The x and y values are swapped between position and clipOffset here, unlike the
-			// negated pairs used elsewhere. For example, position is (115, -30) times the zoom,
-			// while clipOffset is (-30, 115) times the zoom.
+			// Position and clipOffset are set as negated pairs here, as elsewhere. For example,
+			// position is (115, -30) times the zoom, while clipOffset is (-115, 30) times the zoom.
 			L2_LayoutController.GetLayout("Layout_Farm").Find("Scroll").transform.localPosition = new Vector3(115 * maxZoom, -30 * maxZoom, 0);
-			L2_LayoutController.GetLayout("Layout_Farm").Find("Scroll").GetComponent<UIPanel>().clipOffset = new Vector3(-30  * maxZoom, 115 * maxZoom, 0);
+			L2_LayoutController.GetLayout("Layout_Farm").Find("Scroll").GetComponent<UIPanel>().clipOffset = new Vector3(-115  * maxZoom, 30 * maxZoom, 0);
 			UserData.SetTutorialViewed("Scroll", false);
 		}
 		if (UserData.IsTutorialViewed("MushroomBuy")) {
 			maxZoom = MachineSpec.GetMaxZoomSize();
 			L2_LayoutController.GetLayout("Layout_Farm").Find("Scroll/Sizer").transform.localScale = new Vector3(maxZoom, maxZoom, maxZoom);
 			L2_LayoutController.GetLayout("Layout_Farm").Find("Scroll").transform.localPosition = new Vector3(1560 * maxZoom, -815 * maxZoom, 0);
-			L2_LayoutController.GetLayout("Layout_Farm").Find("Scroll").GetComponent<UIPanel>().clipOffset = new Vector3(-815  * maxZoom, 1560 * maxZoom, 0);
+			L2_LayoutController.GetLayout("Layout_Farm").Find("Scroll").GetComponent<UIPanel>().clipOffset = new Vector3(-1560  * maxZoom, 815 * maxZoom, 0);
 			UserData.SetTutorialViewed("MushroomBuy", false);
 		}
 
@@ -1274,21 +1273,41 @@ public class Layout_Farm : L2_LayoutController {
 	public void ScrollMove(Vector2 targetPosition, float moveTime, System.Action finishAction) {
 		TaskCancel("ScrollMoveX");
 		TaskCancel("ScrollMoveY");
+		TaskCancel("ScrollMoveX2");
+		TaskCancel("ScrollMoveY2");
 		Vector3 nowLocalPosition = Find("Scroll").transform.localPosition;
 
-		float from = nowLocalPosition.x - targetPosition.x;
+		float from = -nowLocalPosition.x;
 		float to = targetPosition.x;
 		
-		AddAnimationTask("ScrollMoveX", 1.0f, 0, 0, from, to, Easing.Linear, null, null, (value) => {
+		AddAnimationTask("ScrollMoveX", moveTime, 0, 0, from, to, Easing.Linear, null, null, (value) => {
 			Find("Scroll").transform.localPosition = new Vector3(-value, Find("Scroll").transform.localPosition.y, 0);
 		}, null);
+
+		from = -nowLocalPosition.y;
+		to = targetPosition.y;
+
+		AddAnimationTask("ScrollMoveY", moveTime, 0, 0, from, to, Easing.Linear, null, null, (value) => {
+			Find("Scroll").transform.localPosition = new Vector3(Find("Scroll").transform.localPosition.x, -value, 0);
+		}, null);
 		
-		from = Find("Scroll").GetComponent<UIPanel>().clipOffset.x - targetPosition.x;
+		from = Find("Scroll").GetComponent<UIPanel>().clipOffset.x;
 		to = targetPosition.x;
 
-		AddAnimationTask("ScrollMoveX2", 1.0f, 0, 0, from, to, Easing.Linear, null, null, (value) => {
+		AddAnimationTask("ScrollMoveX2", moveTime, 0, 0, from, to, Easing.Linear, null, null, (value) => {
 			Find("Scroll").GetComponent<UIPanel>().clipOffset = new Vector3(value, Find("Scroll").GetComponent<UIPanel>().clipOffset.y, 0);;
 		}, null);
+
+		from = Find("Scroll").GetComponent<UIPanel>().clipOffset.y;
+		to = targetPosition.y;
+
+		AddAnimationTask("ScrollMoveY2", moveTime, 0, 0, from, to, Easing.Linear, null, null, (value) => {
+			Find("Scroll").GetComponent<UIPanel>().clipOffset = new Vector3(Find("Scroll").GetComponent<UIPanel>().clipOffset.x, value, 0);
+		}, () => {
+			if (finishAction != null) {
+				finishAction();
+			}
+		});
 	}
 	
 	/// <summary>
