@@ -120,8 +120,8 @@ public class Layout_MemberEdit : L2_LayoutController
 			if(UserData.GetGirlListId(i) == string.Empty || UserData.GetGirlListId(i) == null)continue;
 			if(battleMemberData.ContainsKey(i))
 			{
-				// The last flag is true only for the character in slot 1.
-				beforSortDictionary[i] = GirlSetting.GetRealGirlData(UserData.GetGirlListId(i), UserData.GetGirlLimitOverLevel(i), UserData.GetGirlLevel(i),  battleMemberData.ContainsKey(i), battleMemberData[i] == 1 );
+				// The last flag is true only for the character in the leader slot.
+				beforSortDictionary[i] = GirlSetting.GetRealGirlData(UserData.GetGirlListId(i), UserData.GetGirlLimitOverLevel(i), UserData.GetGirlLevel(i),  battleMemberData.ContainsKey(i), battleMemberData[i] == UserData.GetLeaderPositionNumber() );
 			}else{
 				beforSortDictionary[i] = GirlSetting.GetRealGirlData(UserData.GetGirlListId(i), UserData.GetGirlLimitOverLevel(i), UserData.GetGirlLevel(i), battleMemberData.ContainsKey(i) );
 			}
@@ -162,8 +162,8 @@ public class Layout_MemberEdit : L2_LayoutController
 		scrollViewController.listTotalWidth = 1000;
 		scrollViewController.setOneListAction = (listNumber, listObject) => {
 			SetListImage(listObject, girlListIndexList[listNumber], afterSortDictionary[girlListIndexList[listNumber]]);
-			// Empty slots all share key 0 in battleMemberData, so one is taken off the count. With
-			// 20 members filled, the label shows 19/19.
+			// Empty slots all share key 0 in battleMemberData, and slots 20 to 25 are never filled,
+			// so one is taken off the count. With 19 members, the label shows 19/19.
 			FindUILabel("Front/NowCount/Label").text = (battleMemberData.Count-1)+"/19";
 		};
 		scrollViewController.SetStart();
