@@ -867,7 +867,7 @@ void UpdatePartyTotalAttack() {
 			int girlListIndex = UserData.GetBattleMemberGirlListIndex(i);
 
 			//計算して
-			GirlSetting.RealGirlData realGirlData = GirlSetting.GetRealGirlData(girlId, UserData.GetGirlLimitOverLevel(girlListIndex), UserData.GetGirlLevel(girlListIndex), true, i == 1);
+			GirlSetting.RealGirlData realGirlData = GirlSetting.GetRealGirlData(girlId, UserData.GetGirlLimitOverLevel(girlListIndex), UserData.GetGirlLevel(girlListIndex), true, i == UserData.GetLeaderPositionNumber());
 
 			//加算する
 			partyTotalAttackCache += realGirlData.attackPerSecond;
