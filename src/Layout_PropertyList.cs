@@ -225,9 +225,9 @@ public class Layout_PropertyList : L2_LayoutController {
 			}
 			
 			popupContents.Find("PopupButton").SetOnClickEvent(() => {
-				// Only level-0 properties can be bought here; if the property was bought since the
+				// Only the level shown in the popup can be bought here; if the property was bought since the
 				// popup opened, the tap does nothing and the popup stays open.
-				if(UserData.Farm_GetPropertyLevel(realPropertyData.id) != 0) {
+				if(UserData.Farm_GetPropertyLevel(realPropertyData.id) != realPropertyData.level) {
 					return;
 				}
 				
