@@ -161,12 +161,11 @@ public class Layout_RaidBoss2RankingPrize : global::L2_LayoutController
     {
         GirlSetting.RealGirlData leftStatus;
         GirlSetting.RealGirlData rightStatus;
-        // When rank 1 is not "BigEmily", leftStatus comes from rank 1, but the left portrait and
-        // name below still come from rank 50. The stats and the portrait can therefore describe
-        // different characters.
+        // In both branches leftStatus comes from rank 50, the same rank as the left portrait and
+        // name below, so the stats and the portrait describe the same character.
         if (RaidBoss2.currentRankingPrize[1][0].value != "BigEmily")
         {
-            leftStatus = GirlSetting.GetRealGirlData(RaidBoss2.currentRankingPrize[1][0].value);
+            leftStatus = GirlSetting.GetRealGirlData(RaidBoss2.currentRankingPrize[50][0].value);
             rightStatus = GirlSetting.GetRealGirlData(RaidBoss2.currentRankingPrize[1000][0].value);
             Hide("Scroll_iOS/PrizeDetail_Image11");
             FindTransform("Scroll_iOS/RankingPrizeTop").localPosition = new Vector3(0, 145, 0);
