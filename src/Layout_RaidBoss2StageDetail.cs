@@ -28,7 +28,8 @@ public class Layout_RaidBoss2StageDetail : L2_LayoutController {
 			() => {
 				Sound.PlaySEAutoChannel(Asset.Load ("SE_ButtonTap", typeof(AudioClip)) as AudioClip);
 				// fieldSetting is assigned only in SetImage, after the timetable detail download
-				// finishes. A tap before that point reaches this line with fieldSetting unset.
+				// finishes. A tap before that point does nothing.
+				if(fieldSetting == null) return;
 				if(fieldSetting.timeTableEndUnixTime <= com.dornetro.unityLibraries.L2.LGS.Time.GetUnixTime()){//タイムテーブルが終了していた場合
 					L2_LayoutController.GetLayout("Popup_TimeTableEnd").GetComponent<PopupController>().OpenPopup();
 				}else if(RaidBoss.GetCurrentStamina() <= 0){//スタミナが足りない場合
