@@ -170,7 +170,7 @@ public class Layout_SaleCharacter : L2_LayoutController {
             listObject.gameObject.SetActive(true);
             SetListImage(listObject, girlListIndexToRealGirlData.Key, girlListIndexToRealGirlData.Value);
         }
-        FindUILabel("Front/NowCount/Label").text = selectCount + "/10";
+        FindUILabel("Front/NowCount/Label").text = selectedTartget.Count + "/10";
     }
     void SetListImage(Transform listObject, int girlListIndex, GirlSetting.RealGirlData realGirlData) {
 #region キャラ情報取得
