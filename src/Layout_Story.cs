@@ -226,9 +226,9 @@ public class Layout_Story : L2_LayoutController
                     continue;
                 }
 
-                // The rest of the key must parse as an integer or int.Parse throws, e.g.
-                // "BattleBossStage12" gives 12.
-                stageIndex = int.Parse(key.Substring(15));
+                // The stage number is read up to any underscore, e.g.
+                // "BattleBossStage12" gives 12 and "BattleBossStage1_1" gives 1.
+                stageIndex = int.Parse(key.Substring(15).Split('_')[0]);
 
                 //プレイ状態のステージならスルー(最終ステージの場合は対象とする)
 				if (stageIndex == UserData.GetPlayingStageNumber() && UserData.GetPlayingEnemyNumber() != 0)
