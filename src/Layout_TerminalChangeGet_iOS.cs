@@ -95,8 +95,8 @@ public class Layout_TerminalChangeGet_iOS : L2_LayoutController {
 
 	// 引き継ぎ開始
 	void TerminalChangeStart(){
-		// Leaving the layout while this is true quits the app. Only the empty-data and exception
-		// paths clear it, and the Step1 failure callback leaves it set.
+		// Leaving the layout while this is true quits the app. The empty-data, exception and
+		// Step1 failure paths clear it.
 		doneFlag = true;
 
 		// メーターを戻す
@@ -121,7 +121,7 @@ public class Layout_TerminalChangeGet_iOS : L2_LayoutController {
 			if(TerminalChange.loadedGameData == string.Empty){
 				GlobalLayoutController.ViewServerError ();
 				doneFlag = false;
-				Show ("Input");
+				Show ("Step_Do");
 				Hide ("Running");
 				Hide ("Done");
 			}else{
@@ -139,7 +139,7 @@ public class Layout_TerminalChangeGet_iOS : L2_LayoutController {
 					Debug.Log (e);
 					GlobalLayoutController.ViewServerError ();
 					doneFlag = false;
-					Show ("Input");
+					Show ("Step_Do");
 					Hide ("Running");
 					Hide ("Done");
 					return;
@@ -150,6 +150,10 @@ public class Layout_TerminalChangeGet_iOS : L2_LayoutController {
 			}
 		}, () => {
 			GlobalLayoutController.ViewServerError ();
+			doneFlag = false;
+			Show ("Step_Do");
+			Hide ("Running");
+			Hide ("Done");
 		});
 	}
 
