@@ -572,19 +572,17 @@ public class Layout_Title : L2_LayoutController {
 					   return;
 				   }
 
-				   // If either parse fails, these defaults (0.99 < 1.0) let the game go on and do
-				   // not force an update. The version is read as a float, so "1.10" parses as 1.1.
-				   float needUpdateVersionAndroid = 0.99f;
-				   float appVersion = 1.0f;
+				   // If either parse fails, the game goes on and does not force an update. The
+				   // versions are compared part by part, so "1.10" is newer than "1.9".
+				   bool needUpdate = false;
 				   try {
-					   appVersion = float.Parse(dornetroUnityPlugin3.GetAppVersion());
-					   needUpdateVersionAndroid = float.Parse(dic["needUpdateVersionAndroid"]);
+					   needUpdate = CompareVersion(dic["needUpdateVersionAndroid"], dornetroUnityPlugin3.GetAppVersion()) >= 0;
 				   } catch (System.Exception) {
 				   }
 
 				   // Equal counts as outdated. A server value of 1.2 blocks app version 1.2 as
 				   // well.
-				   if (needUpdateVersionAndroid >= appVersion) {
+				   if (needUpdate) {
 					   GlobalLayoutController.HideConnecting();
 					   L2_LayoutController.GetLayout("Popup_NeedUpdate").GetComponent<PopupController>().OpenPopup();
 					   return;
@@ -729,6 +727,21 @@ public class Layout_Title : L2_LayoutController {
 		GlobalLayoutController.HideConnecting();
 		L2_LayoutController.GetLayout("Popup_Maintenance").FindUILabel("Alpha/Contents/Label").text = maintenanceBody;
 		L2_LayoutController.GetLayout("Popup_Maintenance").GetComponent<PopupController>().OpenPopup();
+	}
+
+	public static int CompareVersion(string a, string b)
+	{
+		string[] pa = a.Split('.');
+		string[] pb = b.Split('.');
+		int count = Mathf.Max(pa.Length, pb.Length);
+		for (int i = 0; i < count; i++) {
+			int va = i < pa.Length ? int.Parse(pa[i]) : 0;
+			int vb = i < pb.Length ? int.Parse(pb[i]) : 0;
+			if (va != vb) {
+				return va.CompareTo(vb);
+			}
+		}
+		return 0;
 	}
 
 	private void SpechCheck () {
