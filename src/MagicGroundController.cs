@@ -478,6 +478,9 @@ public class MagicGroundController : L3_MonoBehaviour {
 		TaskCancel("GoldBarFadeIn");
 		TaskCancel("GoldBarFadeOut");
 		
+		GoldBarFadeIning = false;
+		GoldBarFadeOuting = false;
+		
 		for(int i = 1; i <= maxGoldImageStep; i++){
 			goldBarImage[i].gameObject.SetActive(false);
 		}
