@@ -304,7 +304,9 @@ public class MainShopController : L2_MonoBehaviour {
             if( totalShelfItemCount <= absenceSellCount_temp ) {
                 // 全部売り切れる時間なら全部売る
                 getTambourineStock_temp = totalShelfItemCount;
-                getTambourineStock += getTambourineStock_temp;
+                foreach( var item in shelfItemData ) {
+                    getTambourineStock += item.Value.getTambourineCount * UserData.Farm_GetMainShopShelfStockCount(item.Key);
+                }
                 //ショップレベルが5になったら効果アップ
                 if( realMainShopData.selectedEffective == MainShopSetting.SelectedEffective.ExpUpMini ) {
                     // In this branch the bonus adds one tenth of the items sold, not of the
@@ -359,9 +361,8 @@ public class MainShopController : L2_MonoBehaviour {
                             }
 
                             getTambourineStock_temp += realSalesStockTemp;
-                            // Unlike the sell-everything branch, experience here is weighted by
-                            // each item's getTambourineCount, so the two branches give different
-                            // totals for the same items sold.
+                            // As in the sell-everything branch, experience here is weighted by
+                            // each item's getTambourineCount.
                             getTambourineStock += item.Value.getTambourineCount * realSalesStockTemp;
                             lastTambourineStock += item.Value.getTambourineCount * realSalesStockTemp;
 

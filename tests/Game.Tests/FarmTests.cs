@@ -157,7 +157,7 @@ namespace Game.Tests
 			Session.Away(600);
 			Assert.True(Session.Until(() => UserData.Farm_GetMainShopGoldStock() > 0, 600), Session.Screen());
 			Assert.Equal((long)(Layout_Farm.farmLevelSetting.mainShopGoldBase * ItemSetting.GetRealItemData(1).priceMagnification * 20), UserData.Farm_GetMainShopGoldStock());
-			Assert.Equal(20, UserData.Farm_GetMainShopTambourineStock());
+			Assert.Equal(ItemSetting.GetRealItemData(1).getTambourineCount * 20, UserData.Farm_GetMainShopTambourineStock());
 			Assert.Equal(0, UserData.GetFoodItemCount(1));
 			Assert.Equal(0, UserData.Farm_GetMainShopShelfItem(1));
 			// What sells is the level's sales a minute times the minutes since the farm last noted the time.
