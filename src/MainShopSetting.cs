@@ -113,6 +113,7 @@ public class MainShopSetting
         retSetting.selectedEffective = tempSetting.selectedEffective;
         retSetting.waiterImageSpriteURL = tempSetting.waiterImageSpriteURL;
         retSetting.waiterImageFileName = tempSetting.waiterImageFileName;
+        retSetting.backgroundTextureName = tempSetting.backgroundTextureName;
         
         return retSetting;
     }
