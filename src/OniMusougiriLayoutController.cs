@@ -269,9 +269,16 @@ public class OniMusougiriLayoutController : com.dornetro.unityLibraries.L2_MonoB
 		float waitTime = 0f;
 		MusougiriCountTF.gameObject.SetActive (true);
 
-		// If this is 0, the loop never runs and no LastFlash is scheduled. The sequence then stays
-		// on this step, and taps never become enabled.
+		// If this is 0, the loop never runs, so LastFlash is scheduled here directly instead.
 		int totalKiriCount = Musougiri.deadCount;
+		if (totalKiriCount <= 0) {
+			AddAnimationTask ("LastFlash", 0.2f, 0f, 0f, 0f, 1f, com.dornetro.unityLibraries.L2.Easing.Linear,
+				null, null, (r) => {
+					WhiteOut.alpha = r;
+				}, () => {
+					AnimationStep5 ();
+				});
+		}
 
 		// Waits per hit are 0 for the 1st, 0.2 for the 2nd to 4th, 0.1 for the 5th to 9th, and
 		// 0.05 from the 10th on.
