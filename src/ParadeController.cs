@@ -358,7 +358,7 @@ public class ParadeController : L2_MonoBehaviour
                 //タイトルによって表示させる長さを可変する。
                 float[] fixPosCrown = {0.0f, -36f, -36f, -4f,-54f,-79f,-87f,-87f,-91f,-91f,-91f,-91f};
                 float[] fixPosTitleX = {0.0f, 21f, 21f, 24f, 28f, 16f, 21f, 21f, 23f, 23f, 23f,23f, 23f};
-                int titleStringNum = cell.Value.Length;
+                int titleStringNum = System.Math.Min(cell.Value.Length, fixPosCrown.Length - 1);
 
                 // Status 0 means no crown, and the labels go back to x 0. Any other value both
                 // picks the sprite name "Crown_" plus the status and turns on the title offset.
