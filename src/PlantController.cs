@@ -288,7 +288,7 @@ public class PlantController : L3_MonoBehaviour {
             if (nowGrowStatus == realPlantData.growCount - 1) {
                 return;//成長とめるの3/3の画像使わないため
             }
-            nowGrowStatus = (int)((timeGap / realPlantData.growFinishTime / realPlantData.growCount * 10f));
+            nowGrowStatus = (int)((timeGap / realPlantData.growFinishTime * realPlantData.growCount));
         }
 
         // Sprites and effects are touched only when the stage changes. beforGrowStatus starts at
