@@ -28,10 +28,11 @@ public class Popup_StaminaRepair : PopupController
 			if (antiDoubleClieck) return;
 			antiDoubleClieck = true;
 			
-			// Without enough gems, this closes and opens the shortage popup. The flag is not
-			// reset, so Repair stays blocked for the rest of this popup.
+			// Without enough gems, this closes and opens the shortage popup. The flag is
+			// reset, so Repair works again when this popup reopens.
 			if (MelvaviaStone.IsBuyable(100) == false)
 			{
+				antiDoubleClieck = false;
 				Sound.PlaySEAutoChannel(Asset.Load("SE_ButtonTap", typeof(AudioClip)) as AudioClip, 1.0f);
 				ClosePopup();
 				GlobalLayoutController.ViewDiaTarinaiPopup();
