@@ -209,6 +209,9 @@ public class Prize
 			case "attackUp":
 				UserData.SetFoodBonusGot(int.Parse(prizeData.value2), true);
 				break;
+			case "teamAttackUp":
+				UserData.SetFoodBonusGot(int.Parse(prizeData.value2), true);
+				break;
 			case "leaderAttackUp":
 				UserData.SetFoodBonusGot(int.Parse(prizeData.value2), true);
 				break;
