@@ -389,6 +389,10 @@ public class RaidBoss
 				{
 					lastBossIsDead = true;
 				}
+				else
+				{
+					lastBossIsDead = false;
+				}
 				currentWinPrize = new List<Prize.PrizeSettingBase>();
 				List<object> list4 = dictionary["win_prize"] as List<object>;
 				using (List<object>.Enumerator enumerator4 = list4.GetEnumerator())
