@@ -797,8 +797,12 @@ public class RaidBoss2BattleManager : L2_MonoBehaviour
 						});
 						
 					// The first enemy uses its remaining HP. Each later one is generated in
-					// musougiri mode, which advances the reward stock even if the loop then breaks
-					// because the damage is too low.
+					// musougiri mode; if the loop then breaks because the damage is too low, the
+					// reward stock it advanced is put back.
+					int stockKey = 0;
+					float flagStockBefore = 0f;
+					float itemStockBefore = 0f;
+					float medalStockBefore = 0f;
 					for (int i = 1; i <= result.maxDeadEnemyCount; i++)
 					{
 						if (i == 1)
@@ -808,9 +812,22 @@ public class RaidBoss2BattleManager : L2_MonoBehaviour
 						}
 						else
 						{
+							stockKey = (fieldMode == "March") ? 0 : playingTimeTableNumber;
+							flagStockBefore = UserData.RaidBoss2_GetFlagFloatStock(stockKey);
+							itemStockBefore = UserData.RaidBoss2_GetItemFloatStock(stockKey);
+							medalStockBefore = UserData.RaidBoss2_GetMedalFloatStock(stockKey);
 							realEnemyData_temp = GetEnemyData(true);
 						}
-						if (total < realEnemyData_temp.hp) break;
+						if (total < realEnemyData_temp.hp)
+						{
+							if (i != 1)
+							{
+								UserData.RaidBoss2_SetFlagFloatStock(flagStockBefore, stockKey);
+								UserData.RaidBoss2_SetItemFloatStock(itemStockBefore, stockKey);
+								UserData.RaidBoss2_SetMedalFloatStock(medalStockBefore, stockKey);
+							}
+							break;
+						}
 						deadCount++;
 						total -= realEnemyData_temp.hp;
 						
