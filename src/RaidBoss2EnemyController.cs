@@ -76,7 +76,7 @@ public class RaidBoss2EnemyController : L2_MonoBehaviour {
 		if(hp > realEnemyData.hp){
 			hp = realEnemyData.hp;
 		}
-		if(hp < 0){
+		if(hp <= 0){
 			hp = 1;
 		}
 
