@@ -187,8 +187,6 @@ public class RaidBoss2Musougiri {
             getFlag += enemyData.getFlagCount;
             getMedal += enemyData.getMedalCount;
 			getFood += enemyData.getItemCount;
-            // Passes the running medal total, not just this enemy's medals.
-            DailyMission.UpResultIfNeed("RaidBossMedalCount", string.Empty, getMedal);
 			
 			if (RaidBoss2BattleManager.fieldMode == "March") {
 				RaidBoss2BattleManager.playingMarchClearEnemyCount++;
