@@ -255,9 +255,10 @@ public class RaidBossBattleManager : L2_MonoBehaviour {
 
 	//	最終ボスの討伐処理
 	public void LastBossDead () {
-		// Time keeps running here; only player actions stop, and collection and sending follow
+		// The timer and player actions stop here, and collection and sending follow
 		// after 0.5 seconds.
 		_enableBattleProgress = false;
+		timeProgressing = false;
 		AddWaitTask("autoSwipe", 0.5f, null, () => {
 			AutoSwipe();	//	浮いているアイテムをチラつかせて自動取得させる
 			SendBattleResult(() => {
