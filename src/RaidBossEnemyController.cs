@@ -112,7 +112,7 @@ public class RaidBossEnemyController : MonoBehaviour
             this.hp = this.maxHp;
         }
 
-        if (this.hp < 0)
+        if (this.hp <= 0)
         {
             this.hp = 1;
         }
