@@ -32,12 +32,15 @@ public class ScrollViewObjectController : com.dornetro.unityLibraries.L2_MonoBeh
 
 	public Action<int, Transform> setOneListAction;
 
+	private Coroutine listCoroutine;
+
 	// ------------------------------
 
 	public void SetStart()
 	{
 		// Stops any pending wait tasks from a previous list before the children are rebuilt.
 		TaskAllClear();
+		if (listCoroutine != null) StopCoroutine(listCoroutine);
 		listBaseGO.SetActive(false);
 		for (int i = 0, d = listParentTF.childCount; i < d; i++)
 		{
@@ -102,6 +105,7 @@ public class ScrollViewObjectController : com.dornetro.unityLibraries.L2_MonoBeh
 					listObjectDictionary[i].SetActive(true);
 				}
 				if (existList.IndexOf(i) != -1 && forceUpdate == false) continue;
+				if (existList.IndexOf(i) == -1 && forceUpdate == true) continue;
 				if (forceUpdate == false)
 				{
 					MakeObjectInstance(i, newX, newY);
@@ -135,7 +139,7 @@ public class ScrollViewObjectController : com.dornetro.unityLibraries.L2_MonoBeh
 
 	private void SetCoroutine()
 	{
-		StartCoroutine(SetListObjectCoroutine());
+		listCoroutine = StartCoroutine(SetListObjectCoroutine());
 	}
 
 	/// <summary>
