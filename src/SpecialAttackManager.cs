@@ -76,11 +76,14 @@ public class SpecialAttackManager : com.dornetro.unityLibraries.L2_MonoBehaviour
 				GameObject Effect2 = null;
 				GameObject Effect3 = null;
 
+				GameObject[] Effects = new GameObject [] {Effect,null,null};
+
 				// These later instances are created by wait tasks on the same manager, so
 				// TaskAllClear on pause also cancels them.
 				L2MB.AddWaitTask("White_hit2",0.3f,delegate () {},
 				delegate () {
 				Effect2 = Instantiate(com.dornetro.unityLibraries.L2.Asset.Load("White_hit",typeof(GameObject)) as GameObject) as GameObject;
+				Effects[1] = Effect2;
 				Effect2.transform.parent = TF;
 				Effect2.transform.localScale = new Vector3(1f,1f,1f);
 				Effect2.transform.localPosition = new Vector3(300,0,-1);
@@ -90,13 +93,14 @@ public class SpecialAttackManager : com.dornetro.unityLibraries.L2_MonoBehaviour
 				L2MB.AddWaitTask("White_hit3",0.6f,delegate () {},
 				delegate () {
 				Effect3 = Instantiate(com.dornetro.unityLibraries.L2.Asset.Load("White_hit",typeof(GameObject)) as GameObject) as GameObject;
+				Effects[2] = Effect3;
 				Effect3.transform.parent = TF;
 				Effect3.transform.localScale = new Vector3(1f,1f,1f);
 				Effect3.transform.localPosition = new Vector3(300,0,-1);
 
 				});
 
-				return new GameObject [] {Effect,Effect2,Effect3};
+				return Effects;
 				}
 		}},
 
@@ -233,9 +237,12 @@ public class SpecialAttackManager : com.dornetro.unityLibraries.L2_MonoBehaviour
 				GameObject Effect2 = null;
 				GameObject Effect3 = null;
 
+				GameObject[] Effects = new GameObject [] {Effect,null,null};
+
 				L2MB.AddWaitTask("Water_strike2",0.3f,delegate () {},
 				delegate () {
 				Effect2 = Instantiate(com.dornetro.unityLibraries.L2.Asset.Load("Water_strike",typeof(GameObject)) as GameObject) as GameObject;
+				Effects[1] = Effect2;
 				Effect2.transform.parent = TF;
 				Effect2.transform.localScale = new Vector3(1f,1f,1f);
 				Effect2.transform.localPosition = new Vector3(300,0,-1);
@@ -245,12 +252,13 @@ public class SpecialAttackManager : com.dornetro.unityLibraries.L2_MonoBehaviour
 				L2MB.AddWaitTask("Water_strike3",0.6f,delegate () {},
 				delegate () {
 				Effect3 = Instantiate(com.dornetro.unityLibraries.L2.Asset.Load("Water_strike",typeof(GameObject)) as GameObject) as GameObject;
+				Effects[2] = Effect3;
 				Effect3.transform.parent = TF;
 				Effect3.transform.localScale = new Vector3(1f,1f,1f);
 				Effect3.transform.localPosition = new Vector3(300,0,-1);
 
 				});
-				return new GameObject [] {Effect,Effect2,Effect3};
+				return Effects;
 				}
 		}},
 
@@ -325,7 +333,7 @@ public class SpecialAttackManager : com.dornetro.unityLibraries.L2_MonoBehaviour
 				L2MB.AddWaitTask("Shine_hit_2",0.3f,delegate () {},
 				delegate () {Effect2.SetActive(true);});
 
-				return new GameObject [] {BaseEffect};
+				return new GameObject [] {BaseEffect,Effect,Effect2};
 				}
 		}},
 
@@ -360,7 +368,7 @@ public class SpecialAttackManager : com.dornetro.unityLibraries.L2_MonoBehaviour
 				L2MB.AddWaitTask("Forward_attack_01_3",0.2f,delegate () {},
 				delegate () {Effect3.SetActive(true);});
 
-				return new GameObject [] {BaseEffect};
+				return new GameObject [] {BaseEffect,Effect,Effect2,Effect3};
 				}
 		}},
 
@@ -423,7 +431,7 @@ public class SpecialAttackManager : com.dornetro.unityLibraries.L2_MonoBehaviour
 				L2MB.AddWaitTask("Yellow_hit_3",0.2f,delegate () {},
 				delegate () {Effect3.SetActive(true);});
 
-				return new GameObject [] {BaseEffect};
+				return new GameObject [] {BaseEffect,Effect,Effect2,Effect3};
 				}
 		}},
 
@@ -450,7 +458,7 @@ public class SpecialAttackManager : com.dornetro.unityLibraries.L2_MonoBehaviour
 				L2MB.AddWaitTask("Blue_hit_2",0.3f,delegate () {},
 				delegate () {Effect2.SetActive(true);});
 
-				return new GameObject [] {BaseEffect};
+				return new GameObject [] {BaseEffect,Effect,Effect2};
 				}
 		}},
 
@@ -513,7 +521,7 @@ public class SpecialAttackManager : com.dornetro.unityLibraries.L2_MonoBehaviour
 				L2MB.AddWaitTask("Thunder_strike_3",0.2f,delegate () {},
 				delegate () {Effect3.SetActive(true);});
 
-				return new GameObject [] {BaseEffect};
+				return new GameObject [] {BaseEffect,Effect,Effect2,Effect3};
 				}
 		}},
 
@@ -562,7 +570,7 @@ public class SpecialAttackManager : com.dornetro.unityLibraries.L2_MonoBehaviour
 				L2MB.AddWaitTask("Purple_hit_3",0.2f,delegate () {},
 				delegate () {Effect3.SetActive(true);});
 
-				return new GameObject [] {BaseEffect};
+				return new GameObject [] {BaseEffect,Effect,Effect2,Effect3};
 				}
 		}},
 
