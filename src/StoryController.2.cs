@@ -168,6 +168,7 @@ public partial class StoryController : MonoBehaviour
 	{
 		viewLine++;
 		if (storyData [storyId].Length <= viewLine) {
+			enableClick = false;
 			StoryEnd ();
 			return;
 		}
