@@ -212,9 +212,10 @@ public class StreetStallCatController : L3_MonoBehaviour {
 	#region // 経験値とゴールドを収穫
 	private void GetExpAndGold () {
 		int sellCount = GetSellCount();
-		// The tap time is saved after GetSellCount has read the previous one, so the next tap
-		// counts only from now. Swapping these two lines would make every harvest return zero.
-		UserData.SetStreetStallLastClickTime(selfNumber, Time.GetUnixTime());
+		// The tap time is saved after GetSellCount has read the previous one. It moves on only by
+		// the cycles just paid, so a partly finished cycle carries over to the next tap.
+		int lastClickTime = Math.Max(UserData.GetStreetStallLastClickTime(selfNumber), streetStallCatData.startTime);
+		UserData.SetStreetStallLastClickTime(selfNumber, lastClickTime + sellCount * itemSellCycleSecond);
 		// Splits the stock's total gold evenly per item, then pays for the items sold since the
 		// last tap. Example: 300 gold over 12 items is 25 per item, so 3 sold pays 75. Integer
 		// division drops the remainder, and a totalFoodCount of zero divides by zero.
@@ -239,7 +240,7 @@ public class StreetStallCatController : L3_MonoBehaviour {
 	
 	/// <summary>
 	/// Returns how many items sold since the last tap. It is capped by the number sold since the
-	/// vendor arrived, which is itself capped at the whole stock, so repeated taps never pay beyond
+	/// vendor arrived less those already paid, which is capped at the whole stock, so repeated taps never pay beyond
 	/// totalFoodCount.
 	/// </summary>
 	private int GetSellCount () {
@@ -259,8 +260,9 @@ public class StreetStallCatController : L3_MonoBehaviour {
 		}
 		int savePassSecond = nowTime - saveClickTime;
 		int saveRemainder = savePassSecond / itemSellCycleSecond;
-		if (saveRemainder > remainder) {
-			saveRemainder = remainder;
+		int unpaid = Math.Max(0, remainder - (saveClickTime - streetStallCatData.startTime) / itemSellCycleSecond);
+		if (saveRemainder > unpaid) {
+			saveRemainder = unpaid;
 		}
 		return saveRemainder;
 	}
