@@ -35,9 +35,11 @@ public class TestTextureCharaController : L2_MonoBehaviour
 		realGirlData = GirlSetting.GetRealGirlData(girlId, 0, 1, false, false);
 
 		// Only version 1 is handled. Other versions return with nothing loaded, and
-		// animationAction stays empty, so Update does nothing.
+		// animationAction is cleared, so Update does nothing.
 		if (realGirlData.characterVersion != 1)
 		{
+			TaskAllClear();
+			animationAction = string.Empty;
 			return;
 		}
 
