@@ -150,6 +150,7 @@ public class WalkCatController : L3_MonoBehaviour {
                 if ( FarmManager.IsInScreen(pos.x,instance.TF.localPosition.y,0f) )continue;
 				//起動開始
 				if( instance.realWalkCatData.id != "Captain"){
+					instance.StopAllCoroutines();
 					instance.SetStart(false,forceCaptain: true,forceDashFlag : false);
 					break;
 				}
@@ -182,6 +183,7 @@ public class WalkCatController : L3_MonoBehaviour {
 	public static void ReStartCoroutine(){
 		//表示されていない猫たちを探して表示する
 		foreach(WalkCatController instance in instances) {
+			if(!instance.GO.activeSelf)continue;
 			instance.CoroutineStart();
 		}
 	}
@@ -376,6 +378,7 @@ public class WalkCatController : L3_MonoBehaviour {
 		}
 		_walkSpeed = Random.Range (30f, 35f);
 		dashFlag = savedWalkCatController.dashFlag;
+		isPayCat = savedWalkCatController.isPayCat;
 		GetComponent<BoxCollider>().enabled = true;
 		walkLineDifferenceX = savedWalkCatController.walkLineDifferenceX;
 		goMainShopCheckFlag = savedWalkCatController.goMainShopCheckFlag;
