@@ -184,6 +184,8 @@ public class WalkCatFukidashiController : MonoBehaviour{
 		// Undoes the farm sizer's scale so the bubble keeps the same size however the field is
 		// zoomed, e.g. sizer 0.5 gives local scale 200.
 		BaseTF.localScale = new Vector3(1f / Layout_Farm.sizerTF.localScale.x * 100, 1f / Layout_Farm.sizerTF.localScale.y * 100, 1f / Layout_Farm.sizerTF.localScale.z * 100);
+		SerifuTF.gameObject.SetActive(true);
+		NumberTF.gameObject.SetActive(true);
 		GO.SetActive(true);
 	}
 
@@ -192,8 +194,7 @@ public class WalkCatFukidashiController : MonoBehaviour{
 	}
 
 	/// <summary>
-	/// Hides Serifu and Number but never turns them back on; SpeakBuyCount also leaves them as they
-	/// are.
+	/// Hides Serifu and Number; SpeakBuyCount turns them back on.
 	/// </summary>
 	public void FukidashiSoldOut(){
 		BaseTF.localPosition = new Vector3(20f, 140f, -1000f);
