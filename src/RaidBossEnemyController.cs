@@ -429,8 +429,8 @@ public class RaidBossEnemyController : MonoBehaviour
             else if (tempPrize.type == "item")
             {
                 Value_int = int.Parse(tempPrize.value);
-                // This loop also uses <=, so a value of N drops N + 1 items.
-                for (int i = 0; i <= Value_int; i++)
+                // This loop also uses <, so a value of N drops N items.
+                for (int i = 0; i < Value_int; i++)
                 {
                     fallItemId = GirlSetting.DropItemLot();
                     RaidBossFallItemController.SetNewStart(fallItemId, new Vector3(UnityEngine.Random.Range(100, 490), UnityEngine.Random.Range(270, -150), 0));  //アイテム落とし
