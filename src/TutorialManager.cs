@@ -152,11 +152,11 @@ public class TutorialManager : MonoBehaviour {
 					UserData.SetTutorialViewed("Tutorial_BuyPlantAfter_Start", true);
 
 					// The view is zoomed to the device maximum and centred by mag-scaled offsets.
-					// With mag 2 the scroll sits at (230, -60) and the clip offset is (-60, 230).
+					// With mag 2 the scroll sits at (230, -60) and the clip offset is (-230, 60).
 					var mag = MachineSpec.GetMaxZoomSize();
 					L2_LayoutController.GetLayout("Layout_Farm").Find("Scroll/Sizer").transform.localScale = new Vector3(mag, mag, mag);
 					L2_LayoutController.GetLayout("Layout_Farm").Find("Scroll").transform.localPosition = new Vector3(115f*mag, -30f*mag, 0f);
-					L2_LayoutController.GetLayout("Layout_Farm").Find("Scroll").GetComponent<UIPanel>().clipOffset = new Vector3(-30f*mag, 115f*mag, 0f);
+					L2_LayoutController.GetLayout("Layout_Farm").Find("Scroll").GetComponent<UIPanel>().clipOffset = new Vector3(-115f*mag, 30f*mag, 0f);
 					
 					var layout = L2_LayoutController.GetLayout("Popup_Tutorial2");
 					layout.GetComponent<PopupController>().OpenPopup();
@@ -580,11 +580,11 @@ public class TutorialManager : MonoBehaviour {
 				new TutorialSettingBase{targetScene = "FarmScene", targetLayout = "Layout_Farm", checkAction = (tutorialManager)=>{
 					return !StoryController.isEnable;}, action = (tutorialManager)=>{
 						// The same zoom pattern as above, aimed at the station. With mag 1 the
-						// scroll sits at (-1700, -1200) and the clip offset is (-1200, -1700).
+						// scroll sits at (-1700, -1200) and the clip offset is (1700, 1200).
 						var mag = MachineSpec.GetMaxZoomSize();
 						L2_LayoutController.GetLayout("Layout_Farm").Find("Scroll/Sizer").transform.localScale = new Vector3(mag, mag, mag);
 						L2_LayoutController.GetLayout("Layout_Farm").Find("Scroll").transform.localPosition = new Vector3(-1700f*mag, -1200f*mag, 0f);
-						L2_LayoutController.GetLayout("Layout_Farm").Find("Scroll").GetComponent<UIPanel>().clipOffset = new Vector3(-1200f*mag, -1700f*mag, 0f);
+						L2_LayoutController.GetLayout("Layout_Farm").Find("Scroll").GetComponent<UIPanel>().clipOffset = new Vector3(1700f*mag, 1200f*mag, 0f);
 						UserData.Farm_SetTrainRestartTime(0);
 						tutorialManager.timer = 0;
 				}},
