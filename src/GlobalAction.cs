@@ -139,14 +139,12 @@ public class GlobalAction {
 				}
 				
 				// 更新が必要だったら再起動
-				float needUpdateVersion = 0.99f;
-				float userVersion = 1f;
+				bool needUpdate = false;
 				try {
-					userVersion = float.Parse(dornetroUnityPlugin3.GetAppVersion());
-					needUpdateVersion = float.Parse(serverData["needUpdateVersionAndroid"]);
+					needUpdate = Layout_Title.CompareVersion(serverData["needUpdateVersionAndroid"], dornetroUnityPlugin3.GetAppVersion()) >= 0;
 				} catch(Exception) {}
 				
-				if(needUpdateVersion >= userVersion) {
+				if(needUpdate) {
 					L2.Control.ReInitialize();
 					return;
 				}
