@@ -265,8 +265,8 @@ public class MusougiriLayoutController : L2_MonoBehaviour
 
     private int kiriCount;
     /// <summary>
-    /// Queues one slash per defeat. Musougiri.deadCount must be at least 1: with 0 the loop never
-    /// runs, so LastFlash and AnimationStep4 are never reached.
+    /// Queues one slash per defeat. With a Musougiri.deadCount of 0 the loop never runs, so
+    /// LastFlash and AnimationStep4 are queued directly instead.
     /// </summary>
     private void AnimationStep3()
     {
@@ -278,6 +278,11 @@ public class MusougiriLayoutController : L2_MonoBehaviour
         MusougiriCountTF.gameObject.SetActive(true);
 
         var totalKiriCount = Musougiri.deadCount;
+        if (totalKiriCount <= 0)
+        {
+            AddAnimationTask("LastFlash", 0.2f, 0.0f, 0.0f, 0, 1, Easing.Linear, null, null,
+                             r => { WhiteOut.alpha = r; }, () => { AnimationStep4(); });
+        }
         // The gap before each slash shrinks as the count grows. If tasks with one name run in
         // turn, 12 defeats take 0 + 3×0.2 + 5×0.1 + 3×0.05 = 1.25 seconds.
         for (int i = 1; i <= totalKiriCount; i++)
