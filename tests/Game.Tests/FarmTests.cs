@@ -194,6 +194,14 @@ namespace Game.Tests
 			Assert.True(Session.Tap(Sizer + "Plant/Wheat/Wheat_3"));
 			Session.Frames(2);
 			Assert.Equal(gold + got, UserData.GetGoldCount());
+			// Nor does one on a plant of three stages that, after a reload, is 95 percent grown.
+			UserData.Farm_SetPlantLevel("Watermelon", 3, 1);
+			UserData.Farm_SetOpenedPlantPresentBox("Watermelon", 3, true);
+			UserData.Farm_SetPlantGrowStartTime("Watermelon", 3, LGS.Time.GetUnixTime() - (int)(FarmSetting.GetRealPlantData("Watermelon", 3).growFinishTime * 0.95f));
+			Reload();
+			Assert.True(Session.Tap(Sizer + "Plant/Watermelon/Watermelon_3"));
+			Session.Frames(30);
+			Assert.Equal(gold + got, UserData.GetGoldCount());
 		}
 
 		[Fact]

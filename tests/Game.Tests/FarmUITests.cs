@@ -51,10 +51,10 @@ namespace Game.Tests
 
 		static string Row(GameServer.Present p) { return "Layout_PresentBox/Scroll/ListParent/List_" + (System.Array.FindIndex(Prize.prizeList, x => x.id == "" + p.Id) + 1); }
 
-		static GameServer.Present PresentBox(string type, string value)
+		static GameServer.Present PresentBox(string type, string value, string value2 = null)
 		{
 			Session.Farm();
-			Server.AddPresent(Me, type, value, "おわび" + Server.NextId);
+			Server.AddPresent(Me, type, value, "おわび" + Server.NextId, value2);
 			GameServer.Present p = Server.Presents.Last();
 			Control.ChangeScene("FarmUIScene", "Layout_PresentBox");
 			Assert.True(Session.Until(() => Session.Shown("Layout_PresentBox") && Prize.prizeList.Any(x => x.id == "" + p.Id) && !Active("GlobalLayout/Connecting"), 900));
@@ -81,6 +81,16 @@ namespace Game.Tests
 			Session.Tap("Popup_GetPresent/Alpha/Contents/ButtonOK");
 			Open("Layout_PresentBox/Scroll/ButtonReceived", "Layout_PresentBoxReceived");
 			Assert.Contains(": おわび", Session.Screen());
+		}
+
+		[Fact]
+		public void AMainMembersAttackUpPresentTurnsOnItsBonus()
+		{
+			GameServer.Present p = PresentBox("teamAttackUp", "10", "10001");
+			UserData.SetFoodBonusGot(10001, false);
+			Assert.True(Session.Tap(Row(p) + "/Button_Get"));
+			Assert.True(Session.Until(() => !Prize.prizeList.Any(x => x.id == "" + p.Id), 600), Session.Screen());
+			Assert.True(UserData.IsFoodBonusGot(10001));
 		}
 
 		[Fact]
@@ -155,6 +165,13 @@ namespace Game.Tests
 			Assert.False(Session.Shown("Popup_DailyMissionGetPrize"));
 			Assert.Equal(presents, Server.Presents.Count);
 			Assert.False(DailyMission.missionResult["C"].isPrizeGet);
+			// A prize that the server refuses (here taken already) shows the server error, not the prize.
+			Me.MissionGot.Add("C");
+			Click(row.Find("ListButtonGet"));
+			Assert.True(Session.Until(() => Active("GlobalLayout/ServerError"), 600), Session.Screen());
+			Assert.False(Session.Shown("Popup_DailyMissionGetPrize"));
+			Assert.Equal(presents, Server.Presents.Count);
+			GlobalLayoutController.HideServerError();
 		}
 
 		// Past stage 1 the main shop opens the food screen; all shelves are emptied and each food given is held 7 times more.

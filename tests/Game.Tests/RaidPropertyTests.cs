@@ -55,6 +55,10 @@ namespace Game.Tests
 			Assert.Equal(1, UserData.Farm_GetPropertyLevel("Akihabara_Maidcafe"));
 			Assert.Equal(90, UserData.GetMedalCount());
 			Assert.Equal(used + 10, UserData.PropertyRank_GetTotalUseMedalCount("Akihabara"));
+			// Owned, it rises to its next level from the same popup.
+			Go(List + "ClickTarget", "Popup_PropertyListConfirm");
+			Assert.True(Session.Tap(Confirm + "PopupButton"));
+			Assert.True(Session.Until(() => UserData.Farm_GetPropertyLevel("Akihabara_Maidcafe") == 2, 120), Session.Screen());
 		}
 
 		[Fact]
@@ -180,7 +184,14 @@ namespace Game.Tests
 		{
 			Raid(27, 0, u => {
 				u.Stone = 150;
+				// Short of dia, the shortage shows; with enough, the popup opened again repairs.
+				MelvaviaStone.currentStoneCount = 50;
+				Go(Kakunin + "StageList_PopupKakunin_ButtonOk", "Popup_StaminaRepair");
+				Assert.True(Session.Tap("Popup_StaminaRepair/Alpha/Contents/ButtonRepair"));
+				Assert.True(Session.Find("GlobalLayout/DiaTarinai").activeSelf);
 				MelvaviaStone.currentStoneCount = 150;
+				Session.Frames(60);
+				Go(Stage1 + "Button_Go", "Popup_StageKakunin");
 				Go(Kakunin + "StageList_PopupKakunin_ButtonOk", "Popup_StaminaRepair");
 				Assert.True(Session.Tap("Popup_StaminaRepair/Alpha/Contents/ButtonRepair"));
 				Assert.True(Session.Until(() => RaidBoss.GetCurrentStamina() == 5, 300));
@@ -205,6 +216,24 @@ namespace Game.Tests
 				Session.Frames(120);
 				Assert.True(Session.Tap(Result));
 				See(Stage1 + "Percentage: 20", 900);
+			}));
+		}
+
+		[Fact]
+		public void AnEnemyWhoseStoredDamageCoversItsHpIsLeftAtOneAndFallsToTheNextAttack()
+		{
+			Raid(27, 5, u => WithEnemies(() => {
+				com.dornetro.unityLibraries.L2.Savable.SavableBool.GetInstance("raidBossDataBool")[RaidBoss.currentRaidBossId + "_1_1"] = false;
+				UserData.RaidBoss_ResetCurrentEnemyDamage();
+				UserData.RaidBoss_AddCurrentEnemyDamage(1);
+				Go(Kakunin + "StageList_PopupKakunin_ButtonOk", "Layout_RaidBossBattle", 600);
+				Session.Frames(120);
+				Assert.True(Layout_RaidBossBattle.enemyController.IsAlive);
+				for (int i = 0; i < 20 && !UserData.RaidBoss_IsClearSubStage(RaidBoss.currentRaidBossId, 1, 1); i++) { Session.Tap("Layout_RaidBossBattle/TapAttackArea"); Session.Frames(5); }
+				Assert.True(UserData.RaidBoss_IsClearSubStage(RaidBoss.currentRaidBossId, 1, 1));
+				Assert.True(Session.Until(() => Session.Find("Layout_RaidBossBattle/UI/TimeUp/ButtonBack") != null, 900), Session.Screen());
+				Assert.True(Session.Tap("Layout_RaidBossBattle/UI/TimeUp/ButtonBack"));
+				See(Stage1 + "Name: 草原", 900);
 			}));
 		}
 
