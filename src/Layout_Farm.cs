@@ -778,8 +778,8 @@ public class Layout_Farm : L2_LayoutController {
 	/// parade runs.
 	/// </summary>
 	private void PopupControl() {
-		bool hoge = L2_LayoutController.GetLayout("Layout_Farm").Find("Scroll/Sizer/Parade").GetComponent<ParadeController>().inited;
-		if (hoge) {
+		bool paradeInited = L2_LayoutController.GetLayout("Layout_Farm").Find("Scroll/Sizer/Parade").GetComponent<ParadeController>().inited;
+		if (paradeInited) {
 			return;
 		}
 
