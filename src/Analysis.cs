@@ -28,7 +28,7 @@ public class Analysis {
         // with a trailing comma, for example "3,7,...,12,".
         string memberStr = string.Empty;
         //パーティメンバー
-        for (int i = 1; i <= 19; i++)
+        for (int i = 1; i <= GirlSetting.MaxBattleMemberCountWithOutExCharacter; i++)
         {
             memberStr = memberStr + UserData.GetBattleMemberId(i) + ",";
         }

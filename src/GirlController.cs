@@ -56,7 +56,7 @@ public class GirlController : L2_MonoBehaviour
 		}
 
 		// Party slots 1 to 19; empty slots are skipped.
-		for (int girlListIndex = 1; girlListIndex <= 19 ; girlListIndex++) {
+		for (int girlListIndex = 1; girlListIndex <= GirlSetting.MaxBattleMemberCountWithOutExCharacter ; girlListIndex++) {
 			girlId_temp = UserData.GetBattleMemberId (girlListIndex);
 				if (girlId_temp == string.Empty  || girlId_temp == null) {
 					continue;

@@ -35,7 +35,7 @@ public class GirlManager : L2_MonoBehaviour {
         partyTotalAttackWithoutExCharacter_catch = 0;
         // Scans slots 1 to 25, while Reset builds controllers only from slots 1 to 19, so the two
         // totals can differ if the higher slots hold members.
-        for (int i = 1; i <= 25; i++) {
+        for (int i = 1; i <= GirlSetting.MaxBattleMemberCount; i++) {
             string battleMemberId = UserData.GetBattleMemberId(i);
             if (battleMemberId == null) {
                 continue;
@@ -71,13 +71,13 @@ public class GirlManager : L2_MonoBehaviour {
         List<int> battleMemberGirlListIndex = new List<int>();
         // Only slots 1 to 19 count as party membership when flagging each owned girl as in or out
         // of the battle party.
-        for (int i = 1; i <= 19; i++) {
+        for (int i = 1; i <= GirlSetting.MaxBattleMemberCountWithOutExCharacter; i++) {
             battleMemberGirlListIndex.Add(UserData.GetBattleMemberGirlListIndex(i));
         }
 
         // Walks every girl-list index up to 9999 and skips unused ones, so the cost is fixed
         // whatever the collection size.
-        for (int i = 1; i <= 9999; i++) {
+        for (int i = 1; i <= GirlSetting.MaxGirlListIndex; i++) {
             if (UserData.GetGirlListId(i) == null) {
                 continue;
             }
@@ -119,7 +119,7 @@ public class GirlManager : L2_MonoBehaviour {
 
     private static long ReTotalPartyTotalAttackWithoutExCharacter_ForMusouGiri() {
         long playTotalAttackWithoutExCharacter = 0;
-        for (int i = 1; i <= 25; i++) {
+        for (int i = 1; i <= GirlSetting.MaxBattleMemberCount; i++) {
             int girlListIndex = UserData.GetBattleMemberGirlListIndex(i);
             // Index 0 marks an empty slot; unlike the other totals, emptiness is tested on the
             // list index, not the member id.
@@ -158,7 +158,7 @@ public class GirlManager : L2_MonoBehaviour {
         realTotalAttackParSecond = 0;
 
         normalCharacterCount = 0;
-        for (int i = 1; i <= 19; i++) {
+        for (int i = 1; i <= GirlSetting.MaxBattleMemberCountWithOutExCharacter; i++) {
             string id = UserData.GetBattleMemberId(i);
 
             if (id == null) {
@@ -278,7 +278,7 @@ public class GirlManager : L2_MonoBehaviour {
 
         // Indexes girlController by slot number while keys are packed, so this matches the right
         // girl only when no earlier slot is empty.
-        for (int i = 1; i <= 19; i++) {
+        for (int i = 1; i <= GirlSetting.MaxBattleMemberCountWithOutExCharacter; i++) {
             if (UserData.GetBattleMemberId(i) == "Ver2Diamond") {
                 girlController[i].TF.Find("SRImage/Ver2Diamond_Prefab(Clone)/troso/head/3 ").gameObject.SetActive(false);
                 girlController[i].TF.Find("SRImage/Ver2Diamond_Prefab(Clone)/horse/horse_troso1/horse_neck/horse_head/2").gameObject.SetActive(false);
@@ -291,7 +291,7 @@ public class GirlManager : L2_MonoBehaviour {
         // index ends at the total controller count, so the effect trimming below runs only for
         // parties of 20 or more.
         if (index >= 20) {
-            for (int i = 2; i <= 19; i++) {
+            for (int i = 2; i <= GirlSetting.MaxBattleMemberCountWithOutExCharacter; i++) {
                 // Slots 5, 12 and 19 keep their effects.
                 if (i == 5 || i == 12 || i == 19) { continue; }
 

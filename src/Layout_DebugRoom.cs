@@ -166,7 +166,7 @@ public class Layout_DebugRoom : L2_LayoutController
 		{
 			// Sets limit-over level 20 and level 100 for every id from 1 through 9999, whether or
 			// not a character with that id exists.
-			for(int i = 1; i <= 9999; i++)
+			for(int i = 1; i <= GirlSetting.MaxGirlListIndex; i++)
 			{
 				UserData.SetGirlLimitOverLevel(i, 20);
 				UserData.SetGirlLevel(i, 100);

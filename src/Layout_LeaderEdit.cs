@@ -53,7 +53,7 @@ public class Layout_LeaderEdit : L2_LayoutController
 		// ポジション順にバトルメンバー取得
 		Dictionary<int, GirlSetting.RealGirlData> result = new Dictionary<int, GirlSetting.RealGirlData>();
 		battleMemberIndexList = new Dictionary<int, int>();
-		for (int i = 1; i <= 19; i++) // 一旦19決め打ち
+		for (int i = 1; i <= GirlSetting.MaxBattleMemberCountWithOutExCharacter; i++) // 一旦19決め打ち
 		{
 			int g = UserData.GetBattleMemberGirlListIndex(i);
 			// A zero index marks an empty position, which is skipped, so the grid can hold fewer

@@ -115,7 +115,7 @@ public class Layout_MemberEdit : L2_LayoutController
 		Dictionary<int, GirlSetting.RealGirlData> beforSortDictionary = new Dictionary<int, GirlSetting.RealGirlData>();
 		// Owned characters are looked up by list index 1 to 9999. An index with an empty or null
 		// id is treated as unowned and skipped.
-		for(int i = 1; i <= 9999; i++)
+		for(int i = 1; i <= GirlSetting.MaxGirlListIndex; i++)
 		{
 			if(UserData.GetGirlListId(i) == string.Empty || UserData.GetGirlListId(i) == null)continue;
 			if(battleMemberData.ContainsKey(i))
@@ -134,7 +134,7 @@ public class Layout_MemberEdit : L2_LayoutController
 		// The loop below then skips them, so nobody is listed twice.
 		if(battleMemberTopFlag)
 		{
-			for(int i = 1; i <= 25; i++)
+			for(int i = 1; i <= GirlSetting.MaxBattleMemberCount; i++)
 			{
 				int batteGirlIndex = UserData.GetBattleMemberGirlListIndex(i);
 				if(batteGirlIndex == 0)continue;
@@ -457,7 +457,7 @@ public class Layout_MemberEdit : L2_LayoutController
 		// The key is the character list index and the value is the slot 1 to 25. All empty slots
 		// return index 0, so they collapse into a single key 0 that holds the last empty slot.
 		battleMemberData = new Dictionary<int, int>();
-		for(int j = 1; j <= 25; j++)
+		for(int j = 1; j <= GirlSetting.MaxBattleMemberCount; j++)
 		{
 			battleMemberData[UserData.GetBattleMemberGirlListIndex(j)] = j;
 		}

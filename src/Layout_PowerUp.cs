@@ -231,7 +231,7 @@ void SetImage(bool remakeListFlag, bool resetScrollFlag = true, bool resetGirlCo
 	//編成中の女の子を抽出
 	if(viewMode == "Main") {
 		//メインを見る時は出撃メンバーのみ見る
-		for(int i = 1; i <= 25; i++) {
+		for(int i = 1; i <= GirlSetting.MaxBattleMemberCount; i++) {
 			// A return value of 0 marks an empty slot. Team members get the consecutive keys
 			// 1..count, in slot order, so the list has no gaps.
 			int girlListIndex = UserData.GetBattleMemberGirlListIndex(i);
@@ -250,7 +250,7 @@ void SetImage(bool remakeListFlag, bool resetScrollFlag = true, bool resetGirlCo
 		//サブを見る時は全員見る
 		//まずメインキャラを除くマップを作成
 		Dictionary<int, int> inMainMemberGirlDictionary = new Dictionary<int, int>();
-		for(int i = 1; i <= 25; i++) {
+		for(int i = 1; i <= GirlSetting.MaxBattleMemberCount; i++) {
 			// Keyed by girl list index. Empty slots all write to key 0, and the scan below starts
 			// at 1, so they never exclude anyone.
 			inMainMemberGirlDictionary[UserData.GetBattleMemberGirlListIndex(i)] = i;
@@ -258,7 +258,7 @@ void SetImage(bool remakeListFlag, bool resetScrollFlag = true, bool resetGirlCo
 
 		// Scans every possible list index from 1 to 9999. An owned character has a non-empty ID,
 		// so the Sub tab lists owned characters that are not in the team.
-		for(int i = 1; i <= 9999; i++) {
+		for(int i = 1; i <= GirlSetting.MaxGirlListIndex; i++) {
 			//キャラクター未所持なら
 			if(UserData.GetGirlListId(i) == string.Empty || UserData.GetGirlListId(i) == null) {
 				continue;
@@ -857,7 +857,7 @@ long partyTotalAttackCache = 0;
 void UpdatePartyTotalAttack() {
 	// Zero means "recompute". A team whose real total is 0 is recomputed on every call.
 	if(partyTotalAttackCache == 0) {
-		for(int i = 1; i <= 25; i++) {
+		for(int i = 1; i <= GirlSetting.MaxBattleMemberCount; i++) {
 			string girlId = UserData.GetBattleMemberId(i);
 			if(girlId == null || girlId == string.Empty) {
 				continue;
@@ -907,7 +907,7 @@ int GetSelectableGirlCount() {
 	//女の子リストに入ってる女の子を全て数える
 	int count = 0;
 	
-	for(int i = 1; i <= 9999; i++) {
+	for(int i = 1; i <= GirlSetting.MaxGirlListIndex; i++) {
 		//キャラクター未所持なら
 		if(UserData.GetGirlListId(i) == string.Empty || UserData.GetGirlListId(i) == null) {
 			continue;

@@ -117,7 +117,7 @@ public class Layout_SaleCharacter : L2_LayoutController {
         // Every slot from 1 to 9999 is probed, and slots with a null or empty id are skipped.
         // dataList is keyed by slot index, which is also the key used for listTFList,
         // battleMemberData and selectedTartget.
-        for (int girlListIndex = 1; girlListIndex <= 9999; girlListIndex++) {
+        for (int girlListIndex = 1; girlListIndex <= GirlSetting.MaxGirlListIndex; girlListIndex++) {
             if (UserData.GetGirlListId(girlListIndex) == string.Empty || UserData.GetGirlListId(girlListIndex) == null) {
                 continue;
             }
@@ -280,7 +280,7 @@ public class Layout_SaleCharacter : L2_LayoutController {
     }
     void BattleMemberCaching() {
         battleMemberData = new Dictionary<int, int>();
-        for (int positionNumber = 1; positionNumber <= 25; positionNumber++) {
+        for (int positionNumber = 1; positionNumber <= GirlSetting.MaxBattleMemberCount; positionNumber++) {
             // Keys are girlListIndex values. If two positions hold the same index, the later
             // position number overwrites the earlier one.
             battleMemberData[UserData.GetBattleMemberGirlListIndex(positionNumber)] = positionNumber;

@@ -34,7 +34,7 @@ public class RaidBoss2GirlManager : L2_MonoBehaviour {
 			int characterCount = 0;
 			// Member slots run from 1 to 19. Empty slots are skipped, so member keys are packed:
 			// if slots 1, 3 and 7 are filled, they get keys 1, 2 and 3.
-			for (int battleMemberIndex = 1; battleMemberIndex <= 19; battleMemberIndex++)
+			for (int battleMemberIndex = 1; battleMemberIndex <= GirlSetting.MaxBattleMemberCountWithOutExCharacter; battleMemberIndex++)
 			{
 				int girlListIndex = UserData.GetBattleMemberGirlListIndex(battleMemberIndex);
 				if (girlListIndex == 0)
@@ -143,7 +143,7 @@ public class RaidBoss2GirlManager : L2_MonoBehaviour {
 				Analysis.SentPartyTotalAttack(GetAllPartyMemberTotalAttack());
 
 				//ver.2のキャラ演出用処理
-				for(int i =1; i <= 19; i++)
+				for(int i =1; i <= GirlSetting.MaxBattleMemberCountWithOutExCharacter; i++)
 				{
 					if(UserData.GetBattleMemberId(i) == GirlId.Ver2Diamond.ToString())
 					{
@@ -164,7 +164,7 @@ public class RaidBoss2GirlManager : L2_MonoBehaviour {
 					// Keys 5, 12 and 19 keep their effects. Key 1 is never visited because the
 					// loop starts at 2. The IDs come from slot numbers, but the lookups use
 					// dictionary keys.
-					for (int battleMemberIndex = 2; battleMemberIndex <= 19; battleMemberIndex++)
+					for (int battleMemberIndex = 2; battleMemberIndex <= GirlSetting.MaxBattleMemberCountWithOutExCharacter; battleMemberIndex++)
                 	{
 						switch(battleMemberIndex)
 						{

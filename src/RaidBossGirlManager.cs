@@ -36,7 +36,7 @@ public class RaidBossGirlManager : MonoBehaviour {
 		normalCharacterCount = 0;
 		// Normal idols fill keys 1 to normalCharacterCount with no gaps, skipping empty party
 		// slots; Ex idols are numbered after them.
-		for (int i = 1; i <= 19; i++) {
+		for (int i = 1; i <= GirlSetting.MaxBattleMemberCountWithOutExCharacter; i++) {
 			string memberId = UserData.GetBattleMemberId(i);
 			if (memberId == null || memberId == string.Empty)	continue;
 			normalCharacterCount++;

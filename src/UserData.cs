@@ -1573,7 +1573,7 @@ public class UserData
     {
         int count = 0;
         // Scans all 9999 slots on every call. Gaps left by LostGirl are skipped, not counted.
-        for (int i = 1; i <= 9999; i++)
+        for (int i = 1; i <= GirlSetting.MaxGirlListIndex; i++)
         {
             if (!string.IsNullOrEmpty(girlList[i]))
                 count++;
@@ -1583,7 +1583,7 @@ public class UserData
 
     public static bool IsPossessedGirl(string girlId)
     {
-        for (int i = 1; i <= 9999; i++)
+        for (int i = 1; i <= GirlSetting.MaxGirlListIndex; i++)
         {
             if (girlList[i] == girlId)
                 return true;
@@ -1598,7 +1598,7 @@ public class UserData
     public static int NewGirlGet(string girlId)
     {
         int newPosition = 0;
-        for (int i = 1; i <= 9999; i++)
+        for (int i = 1; i <= GirlSetting.MaxGirlListIndex; i++)
         {
             if (girlList[i] == string.Empty || girlList[i] == null)
             {
@@ -1698,7 +1698,7 @@ public class UserData
     public static void SetNewMember(int setGirlListIndex)
     {
         //該当girlListIndexがパーティう場合は抜けて番号を詰め直す
-        for (int i = 1; i <= 19; i++)
+        for (int i = 1; i <= GirlSetting.MaxBattleMemberCountWithOutExCharacter; i++)
         {
             if (battleMember[i] == setGirlListIndex)
             {
@@ -1708,7 +1708,7 @@ public class UserData
             }
         }
         //次に空きの番号に入れる
-        for (int i = 1; i <= 19; i++)
+        for (int i = 1; i <= GirlSetting.MaxBattleMemberCountWithOutExCharacter; i++)
         {
             if (battleMember[i] == 0)
             {
@@ -1728,13 +1728,13 @@ public class UserData
     private static void ReNumberBattleMember()
     {
         battleMember_temp = new Dictionary<int, int>();
-        for (int i = 1; i <= 19; i++)
+        for (int i = 1; i <= GirlSetting.MaxBattleMemberCountWithOutExCharacter; i++)
         {
             battleMember_temp[i] = battleMember[i];
             battleMember[i] = 0;
         }
         int setIndex = 0;
-        for (int i = 1; i <= 19; i++)
+        for (int i = 1; i <= GirlSetting.MaxBattleMemberCountWithOutExCharacter; i++)
         {
             if (battleMember_temp[i] != 0)
             {
@@ -1780,7 +1780,7 @@ public class UserData
     public static void ChangeLeader(int newLeaderPosition)
     {
         battleMember_temp = new Dictionary<int, int>();
-        for (int i = 1; i <= 19; i++)
+        for (int i = 1; i <= GirlSetting.MaxBattleMemberCountWithOutExCharacter; i++)
         {
             battleMember_temp[i] = battleMember[i];
             battleMember[i] = 0;
@@ -1790,7 +1790,7 @@ public class UserData
         battleMember[1] = battleMember_temp[newLeaderPosition];
         //残り入れる
         int setIndex = 1;
-        for (int i = 1; i <= 19; i++)
+        for (int i = 1; i <= GirlSetting.MaxBattleMemberCountWithOutExCharacter; i++)
         {
             if (i == newLeaderPosition)
                 continue;
@@ -2790,7 +2790,7 @@ public class UserData
         girlList[17] = "Ver2Rapunzel";//ラプンツェル
         girlList[18] = "Ver2Raphael";//ラファエル
         girlList[19] = "Ver2Amaterasu";//天照怜
-        for (int i = 1; i <= 19; i++)
+        for (int i = 1; i <= GirlSetting.MaxBattleMemberCountWithOutExCharacter; i++)
         {
             battleMember[i] = i;
         }
