@@ -31,75 +31,75 @@ namespace GameServer {
 			query.TryGetValue("b", out b);
 			string mode = Blowfish.Decode(a ?? "", modeKey);
 			if(b == null || b.Length < 2) throw new Fail(400);
-			Args post = J.Parse(Blowfish.Decode(Blowfish.Decode(b.Substring(2), keys[1]), keys[0]));
-			if(post.S("APIConnection") != "Success") throw new Fail(400);
+			Args post = JsonText.Parse(Blowfish.Decode(Blowfish.Decode(b.Substring(2), keys[1]), keys[0]));
+			if(post.Text("APIConnection") != "Success") throw new Fail(400);
 			string errorCode = "0", value;
 			try {
-				object v = Run(mode, J.Parse(post.S("value")));
+				object v = Run(mode, JsonText.Parse(post.Text("value")));
 				if(v == null) return null;
-				value = J.S(v);
+				value = JsonText.Serialize(v);
 			} catch(Fail) {
 				errorCode = "1";
 				value = "";
 			}
-			string reply = J.S(J.D("APIReturn", "Success", "errorCode", errorCode, "value", value));
+			string reply = JsonText.Serialize(JsonText.Object("APIReturn", "Success", "errorCode", errorCode, "value", value));
 			return Pad() + Pad() + Blowfish.Encode(Blowfish.Encode(reply, keys[2]), keys[3]);
 		}
 
 		private static string Pad() { return randomString[Random.Shared.Next(randomString.Length)].ToString(); }
 
-		private User U(Args v) { return s.UserById(v.S("userId")) ?? throw new Fail(400); }
+		private User UserOf(Args v) { return s.UserById(v.Text("userId")) ?? throw new Fail(400); }
 
 		private object Run(string mode, Args v) {
 			switch(mode) {
-			case "dailyMissionDetail": return MissionDetail(U(v), v);
-			case "dailyMissionGet": return MissionGet(U(v), v);
+			case "dailyMissionDetail": return MissionDetail(UserOf(v), v);
+			case "dailyMissionGet": return MissionGet(UserOf(v), v);
 			case "restPassDay": {
-				User u = U(v);
+				User u = UserOf(v);
 				int day = State.Day(s.Now);
-				return J.D("WeeklyRestDay", Lgs.Rest(u.WeeklyDay, 6, day), "MonthlyRestDay", Lgs.Rest(u.MonthlyDay, 27, day),
+				return JsonText.Object("WeeklyRestDay", Lgs.Rest(u.WeeklyDay, 6, day), "MonthlyRestDay", Lgs.Rest(u.MonthlyDay, 27, day),
 					"PrizeCount", s.Presents.Count(p => p.UserId == u.Id && p.ReceiveTime == 0).ToString());
 			}
 			case "errorLog":
 				s.Reports.Add(mode + " " + v.Raw);
-				return J.D();
-			case "balloonStatus": return J.D("data", BalloonStatus(U(v)));
-			case "balloonDeparture": return Departure(U(v), v);
-			case "balloonFinish": return Finish(U(v));
+				return JsonText.Object();
+			case "balloonStatus": return JsonText.Object("data", BalloonStatus(UserOf(v)));
+			case "balloonDeparture": return Departure(UserOf(v), v);
+			case "balloonFinish": return Finish(UserOf(v));
 			case "DB_BalloonFinish": {
-				User u = U(v);
+				User u = UserOf(v);
 				if(u.TripEnd != 0) u.TripEnd = s.Now;
-				return J.D();
+				return JsonText.Object();
 			}
 			case "streetStallCatList": {
-				User u = U(v);
-				return J.D("data", s.Users.Where(x => x != u && x.LastTripFoods.Count > 0).Select(x => (object)J.D("userId", x.Id.ToString(), "name", x.Name,
-					"foods", x.LastTripFoods.Select(f => (object)J.D("id", long.Parse(f.Key), "count", (long)f.Value)).ToList())).ToList());
+				User u = UserOf(v);
+				return JsonText.Object("data", s.Users.Where(x => x != u && x.LastTripFoods.Count > 0).Select(x => (object)JsonText.Object("userId", x.Id.ToString(), "name", x.Name,
+					"foods", x.LastTripFoods.Select(f => (object)JsonText.Object("id", long.Parse(f.Key), "count", (long)f.Value)).ToList())).ToList());
 			}
-			case "selectStallCat": return SelectStallCat(U(v), v);
+			case "selectStallCat": return SelectStallCat(UserOf(v), v);
 			case "leaveStallCat": {
-				User u = U(v);
-				foreach(string place in v.S("place").Split(',')) {
+				User u = UserOf(v);
+				foreach(string place in v.Text("place").Split(',')) {
 					int i;
 					if(int.TryParse(place, out i) && i >= 1 && i <= 4) u.Stall[i] = null;
 				}
-				return J.D("data", s.StallData(u));
+				return JsonText.Object("data", s.StallData(u));
 			}
 			case "DB_SSSoldOut": {
 				// Every stall cat arrived long ago, so all it brought is sold.
-				User u = U(v);
+				User u = UserOf(v);
 				foreach(StallCat c in u.Stall) if(c != null) c.Time = 1;
 				return s.StallData(u);
 			}
 			case "buyProperty": {
-				User u = U(v);
+				User u = UserOf(v);
 				HashSet<string> gettable = Enumerable.Range(0, State.CountriesAt(u.BalloonLevel)).SelectMany(c => State.PropertiesOf(c)).Select(p => p[1]).ToHashSet();
-				foreach(string id in v.S("propertyIdList").Split(',')) if(gettable.Contains(id)) u.Properties.Add(id);
-				return J.D("enableList", u.Properties.ToList<object>(), "bonus", s.Bonus(u));
+				foreach(string id in v.Text("propertyIdList").Split(',')) if(gettable.Contains(id)) u.Properties.Add(id);
+				return JsonText.Object("enableList", u.Properties.ToList<object>(), "bonus", s.Bonus(u));
 			}
 			case "DB_GetAllProperty": {
 				// Every country open and every property held.
-				User u = U(v);
+				User u = UserOf(v);
 				u.BalloonLevel = Math.Max(u.BalloonLevel, State.Countries.Length + 1);
 				for(int c = 0; c < State.Countries.Length; c++) foreach(string[] p in State.PropertiesOf(c)) u.Properties.Add(p[1]);
 				return s.PropertyData(u);
@@ -125,46 +125,46 @@ namespace GameServer {
 				u.MissionGot.Clear();
 			}
 			Dictionary<string, string[]> today = MissionsOf(date);
-			if(v.S("playingDate") == date) {
-				foreach(string c in today.Keys) u.MissionCount[c] = Math.Max(u.MissionCount.GetValueOrDefault(c), v.L("result" + c));
+			if(v.Text("playingDate") == date) {
+				foreach(string c in today.Keys) u.MissionCount[c] = Math.Max(u.MissionCount.GetValueOrDefault(c), v.Long("result" + c));
 			}
-			string detail = J.S(today.ToDictionary(kv => kv.Key, kv => (object)J.D("category", kv.Key, "number", "1", "setting1", kv.Value[0], "setting2", "",
+			string detail = JsonText.Serialize(today.ToDictionary(kv => kv.Key, kv => (object)JsonText.Object("category", kv.Key, "number", "1", "setting1", kv.Value[0], "setting2", "",
 				"text", kv.Value[1], "count", kv.Value[2], "prizeType", kv.Value[3], "prizeValue", kv.Value[4])));
-			string result = J.S(today.Keys.ToDictionary(c => c, c => (object)J.D("count", u.MissionCount.GetValueOrDefault(c).ToString(),
+			string result = JsonText.Serialize(today.Keys.ToDictionary(c => c, c => (object)JsonText.Object("count", u.MissionCount.GetValueOrDefault(c).ToString(),
 				"isPrizeGet", u.MissionGot.Contains(c) ? "1" : "0")));
-			return J.D("errorCode", "0", "data", J.D("date", date, "detail", J.D("detail", detail, "result", result)));
+			return JsonText.Object("errorCode", "0", "data", JsonText.Object("date", date, "detail", JsonText.Object("detail", detail, "result", result)));
 		}
 
 		// errorCode "dateChanged" for another day's mission, "notCleared" before its count is reached or after its prize;
 		// the prize goes to the present box.
 		private object MissionGet(User u, Args v) {
-			string date = MissionDate(), c = v.S("category");
-			if(v.S("date") != date || u.MissionDate != date) return J.D("errorCode", "dateChanged");
+			string date = MissionDate(), c = v.Text("category");
+			if(v.Text("date") != date || u.MissionDate != date) return JsonText.Object("errorCode", "dateChanged");
 			string[] m;
 			if(!MissionsOf(date).TryGetValue(c, out m) || u.MissionCount.GetValueOrDefault(c) < long.Parse(m[2]) || !u.MissionGot.Add(c)) {
-				return J.D("errorCode", "notCleared");
+				return JsonText.Object("errorCode", "notCleared");
 			}
 			s.AddPresent(u, m[3], m[4], m[1].Replace("●", m[2]));
-			return J.D("errorCode", "0");
+			return JsonText.Object("errorCode", "0");
 		}
 
 		// Level n ends at LevelExp(n) food delivered in all; it carries 100 food a level.
 		private Dictionary<string, object> BalloonStatus(User u) {
-			return J.D("endTime", u.TripEnd.ToString(), "totalFoodCount", u.TotalFood.ToString(), "balloonLevel", u.BalloonLevel.ToString(),
+			return JsonText.Object("endTime", u.TripEnd.ToString(), "totalFoodCount", u.TotalFood.ToString(), "balloonLevel", u.BalloonLevel.ToString(),
 				"nowLevelExp", State.LevelExp(u.BalloonLevel - 1).ToString(), "nextLevelExp", State.LevelExp(u.BalloonLevel).ToString(),
 				"maxFoodCount", (100 * u.BalloonLevel).ToString(), "isLevelMax", u.BalloonLevel >= State.BalloonMaxLevel ? "1" : "0");
 		}
 
 		// Refused while a trip is under way or with more food than the balloon carries.
 		private object Departure(User u, Args v) {
-			Args foods = J.Parse(v.S("foodJson"));
-			int count = foods.Keys.Sum(k => foods.I(k));
+			Args foods = JsonText.Parse(v.Text("foodJson"));
+			int count = foods.Keys.Sum(k => foods.Int(k));
 			if(u.TripEnd != 0 || count > 100 * u.BalloonLevel) throw new Fail(409);
-			u.TripFoods = foods.ToDictionary(kv => kv.Key, kv => foods.I(kv.Key));
+			u.TripFoods = foods.ToDictionary(kv => kv.Key, kv => foods.Int(kv.Key));
 			u.TripFoodCount = count;
-			u.TripPrice = v.L("totalFoodPrice");
+			u.TripPrice = v.Long("totalFoodPrice");
 			u.TripEnd = s.Now + State.TripSeconds;
-			return J.D("data", BalloonStatus(u));
+			return JsonText.Object("data", BalloonStatus(u));
 		}
 
 		private static int Percent(int level, int total) {
@@ -183,7 +183,7 @@ namespace GameServer {
 			string newArea = open > State.CountriesAt(before) ? State.PropertiesOf(open - 1)[0][1] : "";
 			if(u.TripPrice > 0) s.AddPresent(u, "gold", u.TripPrice.ToString(), "気球の報酬");
 			if(u.TripFoodCount > 0) u.LastTripFoods = u.TripFoods;
-			Dictionary<string, object> d = J.D("successStatus", "0", "getGold", u.TripPrice.ToString(), "getMedal", "0",
+			Dictionary<string, object> d = JsonText.Object("successStatus", "0", "getGold", u.TripPrice.ToString(), "getMedal", "0",
 				"beforLevel", before.ToString(), "afterLevel", u.BalloonLevel.ToString(),
 				"beforExpPercent", Percent(before, beforeTotal).ToString(), "beforRestExp", Math.Max(0, State.LevelExp(before) - beforeTotal).ToString(),
 				"afterExpPercent", Percent(u.BalloonLevel, u.TotalFood).ToString(), "afterRestExp", Math.Max(0, State.LevelExp(u.BalloonLevel) - u.TotalFood).ToString(),
@@ -193,13 +193,13 @@ namespace GameServer {
 			u.TripFoodCount = 0;
 			u.TripPrice = 0;
 			u.TripFoods = new Dictionary<string, int>();
-			return J.D("data", d);
+			return JsonText.Object("data", d);
 		}
 
 		// The chosen cats take the free places of the stall (1..4), arriving now.
 		private object SelectStallCat(User u, Args v) {
 			try {
-				using(JsonDocument doc = JsonDocument.Parse(v.S("catDataJson"))) {
+				using(JsonDocument doc = JsonDocument.Parse(v.Text("catDataJson"))) {
 					foreach(JsonElement cat in doc.RootElement.EnumerateArray()) {
 						int i = Array.FindIndex(u.Stall, 1, c => c == null);
 						if(i < 0) break;
@@ -211,7 +211,7 @@ namespace GameServer {
 			} catch(Exception e) when(e is JsonException || e is InvalidOperationException || e is KeyNotFoundException) {
 				throw new Fail(400);
 			}
-			return J.D("data", s.StallData(u));
+			return JsonText.Object("data", s.StallData(u));
 		}
 	}
 }

@@ -103,7 +103,7 @@ namespace GameServer {
 			Dictionary<string, string> form = Form(new StreamReader(req.InputStream, Encoding.UTF8).ReadToEnd());
 			string json;
 			form.TryGetValue("json", out json);
-			return lgs.Handle(path, J.Parse(json));
+			return lgs.Handle(path, JsonText.Parse(json));
 		}
 
 		// The form's fields (application/x-www-form-urlencoded).
@@ -139,17 +139,17 @@ namespace GameServer {
 	// A request's JSON fields as text.
 	public class Args : Dictionary<string, string> {
 		public string Raw = "";
-		public string S(string key) { string v; return TryGetValue(key, out v) ? v : ""; }
-		public int I(string key) { int v; return int.TryParse(S(key), out v) ? v : 0; }
-		public long L(string key) { long v; return long.TryParse(S(key), out v) ? v : 0; }
+		public string Text(string key) { string v; return TryGetValue(key, out v) ? v : ""; }
+		public int Int(string key) { int v; return int.TryParse(Text(key), out v) ? v : 0; }
+		public long Long(string key) { long v; return long.TryParse(Text(key), out v) ? v : 0; }
 	}
 
-	public static class J {
+	public static class JsonText {
 		private static readonly JsonSerializerOptions options = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
-		public static string S(object o) { return JsonSerializer.Serialize(o, options); }
+		public static string Serialize(object o) { return JsonSerializer.Serialize(o, options); }
 
-		public static Dictionary<string, object> D(params object[] keyValues) {
+		public static Dictionary<string, object> Object(params object[] keyValues) {
 			Dictionary<string, object> d = new Dictionary<string, object>();
 			for(int i = 0; i < keyValues.Length; i += 2) d[(string)keyValues[i]] = keyValues[i + 1];
 			return d;

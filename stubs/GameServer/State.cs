@@ -157,11 +157,11 @@ namespace GameServer {
 
 		public Dictionary<string, object> PropertyData(User u) {
 			int n = CountriesAt(u.BalloonLevel);
-			return J.D("gettableLevel", n.ToString(), "gettableList", GettableList(n), "enableList", u.Properties.ToList<object>(),
+			return JsonText.Object("gettableLevel", n.ToString(), "gettableList", GettableList(n), "enableList", u.Properties.ToList<object>(),
 				"KaishimeBonus", Enumerable.Range(0, Countries.Length).ToDictionary(c => Station(c), c => (object)KaishimeBonus(c)), "bonus", Bonus(u));
 		}
 		public static Dictionary<string, object> GettableList(int n) {
-			return Enumerable.Range(0, n).ToDictionary(c => Countries[c], c => (object)J.D(Station(c), PropertiesOf(c)));
+			return Enumerable.Range(0, n).ToDictionary(c => Countries[c], c => (object)JsonText.Object(Station(c), PropertiesOf(c)));
 		}
 		// The bonus of the held properties, and each station's bonus when all of its properties are held.
 		public Dictionary<string, object> Bonus(User u) {
@@ -176,12 +176,12 @@ namespace GameServer {
 
 		// The balloon's end time and the stall's cats, as the client reads them (each cat as JSON text).
 		public Dictionary<string, object> StallData(User u) {
-			Dictionary<string, object> d = J.D("endTime", u.TripEnd.ToString());
+			Dictionary<string, object> d = JsonText.Object("endTime", u.TripEnd.ToString());
 			for(int i = 1; i <= 4; i++) {
 				StallCat c = u.Stall[i];
 				if(c == null) continue;
-				d["streetStallCat" + i] = J.S(J.D("userId", c.UserId, "name", c.Name, "time", c.Time.ToString(), "color", c.Color,
-					"foods", c.Foods.Select(f => (object)J.D("id", f[0], "count", f[1])).ToList()));
+				d["streetStallCat" + i] = JsonText.Serialize(JsonText.Object("userId", c.UserId, "name", c.Name, "time", c.Time.ToString(), "color", c.Color,
+					"foods", c.Foods.Select(f => (object)JsonText.Object("id", f[0], "count", f[1])).ToList()));
 			}
 			return d;
 		}

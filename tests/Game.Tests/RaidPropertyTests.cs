@@ -80,7 +80,7 @@ namespace Game.Tests
 			GameServer.User u = Session.server.State.UserById(UserData.serverUserId);
 			u.BalloonLevel = 2;
 			u.Properties.Clear();
-			var d = (Dictionary<string, object>)MiniJSON.Json.Deserialize(GameServer.J.S(Session.server.State.PropertyData(u)));
+			var d = (Dictionary<string, object>)MiniJSON.Json.Deserialize(GameServer.JsonText.Serialize(Session.server.State.PropertyData(u)));
 			PropertySetting.overseasPropertyGettableLevel = int.Parse((string)d["gettableLevel"]);
 			PropertySetting.SetOverseasPropertySetting(d["gettableList"]);
 			PropertySetting.SetEnableOverseasPropertyList(d["enableList"]);
