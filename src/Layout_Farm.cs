@@ -1213,7 +1213,7 @@ public class Layout_Farm : L2_LayoutController {
 	UITexture backgroundTexture;
 	float checkX;
 	float checkY;
-	bool flagHoge;
+	bool outOfRange;
 	UISprite dummySprite;
 	int dummyWidth;
 	int dummyHeight;
@@ -1241,28 +1241,28 @@ public class Layout_Farm : L2_LayoutController {
 		checkY = checkY2 - scrollY;
 
 		//内側に戻して調整した新しいスクロールポジションを探る
-		flagHoge = false;
+		outOfRange = false;
 		newX = scrollX;
 		newY = scrollY;
 
 		if (checkX < 560) {
-			flagHoge = true;
+			outOfRange = true;
 			newX = checkX2 - 560;
 		} else if (checkX > (dummyWidth * sizerX) - 560) {
-			flagHoge = true;
+			outOfRange = true;
 			newX = -(checkX2 - 560);
 		}
 
 		if (checkY < 360) {
-			flagHoge = true;
+			outOfRange = true;
 			newY = checkY2 - 360;
 		} else if (checkY > (dummyHeight * sizerY) - 360) {
-			flagHoge = true;
+			outOfRange = true;
 			newY = -(checkY2 - 360);
 		}
 
 		//内側に戻して調整。
-		if (flagHoge) {
+		if (outOfRange) {
 			// Writes only when a limit was crossed, keeping position and clipOffset as negated
 			// pairs.
 			scrollTF.localPosition = new Vector3(newX, newY, 1);
