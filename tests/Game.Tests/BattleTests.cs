@@ -88,7 +88,8 @@ namespace Game.Tests
 			UserData.SetNewMember(girl);
 			try
 			{
-				UserData.SetGirlSpecialAttackMaxTime(girl, LGS.Time.GetUnixTime() - 1);
+				// Ready since long ago, so that hers is the first button even when the other members' meters have filled.
+				UserData.SetGirlSpecialAttackMaxTime(girl, 1);
 				Battle(1, 1);
 				Assert.True(Session.Tap("Layout_Battle/SpecialAttackMeter/Button/ClickTarget"));
 				Assert.True(Session.Until(() => BattleManager.enableBattleProgress && !BattleManager.IsSpecialAttacking, 900), Session.Screen());
