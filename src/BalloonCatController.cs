@@ -551,7 +551,6 @@ public class BalloonCatController : L2_MonoBehaviour
 				             ,()=>{
 					goingMainShopStep = 1;
 					animatorEnable = false;
-					goingMainShopFlag = true;
 				} );
 				// ウエイトタイム
 			}
