@@ -32,7 +32,6 @@ public class Layout_SaleCharacter : L2_LayoutController {
     public static List<int> selectedTartget;
     Animator animator = new Animator();
     Dictionary<int, Transform> listTFList;    //girlListId-Transform
-    int selectCount;
     public override void Initialize() {
         scrollTF = FindTransform("Scroll");
 
@@ -112,7 +111,6 @@ public class Layout_SaleCharacter : L2_LayoutController {
         FindUILabel("Scroll/Header/SortBase/Label").text = sortTargetName[sortTarget];
 
         BattleMemberCaching();
-        selectCount = 0;
         Dictionary<int, GirlSetting.RealGirlData> dataList = new Dictionary<int, GirlSetting.RealGirlData>();
         // Every slot from 1 to 9999 is probed, and slots with a null or empty id are skipped.
         // dataList is keyed by slot index, which is also the key used for listTFList,
