@@ -3,15 +3,13 @@ using System;
 
 public class ErrorLog {
 	public static void SendErrorLog(string value1, string value2 = "", string value3 = "", string value4 = "", string value5 = "") {
-		// Values are inserted unescaped, so a quote or backslash in any value breaks the JSON
-		// sent.
 		string sendValue = "{";
 		sendValue += " \\\"key\\\":\\\"" + UserData.serverUserId + "\\\"";
-		sendValue += ",\\\"value1\\\":\\\"" + value1 + "\\\"";
-		sendValue += ",\\\"value2\\\":\\\"" + value2 + "\\\"";
-		sendValue += ",\\\"value3\\\":\\\"" + value3 + "\\\"";
-		sendValue += ",\\\"value4\\\":\\\"" + value4 + "\\\"";
-		sendValue += ",\\\"value5\\\":\\\"" + value5 + "\\\"";
+		sendValue += ",\\\"value1\\\":\\\"" + Escape(value1) + "\\\"";
+		sendValue += ",\\\"value2\\\":\\\"" + Escape(value2) + "\\\"";
+		sendValue += ",\\\"value3\\\":\\\"" + Escape(value3) + "\\\"";
+		sendValue += ",\\\"value4\\\":\\\"" + Escape(value4) + "\\\"";
+		sendValue += ",\\\"value5\\\":\\\"" + Escape(value5) + "\\\"";
 		sendValue += "}";
 		
 		API2.APIRequest("errorLog", sendValue,
@@ -28,5 +26,10 @@ public class ErrorLog {
 				
 			}
 		);
+	}
+
+	// Escaped twice: once for the JSON object, once more for the string that API2 puts it in.
+	private static string Escape(string value) {
+		return ErrorReport.EscapeJson(ErrorReport.EscapeJson(value));
 	}
 }

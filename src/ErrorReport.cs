@@ -18,7 +18,7 @@ public class ErrorReport : MonoBehaviour {
 		);
 	}
 
-	private static string EscapeJson( string value )
+	public static string EscapeJson( string value )
 	{
 		// Null passes through; the concatenation above then adds nothing for it.
 		if (value == null) { return value; }

@@ -174,6 +174,17 @@ namespace Game.Tests
 			GlobalLayoutController.HideServerError();
 		}
 
+		[Fact]
+		public void AnErrorLogReachesTheServerWithItsTextAsWritten()
+		{
+			// What DailyMission sends when the day's missions don't read; an exception's text holds quotes, backslashes and lines.
+			Session.Farm();
+			const string message = "Exception: \"x\" at C:\\game\nline 2";
+			ErrorLog.SendErrorLog(message);
+			Assert.True(Session.Until(() => Server.Reports.Any(r => r.StartsWith("errorLog ")), 600), Session.Screen());
+			Assert.Equal(message, GameServer.JsonText.Parse(Server.Reports.Last(r => r.StartsWith("errorLog ")).Substring(9)).Text("value1"));
+		}
+
 		// Past stage 1 the main shop opens the food screen; all shelves are emptied and each food given is held 7 times more.
 		static void ItemSelect(params int[] foods)
 		{
